@@ -1,0 +1,78 @@
+using UnityEngine;
+
+/*
+ * フラミンゴのState
+ */
+public class AnimalState_Attack_015 : AnimalState_AttackBase
+{
+	public AnimalState_Attack_015()
+	{
+
+	}
+
+	#region implemented abstract members of EL_FSMState
+	
+	public override void Enter()
+	{
+		base.Enter();
+		
+		LoadAttack( mThis.GetAnimal().GetID() );
+		
+		Attack_015 attack = CreateAttack< Attack_015 >();
+		// The hit area is a child of the animal, with a sphere radius equal to the attack range.
+		attack.transform.parent = mThis.transform;
+		attack.transform.localPosition = Vector3.zero;
+		attack.transform.localRotation = Quaternion.identity;
+		SphereCollider collider = attack.transform.GetComponent<SphereCollider>(); 
+		collider.radius = mThis.GetAttackRange();
+		attack.SetUp( mThis );
+		
+		// The hit comes late, at 0.8 of the motion; AttackEnter adds only effects and sound.
+		mAttackController = new AttackController( attack.GetComponent<AttackBase>(), true );
+		
+		mAttackController.SetUp( mAnimation[ATTACK_MOTION_NAME], 0.8f, 2.0f );
+		
+		mAttackController.AttackEnter += CreateEffect;
+	}
+	
+	private void CreateEffect()
+	{
+		Transform effect01 = (Transform)Resources.Load( "Effects/Unit_Attack_015_01", typeof( Transform ) );
+		
+		Transform tr = mThis.transform;
+		Transform obj
+			= GameObject.Instantiate( effect01, tr.position, tr.rotation ) as Transform;
+		
+		// Each effect lasts 3 seconds.
+		GameObject.Destroy( obj.gameObject, 3.0f );
+		
+		
+		Transform effect02 = (Transform)Resources.Load( "Effects/Unit_Attack_015_02", typeof( Transform ) );
+
+		tr = mThis.transform;
+		obj
+			= GameObject.Instantiate( effect02, tr.position, tr.rotation ) as Transform;
+
+		// The second effect is scaled on x and z to the attack range, with y kept at 1.
+		Vector3 scale = Vector3.one;
+		scale.x = mThis.GetAttackRange();
+		scale.z = mThis.GetAttackRange();
+		obj.localScale = scale;
+
+		GameObject.Destroy( obj.gameObject, 3.0f );
+		
+		SoundManager.Play( SE.ATTACK_FRAMINGO );
+	}
+	
+	public override void Update ()
+	{
+		base.Update ();
+	}
+	
+	public override void Exit ()
+	{
+		base.Exit ();
+	}
+
+	#endregion
+}

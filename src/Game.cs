@@ -1,0 +1,164 @@
+using UnityEngine;
+
+// ゲーム.
+public class Game {
+
+	//--------------------------------------------------------------------------------
+	// 定義.
+	//--------------------------------------------------------------------------------
+
+	// レイヤ.
+	public enum Layer : int {
+		DEFAULT = 0,			// デフォルト.
+		TRANSPARENT_FX = 1,		// 見る部分
+		IGNORE_RAYCAST = 2,		// レイキャストを無視.
+		WATER = 4,				// 水
+		UI = 8,					// UI.
+		UI_IGNORE_RAYCAST = 9,	// UI レイキャストを無視.
+		UNIT_BASE = 10,			// 味方ユニットベースのオブジェクトを見つけるセンサー.
+		SEARCH_SENSOR = 11,		// 敵を見つけるセンサー.
+		SEARCH_SENSOR_GROUND = 12,	// 敵を見つけるセンサー 地上のみ.
+		ANIMAL = 13,			// 味方ユニット.
+		ENEMY_GROUND = 14,		// 敵ユニット 地上.
+		ENEMY_AIR = 15,			// 敵ユニット 飛行.
+		GROUND = 16,			// 地面.
+		ATTACK = 17,			// 攻撃のコライダー.
+		ATTACK_GROUND = 18,		// 地上攻撃のコライダー.
+		ATTACK_SUPPORT = 19,	// サポート攻撃.
+		CRYSTAL = 20,			// クリスタル.
+		CRYSTAL_HOLDER = 21,	// クリスタルホルダ
+		GOAL = 22, 				// ゴールトリガ.
+		HALFWAY_POINT = 23,		// 中間ポイント.
+		UI_ANIMAL = 24,			// 動物UI
+		TUNNEL = 25,			// トンネル
+		UI_DROPTARGET = 26,		// UI ドロップターゲット.
+		ANIMAL_BOOK = 27,		// ずかん.
+		TITLE_MOVIE = 28,		// ムービー.
+	};
+
+
+	// ナビゲーションレイヤ.
+	public enum NavLayer: int {
+		DEFAULT = 0,				// デフォルト.
+		NOT_WALKABLE = 1,			// 歩行不可.
+		JUMP = 2,					// ジャンプ.
+		GROUND = 3,					// 地上.
+		AIR = 4,					// 飛行.
+	};
+
+	// バトルの時間スケール.
+	public const float BATTLE_TIME_SCALE = 1.2f;
+
+	// シーン.
+	public enum Scene : int {
+		TITLE = 0,			// タイトルシーン.
+		STAGE_SELECT,		// ステージ選択シーン.
+		UNIT_SELECT,		// ユニット選択シーン.
+		BATTLE,				// バトルシーン.
+		BOOK,				// アニマルブックシーン.
+	};
+
+	//--------------------------------------------------------------------------------
+	// プロパティ.
+	//--------------------------------------------------------------------------------
+	// 広告を解除したか.
+	private static bool sIsReleaseAd;
+
+	// クリアしたか
+	private static bool sIsClear;
+
+	// 全てのステージになっているかどうか
+	private static bool sIsAllStage;
+
+	// ニュー表示
+	private static bool sIsShowExchanger = false;
+
+	// レビューオープン
+	private static bool	sIsOpenReview = false;
+
+	//--------------------------------------------------------------------------------
+	// パブリックメソッド.
+	//--------------------------------------------------------------------------------
+
+	// レイヤマスクを取得する.
+	public static LayerMask GetLayerMask(params Layer[] iLayers) {
+		LayerMask mask = 0;
+		foreach (Layer layer in iLayers) {
+			// The & 31 keeps the shift within the 32 bits a LayerMask can hold.
+			mask |= 1 << ((int)layer & 31);
+		}
+		return mask;
+	}
+
+	// レイヤマスクを取得する.
+	public static LayerMask GetLayerMask(params NavLayer[] iLayers) {
+		LayerMask mask = 0;
+		foreach (NavLayer layer in iLayers) {
+			// Same bit packing as the Layer overload but for navigation areas.
+			mask |= 1 << ((int)layer & 31);
+		}
+		return mask;
+	}
+
+	// クリアしたかを設定する.
+	public static void SetClear(bool iIs) {
+		sIsClear = iIs;
+	}
+
+	// クリアしたかを取得する.
+	public static bool IsClear() {
+		return sIsClear;
+	}
+
+	// 全てのステージになっているかどうかを設定する.
+	public static void SetAllStage(bool iIs) {
+		sIsAllStage = iIs;
+	}
+
+	// 全てのステージになっているかどうかを取得する.
+	public static bool IsAllStage() {
+		return sIsAllStage;
+	}
+
+	// NEW を表示する.
+	public static void SetShowExchenger(bool iIs) {
+		sIsShowExchanger = iIs;
+	}
+
+	// NEW を表示しているかを取得する.
+	public static bool IsShowExchenger() {
+		return sIsShowExchanger;
+	}
+
+	// レビューオープンしていたかを設定する.
+	public static void SetOpenReview(bool iIs) {
+		sIsOpenReview = iIs;
+	}
+
+	// レビューオープンしているかを取得する.
+	public static bool IsOpenReview() {
+		return sIsOpenReview;
+	}
+
+	// 広告を解除をしたかを設定する.
+	public static void SetReleaseAd(bool iIs) {
+		sIsReleaseAd = iIs;
+		// 広告を更新する.
+		UpdateReleaseAd();
+	}
+
+	// 広告を解除をしたかを取得する.
+	public static bool IsReleaseAd() {
+		return sIsReleaseAd;
+	}
+
+	// 広告を更新する.
+	public static void UpdateReleaseAd() {
+		
+		if (Native.IsFullScreenAds() || sIsReleaseAd) {
+			Native.TerminateAdView();
+		} else {
+			Native.InitializeAdView();
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class UI_UnitSelects : MonoBehaviour {
+  public  UI_UnitSelect[] UIUnitSelects;
+  
+  /// <summary>
+  /// Fills slots in the animal map's enumeration order; more animals than slots throws an index
+  /// error.
+  /// </summary>
+  public void UpdateStatus()
+  {
+    Dictionary<int, Animal> lAnimalMap = Animals.GetAnimalMap();
+    int lSetIndex = 0;
+    foreach ( Animal lAnimals in lAnimalMap.Values )
+    {
+      UIUnitSelects[ lSetIndex ].SetUp( lAnimals );
+      lSetIndex++;
+    }
+  }
+}
