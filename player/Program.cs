@@ -1,0 +1,113 @@
+// The host's part (Unity's player stand-in): boots the game from its boot prefab, runs its frames,
+// takes typed input one command a line and prints the screen. Commands:
+//   press NAME | drag NAME TARGET | tap [NAME] | back | wait SECONDS | screen | quit
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+	// Game time each command is followed by, so its transitions finish.
+	private const float sSettleSeconds = 1.5f;
+
+	public static int Main(string[] iArgs)
+	{
+		Object.Instantiate(Resources.Load("Objects/GameInitializer"));
+		EngineHost.Run(3.0f);
+		string aLine;
+		while (!Application.IsQuitRequested && (aLine = Console.ReadLine()) != null) {
+			string[] aWords = aLine.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (aWords.Length == 0) {
+				continue;
+			}
+			switch (aWords[0]) {
+			case "press":
+				Report(aWords.Length > 1 && UIManager.Press(aWords[1]), aLine);
+				EngineHost.Run(sSettleSeconds);
+				break;
+			case "drag":
+				Report(aWords.Length > 2 && UIManager.Drag(aWords[1], aWords[2]), aLine);
+				EngineHost.Run(sSettleSeconds);
+				break;
+			case "tap":
+				Report(Tap(aWords.Length > 1 ? aWords[1] : null), aLine);
+				EngineHost.Run(sSettleSeconds);
+				break;
+			case "back":
+				Input.InjectKeyDown(KeyCode.Escape);
+				EngineHost.Run(sSettleSeconds);
+				break;
+			case "wait":
+				EngineHost.Run(aWords.Length > 1 ? float.Parse(aWords[1], CultureInfo.InvariantCulture) : sSettleSeconds);
+				break;
+			case "screen":
+				PrintScreen();
+				break;
+			case "quit":
+				Application.Quit();
+				break;
+			default:
+				Console.WriteLine("unknown command: " + aWords[0]);
+				break;
+			}
+		}
+		foreach (GameObject aObject in Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().ToArray()) {
+			aObject.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+		}
+		Console.WriteLine("quit");
+		return 0;
+	}
+
+	private static void Report(bool iIsDone, string iLine)
+	{
+		if (!iIsDone) {
+			Console.WriteLine("not found: " + iLine);
+		}
+	}
+
+	// A touch on the object as its camera sees it, or on the screen centre.
+	private static bool Tap(string iName)
+	{
+		Vector2 aPosition = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+		if (iName != null) {
+			GameObject aObject = GameObject.Find(iName);
+			if (aObject == null) {
+				return false;
+			}
+			Camera aCamera = Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>()
+				.Where(zCamera => zCamera.enabled && zCamera.gameObject.activeInHierarchy && (zCamera.cullingMask & (1 << aObject.layer)) != 0)
+				.OrderByDescending(zCamera => zCamera.depth).FirstOrDefault();
+			if (aCamera == null) {
+				return false;
+			}
+			Vector3 aPoint = aCamera.WorldToScreenPoint(aObject.transform.position);
+			aPosition = new Vector2(aPoint.x, aPoint.y);
+		}
+		Input.InjectTouch(aPosition, TouchPhase.Began);
+		EngineHost.Step();
+		Input.InjectTouch(aPosition, TouchPhase.Ended);
+		EngineHost.Step();
+		return true;
+	}
+
+	// The booted menus front to back, their visible buttons and texts.
+	private static void PrintScreen()
+	{
+		ELEZ_Menu[] aMenus = Object.FindObjectsOfType(typeof(ELEZ_Menu)).Cast<ELEZ_Menu>()
+			.Where(zMenu => zMenu.IsBoot()).OrderByDescending(zMenu => zMenu.IsEnable()).ThenBy(zMenu => zMenu.transform.position.z).ToArray();
+		foreach (ELEZ_Menu aMenu in aMenus) {
+			Console.WriteLine("[" + aMenu.name + "]" + (aMenu.IsEnable() ? "" : " (behind)"));
+			string[] aButtons = aMenu.GetComponentsInChildren<UIButton>().Where(zButton => !zButton.IsHidden()).Select(zButton => zButton.name).Distinct().ToArray();
+			if (aButtons.Length > 0) {
+				Console.WriteLine("  buttons: " + string.Join(", ", aButtons));
+			}
+			foreach (SpriteText aText in aMenu.GetComponentsInChildren<SpriteText>()) {
+				if (!aText.IsHidden() && !string.IsNullOrEmpty(aText.Text)) {
+					Console.WriteLine("  " + aText.name + ": " + aText.Text.Replace("\n", " / "));
+				}
+			}
+		}
+		Console.WriteLine("(scene " + Application.loadedLevelName + ")");
+	}
+}

@@ -1,0 +1,9 @@
+using Xunit;
+
+public class BootTests
+{
+	[Fact]
+	public void Placeholder()
+	{
+	}
+}
