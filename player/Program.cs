@@ -5,6 +5,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 public static class Program
 {
@@ -16,7 +17,8 @@ public static class Program
 		Object.Instantiate(Resources.Load("Objects/GameInitializer"));
 		EngineHost.Run(3.0f);
 		string aLine;
-		while (!Application.IsQuitRequested && (aLine = Console.ReadLine()) != null) {
+		bool aIsQuit = false;
+		while (!aIsQuit && !EngineHost.QuitRequested && (aLine = Console.ReadLine()) != null) {
 			string[] aWords = aLine.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (aWords.Length == 0) {
 				continue;
@@ -45,16 +47,18 @@ public static class Program
 				PrintScreen();
 				break;
 			case "quit":
-				Application.Quit();
+				aIsQuit = true;
 				break;
 			default:
 				Console.WriteLine("unknown command: " + aWords[0]);
 				break;
 			}
 		}
-		foreach (GameObject aObject in Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().ToArray()) {
-			aObject.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+		if (!EngineHost.QuitRequested) {
+			Application.Quit();
+			EngineHost.Step();
 		}
+		PlayerPrefs.Save();
 		Console.WriteLine("quit");
 		return 0;
 	}
@@ -108,6 +112,5 @@ public static class Program
 				}
 			}
 		}
-		Console.WriteLine("(scene " + Application.loadedLevelName + ")");
-	}
+			}
 }

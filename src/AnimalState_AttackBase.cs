@@ -48,8 +48,6 @@ public class AnimalState_AttackBase : EL_FSMState<ANIMAL_STATE, AnimalController
 
         if(mThis == null)
         {
-            // If mThis is null, this call also comes from GetThis, so it would throw.
-            GetThis().ChangeState(ANIMAL_STATE.IDLE);
             return;
         }
         mAttackCount = 0;

@@ -120,7 +120,7 @@ public class AnimalState_Attack_002 : AnimalState_AttackBase
 		base.Exit ();
 		
 		// Only an instance that is still unreleased is destroyed here.
-		if( mIsBeganShoot == false && mAttackTransform != null )
+		if( mIsBeganShoot == true && mAttackTransform != null )
 		{
 			mIsBeganShoot = false;
 			GameObject.Destroy( mAttackTransform.gameObject );

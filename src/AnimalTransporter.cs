@@ -267,7 +267,7 @@ public class AnimalTransporter : MonoBehaviour {
 			}
 
 			EL_InputManager.Touch	touch	= default(EL_InputManager.Touch);
-			if (EL_InputManager.GetTouch(ref touch)){
+			if (EL_InputManager.GetTouch(out touch)){
 
 				if (!mIsOperating){
 					// A touch starting over the UI picks a slot to drag; anywhere else it picks an

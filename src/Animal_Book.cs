@@ -28,7 +28,7 @@ public class Animal_Book : MonoBehaviour {
 
 		// Pause freezes only the looping clip that is playing, by setting its speed to 0.
 		float speed	= mIsPause ? 0f : 1f;
-		if (MoveType == MOVE_TYPE.IDLE){
+		if (MoveType == MOVE_TYPE.NONE){
 			mAnimation["idling000"].speed	= speed;
 			// 固定なのでスルー
 		}else{
@@ -89,7 +89,7 @@ public class Animal_Book : MonoBehaviour {
 		}
 		
 		// 移動しないタイプはここまで
-		if( MoveType == MOVE_TYPE.IDLE)
+		if( MoveType == MOVE_TYPE.NONE)
 			return;
 
 		Vector3		pos		= transform.position;

@@ -76,7 +76,7 @@ public class Animals : EL_XMLImportSingleton<Animals> {
 	public static Animal GetReleaseAnimal( int iStageID,int iDifficulty ){
 
 		// Only normal difficulty unlocks animals; returns the first match in list order.
-		if( iDifficulty != (int)GameData.Difficulty.NORMAL ){
+		if( iDifficulty != Stages.NORMAL ){
 			return null;
 		}
 

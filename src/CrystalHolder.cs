@@ -18,8 +18,8 @@ public class CrystalHolder : MonoBehaviour
 	{
 		// Both enemy layers are tracked; whether an enemy may actually take a crystal is left to
 		// the enemy's own handling of ContactCrystal.
-		if(iCollider.gameObject.layer == (int)Game.Layer.ENEMY ||
-		   iCollider.gameObject.layer == (int)Game.Layer.ENEMY_CANT_CAPTURE)
+		if(iCollider.gameObject.layer == (int)Game.Layer.ENEMY_GROUND ||
+		   iCollider.gameObject.layer == (int)Game.Layer.ENEMY_AIR)
 		{
 			EnemyController lEnemy = iCollider.transform.GetComponent<EnemyController>();
 			if(lEnemy != null)

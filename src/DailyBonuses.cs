@@ -98,7 +98,7 @@ public class DailyBonuses : EL_XMLImportSingleton<DailyBonuses>
 				switch(lBonus.BonusType)
 				{
 					// Only gem bonuses are paid; other types are ignored.
-					case BonusType.Gem:
+					case BonusType.GEM:
 						Gem.AddCount( lBonus.BonusCount );
 						break;
 				}
@@ -141,7 +141,7 @@ public class DailyBonuses : EL_XMLImportSingleton<DailyBonuses>
 		sLastBonusDate = lNowDate;
 
 		// Saved only when the day rolls over.
-		GameData.Save();
+		GameData.Save(false);
 	}
 
 	static DateTime GetNowDate()

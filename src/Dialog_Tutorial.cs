@@ -92,7 +92,7 @@ public class Dialog_Tutorial : ELEZ_Menu
 		// never counts.
 		if(mSeconds >= TAP_WAIT_SECONDS)
 		{
-			if( EL_InputManager.GetTouch( ref lTouch ) )
+			if( EL_InputManager.GetTouch( out lTouch ) )
 			{
 				if(lTouch.phase == TouchPhase.Began)
 				{

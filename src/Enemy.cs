@@ -45,7 +45,7 @@ public class Enemy : EL_IDMapValue<int>
 
 	public bool IsAirCraft()
 	{
-		return ID == (int)EnemyId.AIRCRAFT;
+		return ID == 4;
 	}
 
 	public int GetLevelID( int iLevel )

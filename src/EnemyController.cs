@@ -748,7 +748,7 @@ public class EnemyController : MonoBehaviour
 		GameObject anObj = iCollider.gameObject;
 		
 		//トンネルエントリー
-		if( anObj.layer == (int)GAME_LAYER.TUNNEL )
+		if( anObj.layer == (int)Game.Layer.TUNNEL )
 		{
 			OnTunnelEnter();
 		}
@@ -759,7 +759,7 @@ public class EnemyController : MonoBehaviour
 		GameObject anObj = iCollider.gameObject;
 		
 		//トンネル滞在
-		if( anObj.layer == (int)GAME_LAYER.TUNNEL )
+		if( anObj.layer == (int)Game.Layer.TUNNEL )
 		{
 			OnTunnelStay();
 		}
@@ -770,7 +770,7 @@ public class EnemyController : MonoBehaviour
 		GameObject anObj = iCollider.gameObject;
 		
 		//トンネル退出	
-		if( anObj.layer == (int)GAME_LAYER.TUNNEL )
+		if( anObj.layer == (int)Game.Layer.TUNNEL )
 		{
 			OnTunnelExit();
 		}

@@ -9,15 +9,15 @@ public class EnemyState_Death : EL_FSMState<ENEMY_STATE,EnemyController>
 		EnemyController aThis = GetThis();
 		
 		Transform aPrefab = (Transform)Resources.Load("Effects/Enemy_Death", typeof(Transform));
-		Transform anEffect = Instantiate(aPrefab, aThis.transform.position+Vector3.up*0.5f, Quaternion.identity) as Transform;
+		Transform anEffect = Object.Instantiate(aPrefab, aThis.transform.position+Vector3.up*0.5f, Quaternion.identity) as Transform;
 		aPrefab = null;
-		Destroy(anEffect.gameObject, 3.0f);
+		Object.Destroy(anEffect.gameObject, 3.0f);
 		
 		Animation anAnimation = aThis.GetAnimation();
 		anAnimation.Play(MOTION_NAME);
 		
 		// The object is destroyed once the death motion has played to its end.
-		Destroy(GetThis().gameObject, anAnimation[MOTION_NAME].length);
+		Object.Destroy(GetThis().gameObject, anAnimation[MOTION_NAME].length);
 	}
 
 	public override void Update()

@@ -272,6 +272,8 @@ public enum SE
   BUTTON_NO,
   PRESSED_START,
   BATTLE_START,
+  ACTION_UP,    // 早送り 上げ
+  ACTION_DOWN,  // 早送り 戻し
 }
 
 public enum QuakeType  

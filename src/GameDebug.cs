@@ -34,7 +34,7 @@ public static class GameDebug {
 
 	// デバッグメニュを停止する.
 	public static void TerminateDebugMenu() {
-		ELEZ_Menu menu = UI_Manager.GetMenu<ELEZ_Menu> (DEBUG_MENU_NAME);
+		ELEZ_Menu menu = UI_Manager.GetMenu<ELEZ_Menu> (DEBUG_MENU_NAME, false);
 		if (menu != null) {
 			menu.Terminate();
 		}
@@ -42,7 +42,7 @@ public static class GameDebug {
 
 	// デバッグメニュが起動しているか.
 	public static bool IsDebugMenu() {
-		ELEZ_Menu menu = UI_Manager.GetMenu<ELEZ_Menu> (DEBUG_MENU_NAME);
+		ELEZ_Menu menu = UI_Manager.GetMenu<ELEZ_Menu> (DEBUG_MENU_NAME, false);
 		return menu != null && menu.IsBoot();
 	}
 
@@ -55,7 +55,7 @@ public static class GameDebug {
 			UI_Manager.BootMenu (null, DEBUG_RENDER_MENU_NAME);
 		} else {
 			// 非表示.
-			ELEZ_Menu menu = UI_Manager.GetMenu<ELEZ_Menu>(DEBUG_RENDER_MENU_NAME);
+			ELEZ_Menu menu = UI_Manager.GetMenu<ELEZ_Menu>(DEBUG_RENDER_MENU_NAME, false);
 			if (menu != null) {
 				menu.Terminate();
 			}

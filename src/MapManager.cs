@@ -166,7 +166,7 @@ public class MapManager : MonoBehaviour
         mStartPoint_Air = null;
         mStartPoint_Ground = null;
         mGoalPoint_Ground = null;
-        mGoalPoint_Ground = null;
+        mGoalPoint_Air = null;
 
         string aSceneName = string.Format("Route_{0:000}", iMapID);
         // LoadLevel completes on a later frame, so the yields below give the route scene time to

@@ -59,7 +59,7 @@ public class Menu_Book : GARRILIX_Menu
 
         EL_InputManager.Touch aTouch = default(EL_InputManager.Touch);
         // Only a touch ending on an ANIMAL_BOOK object with a known animal opens its detail page.
-        if (EL_InputManager.GetTouch(ref aTouch) && aTouch.phase == TouchPhase.Ended)
+        if (EL_InputManager.GetTouch(out aTouch) && aTouch.phase == TouchPhase.Ended)
         {
             Ray aRay = Camera.main.ScreenPointToRay(aTouch.position);
             LayerMask aMask = Game.GetLayerMask(new Game.Layer[] {

@@ -58,7 +58,7 @@ public class Menu_Help : ELEZ_Menu
 		base.BringIn( iResumeObject );
 
 		// ページリストクリア
-		PageList.ClearItems();
+		PageList.ClearItems(false);
 
 		// ページリストにページを追加
 		foreach( UI_ScrollListItem aPage in Pages ){

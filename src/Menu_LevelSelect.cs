@@ -37,13 +37,13 @@ public class Menu_LevelSelect : ELEZ_Menu
 		// selection.
 		if( iButton.name == "Easy" ){
 			Stages.SetCurrentDifficulty( 1 );
-			SceneManager.RequestScene( Game.Scene.UNIT_SELECT );
+			SceneManager.RequestScene( Game.Scene.UNIT_SELECT, false );
 		}else if( iButton.name == "Nomal" ){
 			Stages.SetCurrentDifficulty( 2 );
-			SceneManager.RequestScene( Game.Scene.UNIT_SELECT );
+			SceneManager.RequestScene( Game.Scene.UNIT_SELECT, false );
 		}else if( iButton.name == "Hard" ){
 			Stages.SetCurrentDifficulty( 3 );
-			SceneManager.RequestScene( Game.Scene.UNIT_SELECT );
+			SceneManager.RequestScene( Game.Scene.UNIT_SELECT, false );
 		}
 		base.OnButtonPressed( iButton );
 	}

@@ -117,11 +117,11 @@ public class Menu_StageSelect : ELEZ_Menu
 		}
 		else if( iButton.name == "Book" )
 		{
-			SceneManager.RequestScene(Game.Scene.BOOK);
+			SceneManager.RequestScene(Game.Scene.BOOK, false);
 		}
 		else if( iButton.name == "Back" )
 		{
-			SceneManager.RequestScene(Game.Scene.TITLE);
+			SceneManager.RequestScene(Game.Scene.TITLE, false);
 			SoundManager.Play( SE.BUTTON_NO );
 		}
 		base.OnButtonPressed( iButton );

@@ -294,7 +294,7 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
         int aMinID = 0;
         int aMaxID = 0;
 
-        if (iCategory == ROUTE_CATEGORY.REMIND)
+        if (iCategory == ROUTE_CATEGORY.WOODS)
         {
             aMinID = 1;
             aMaxID = 10;
@@ -317,7 +317,7 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
 
         int aIndex = 0;
         int aUnlockedCount = 0;
-        foreach (Stage aInfo in Stages.GetStages(Difficulty.Nomal).Values)
+        foreach (Stage aInfo in Stages.GetStages(Stages.NORMAL).Values)
         {
             if ((aMinID > aInfo.ID) || (aInfo.ID > aMaxID))
             {
@@ -366,7 +366,7 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
         int aMinID = 0;
         int aMaxID = 0;
 
-        if (iCategory == ROUTE_CATEGORY.REMIND)
+        if (iCategory == ROUTE_CATEGORY.WOODS)
         {
             aMinID = 1;
             aMaxID = 10;
@@ -389,7 +389,7 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
 
         int aIndex = 0;
         int aUnlockedCount = 0;
-        foreach (Stage aInfo in Stages.GetStages(Difficulty.Nomal).Values)
+        foreach (Stage aInfo in Stages.GetStages(Stages.NORMAL).Values)
         {
             if ((aMinID > aInfo.ID) || (aInfo.ID > aMaxID))
             {

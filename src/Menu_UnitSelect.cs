@@ -111,7 +111,7 @@ public class Menu_UnitSelect : ELEZ_Menu {
 			Destroy(mUIOwnNumber.gameObject);
 		}
 
-		if (Localize.GetLanguage() == Localize.Language.JAPANESE_JAPAN) {
+		if (Localize.GetLanguage() == Localize.Language.JAPANESE) {
 			mUIOwnNumber = UI_Manager.CreateUI<Transform>(Locator_OwnNumber, "UI_OwnNumber");
 		}
 
@@ -212,7 +212,7 @@ public class Menu_UnitSelect : ELEZ_Menu {
 			UI_Manager.BootMenu(gameObject, "Menu_Store");
 			return;
 		} else if (iButton.name == "Back") {
-			SceneManager.RequestScene(Game.Scene.STAGE_SELECT);
+			SceneManager.RequestScene(Game.Scene.STAGE_SELECT, false);
 			SoundManager.Play(SE.BUTTON_NO);
 		}
 
@@ -232,7 +232,7 @@ public class Menu_UnitSelect : ELEZ_Menu {
 			yield return null;
 		}
 
-		SceneManager.RequestScene(Game.Scene.BATTLE);
+		SceneManager.RequestScene(Game.Scene.BATTLE, false);
 
 		mIsBttaleStart = false;
 	}

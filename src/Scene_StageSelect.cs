@@ -44,7 +44,7 @@ public class Scene_StageSelect : Scene {
 		aCameraScript.SetAngle( Vector3.right * 7.0f );
 		
 		// 初期ズーム値、最小値、最大値
-		aCameraScript.SetZoom(2.0f, 2.0f, 10.0f);
+		aCameraScript.SetZoom(2.0f, 2.0f, 10.0f, false);
 		
 		// cameraをメニュー位置へ移動
 		Transform aCameraLocator = GameObject.FindWithTag("CameraLocator_Menu").transform;
@@ -113,7 +113,7 @@ public class Scene_StageSelect : Scene {
 	public override int Interrupt(int iParameter) {
 		
 		// 前のシーンで鳴らしていたbgm
-		if (iParameter == (int) Game.InterruptParameter.BUMPER_LOADING_START) {
+		if (iParameter == Scene.INTERRUPT_FADE_IN_START) {
 			if (SceneManager.GetPreviousScene() == Game.Scene.BATTLE) {
 				SoundManager.Play(BGM.MENU);
 			}else if (SceneManager.GetPreviousScene() == Game.Scene.TITLE) {
@@ -122,7 +122,7 @@ public class Scene_StageSelect : Scene {
 		}
 		
 		// 次のシーンに合わせて次のbgmを鳴らし切る
-		if (iParameter == (int) Game.InterruptParameter.BUMPER_LOADING_COMPLETE) {
+		if (iParameter == Scene.INTERRUPT_FADE_OUT_FINISH) {
 			if (SceneManager.GetRequestScene() == Game.Scene.TITLE) {
 				// Fades the menu BGM out over one second only when heading back to the title.
 				SoundManager.Stop(1.0f);

@@ -48,14 +48,14 @@ public class Scene_Title : Scene {
 			Camera aCamera = aCameraScript.GetComponentInChildren<Camera>();
 			aCamera.enabled = false;
 			Transform aPrefab = (Transform) Resources.Load("TitleMovie/Camera", typeof(Transform));
-			Instantiate (aPrefab, Vector3.zero, Quaternion.identity);
+			Object.Instantiate (aPrefab, Vector3.zero, Quaternion.identity);
 		}
 		
 		// カメラの向き
 		aCameraScript.SetAngle( Vector3.right * 7.0f );
 		
 		// 初期ズーム値、最小値、最大値
-		aCameraScript.SetZoom(2.0f, 2.0f, 10.0f);
+		aCameraScript.SetZoom(2.0f, 2.0f, 10.0f, false);
 		
 		// cameraをメニュー位置へ移動
 		Transform aCameraLocator = GameObject.FindWithTag("CameraLocator_Menu").transform;
@@ -101,14 +101,14 @@ public class Scene_Title : Scene {
 	public override int Interrupt(int iParameter) {
 		
 		// 前のシーンで鳴らしていたbgm
-		if (iParameter == (int) Game.InterruptParameter.BUMPER_LOADING_START) {
-			// Runs on every loading start; Play ignores a request for the BGM that is already
+		if (iParameter == Scene.INTERRUPT_FADE_IN_START) {
+			// Runs at every fade-in start; Play ignores a request for the BGM that is already
 			// current.
 			SoundManager.Play(BGM.TITLE);
 		}
 		
 		// 次のシーンに合わせて次のbgmを鳴らし切る
-		if (iParameter == (int) Game.InterruptParameter.BUMPER_LOADING_COMPLETE) {
+		if (iParameter == Scene.INTERRUPT_FADE_OUT_FINISH) {
 			// The title BGM fades only when moving to stage select; other destinations keep it
 			// until their own scene changes it.
 			if (SceneManager.GetRequestScene() == Game.Scene.STAGE_SELECT) {

@@ -51,7 +51,7 @@ public class Scene_UnitSelect : Scene {
 		aCameraScript.SetAngle( Vector3.right * 7.0f );
 		
 		// 初期ズーム値、最小値、最大値
-		aCameraScript.SetZoom(2.0f, 2.0f, 10.0f);
+		aCameraScript.SetZoom(2.0f, 2.0f, 10.0f, false);
 		
 		// cameraをメニュー位置へ移動
 		Transform aCameraLocator = GameObject.FindWithTag("CameraLocator_Menu").transform;
@@ -111,7 +111,7 @@ public class Scene_UnitSelect : Scene {
 	
 	public override int Interrupt(int iParameter) {
 		
-		if (iParameter == (int) Game.InterruptParameter.BUMPER_LOADING_COMPLETE) {
+		if (iParameter == Scene.INTERRUPT_FADE_OUT_FINISH) {
 			// 次のシーンに合わせて次のbgmを鳴らし切る
 			if (SceneManager.GetRequestScene() == Game.Scene.BATTLE) {
 				// The current BGM fades over one second only when entering battle.

@@ -75,7 +75,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 		yield return null;
 		
 		// ステージセレクトシーンのロードが完了するまで待つ.
-		while ( ( int )SceneManager.GetCurrentScene() == ( int )Game.Scene.STAGE_SELECT )
+		while ( ( int )SceneManager.GetCurrentScene() != ( int )Game.Scene.STAGE_SELECT )
 		{
 			yield return null;
 		}
@@ -188,7 +188,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 		// 指が離れるまで待つ
 		EL_InputManager.Touch touch = default( EL_InputManager.Touch );
 		// Waits until no touch is held, so the page is read only after the swipe has settled.
-		while ( EL_InputManager.GetTouch( ref touch ) )
+		while ( EL_InputManager.GetTouch( out touch ) )
 		{
 			yield return null;
 		}
@@ -311,7 +311,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 		
 		// ステージ開始メニューが生成完了するまで待つ.
 		mMenu_UnitSelect = UI_Manager.GetMenu< Menu_UnitSelect >( "Menu_UnitSelect", true );
-		while ( mMenu_UnitSelect.IsBoot() )
+		while ( !mMenu_UnitSelect.IsBoot() )
 		{
 			// 次のフレームまで待つ.
 			yield return null;
@@ -602,7 +602,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 		
 		EL_InputManager.Touch touch = default( EL_InputManager.Touch );
 		// Waits for any touch to dismiss the image.
-		while ( !EL_InputManager.GetTouch( ref touch ) )
+		while ( !EL_InputManager.GetTouch( out touch ) )
 		{
 			yield return null;
 		}
@@ -859,7 +859,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 
 		yield return new WaitForSeconds( 1.0f );
 		
-		while ( !EL_InputManager.GetTouch( ref touch ) )
+		while ( !EL_InputManager.GetTouch( out touch ) )
 		{
 			yield return null;
 		}

@@ -119,7 +119,7 @@ public class UI_Scroll : MonoBehaviour
   {
     EL_InputManager.Touch lTouch = new EL_InputManager.Touch();
     
-    if ( this.mEnabled == true && EL_InputManager.GetTouch( ref lTouch ) == true )
+    if ( this.mEnabled == true && EL_InputManager.GetTouch( out lTouch ) == true )
     {
       if ( lTouch.phase == TouchPhase.Began )
       {

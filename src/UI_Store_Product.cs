@@ -16,7 +16,7 @@ public class UI_Store_Product : MonoBehaviour
       return;
     }
     
-    if ( aProduct.Type == PRODUCT_TYPE.GOOGLE_PLAY_ITEM )
+    if ( aProduct.Type == ProductType.GEM )
     {
       // Only this product type shows a count, for example "x3".
       this.ProductCount.SetString( string.Format( "x{0:0}", aProduct.Count ) );

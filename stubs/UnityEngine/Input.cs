@@ -1,20 +1,95 @@
-// Stand-in for Unity 4 UnityEngine: Input
+// Stand-in for Unity 4 UnityEngine.Input (touch and keys), plus the host's input injection and the
+// per-frame hooks EngineHost calls: HostBeginFrame, HostEndFrame, HostReset.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public static class Input
-    {
-        public static int touchCount { get { return 0; } }
-        public static Touch GetTouch(int index) { return default(Touch); }
-        public static bool GetKeyDown(KeyCode key) { return false; }
-    }
-    public struct Touch
-    {
-        public Vector2 position { get { return default(Vector2); } }
-        public TouchPhase phase { get { return default(TouchPhase); } }
-        public Vector2 deltaPosition { get { return default(Vector2); } }
-    }
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3 }
-    public enum KeyCode { Escape = 27 }
+	public static class Input
+	{
+		static bool sHasPendingTouch, sHasTouch;
+		static Touch sPendingTouch, sTouch;
+		static Vector2 sLastTouchPosition;
+		static List<KeyCode> sPendingKeys = new List<KeyCode>();
+		static List<KeyCode> sKeys = new List<KeyCode>();
+
+		public static int touchCount { get { return sHasTouch ? 1 : 0; } }
+		public static Touch GetTouch(int iIndex)
+		{
+			if (!sHasTouch || iIndex != 0) {
+				throw new ArgumentException("Index out of bounds.");
+			}
+			return sTouch;
+		}
+		public static bool GetKeyDown(KeyCode iKey) { return sKeys.Contains(iKey); }
+
+		// host: the one touch of the next frame
+		public static void InjectTouch(Vector2 iPosition, TouchPhase iPhase)
+		{
+			sPendingTouch.mPosition = iPosition;
+			sPendingTouch.mPhase = iPhase;
+			sHasPendingTouch = true;
+		}
+
+		// host: a key pressed in the next frame
+		public static void InjectKeyDown(KeyCode iKey) { sPendingKeys.Add(iKey); }
+
+		internal static void HostBeginFrame()
+		{
+			sHasTouch = sHasPendingTouch;
+			sHasPendingTouch = false;
+			if (sHasTouch) {
+				sTouch = sPendingTouch;
+				sTouch.mDeltaPosition = sTouch.mPhase == TouchPhase.Began ? Vector2.zero : sTouch.mPosition - sLastTouchPosition;
+				sLastTouchPosition = sTouch.mPosition;
+			}
+			sKeys.Clear();
+			sKeys.AddRange(sPendingKeys);
+			sPendingKeys.Clear();
+			AndroidJNI.HostBeginFrame();
+		}
+
+		// the stand-ins' work of the frame (Time.deltaTime still the frame's), then the frame's input is gone
+		internal static void HostEndFrame()
+		{
+			foreach (Animation lAnimation in GameObject.FindLive<Animation>()) {
+				lAnimation.HostTick();
+			}
+			foreach (NavMeshAgent lAgent in GameObject.FindLive<NavMeshAgent>()) {
+				lAgent.HostTick();
+			}
+			foreach (AudioSource lSource in GameObject.FindLive<AudioSource>()) {
+				lSource.HostTick();
+			}
+			sHasTouch = false;
+			sKeys.Clear();
+		}
+
+		internal static void HostReset()
+		{
+			sHasTouch = sHasPendingTouch = false;
+			sKeys.Clear();
+			sPendingKeys.Clear();
+			Resources.HostReset();
+			PlayerPrefs.HostReset();
+			AndroidJNI.HostReset();
+		}
+	}
+
+	internal static class Periphery
+	{
+		// identity that a field copy made by Instantiate does not carry over to the clone
+		internal static int Id(object iObject) { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(iObject); }
+	}
+
+	public struct Touch
+	{
+		internal Vector2 mPosition, mDeltaPosition;
+		internal TouchPhase mPhase;
+		public Vector2 position { get { return mPosition; } }
+		public TouchPhase phase { get { return mPhase; } }
+		public Vector2 deltaPosition { get { return mDeltaPosition; } }
+	}
+	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3 }
+	public enum KeyCode { Escape = 27 }
 }
