@@ -95,22 +95,53 @@ public static class Program
 		return true;
 	}
 
-	// The booted menus front to back, their visible buttons and texts.
+	// The booted menus front to back, their buttons and texts shown on screen ("Parent/Name" where a name repeats).
 	private static void PrintScreen()
 	{
 		ELEZ_Menu[] aMenus = Object.FindObjectsOfType(typeof(ELEZ_Menu)).Cast<ELEZ_Menu>()
 			.Where(zMenu => zMenu.IsBoot()).OrderByDescending(zMenu => zMenu.IsEnable()).ThenBy(zMenu => zMenu.transform.position.z).ToArray();
 		foreach (ELEZ_Menu aMenu in aMenus) {
 			Console.WriteLine("[" + aMenu.name + "]" + (aMenu.IsEnable() ? "" : " (behind)"));
-			string[] aButtons = aMenu.GetComponentsInChildren<UIButton>().Where(zButton => !zButton.IsHidden()).Select(zButton => zButton.name).Distinct().ToArray();
+			UIButton[] aAll = aMenu.GetComponentsInChildren<UIButton>();
+			string[] aButtons = aAll.Where(zButton => !zButton.IsHidden() && IsOnScreen(zButton.transform))
+				.Select(zButton => aAll.Count(zOther => zOther.name == zButton.name) > 1 ? zButton.transform.parent.name + "/" + zButton.name : zButton.name).ToArray();
 			if (aButtons.Length > 0) {
 				Console.WriteLine("  buttons: " + string.Join(", ", aButtons));
 			}
+			// a paged list shows its current page only
+			UI_PagingList[] aLists = aMenu.GetComponentsInChildren<UI_PagingList>();
+			Transform[] aOtherPages = aLists.SelectMany(zList => zList.GetItems().Where((zItem, zIndex) => zIndex != zList.GetCurrentPage()).Select(zItem => zItem.transform)).ToArray();
+			foreach (UI_PagingList aList in aLists) {
+				Console.WriteLine("  page " + (aList.GetCurrentPage() + 1) + "/" + aList.GetItemCount());
+			}
 			foreach (SpriteText aText in aMenu.GetComponentsInChildren<SpriteText>()) {
-				if (!aText.IsHidden() && !string.IsNullOrEmpty(aText.Text)) {
+				if (!aText.IsHidden() && !string.IsNullOrEmpty(aText.Text) && IsOnScreen(aText.transform) && !IsUnder(aText.transform, aOtherPages)) {
 					Console.WriteLine("  " + aText.name + ": " + aText.Text.Replace("\n", " / "));
 				}
 			}
 		}
+	}
+
+	// the object or one of its parents is in iParents
+	private static bool IsUnder(Transform iObject, Transform[] iParents)
+	{
+		for (Transform aParent = iObject; aParent != null; aParent = aParent.parent) {
+			if (iParents.Contains(aParent)) {
+				return true;
 			}
+		}
+		return false;
+	}
+
+	// Inside the view of a camera that draws the object's layer (panels slid out or pages scrolled away are not).
+	private static bool IsOnScreen(Transform iObject)
+	{
+		foreach (Camera aCamera in Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>()) {
+			Vector3 aPoint = aCamera.WorldToViewportPoint(iObject.position);
+			if (aCamera.enabled && (aCamera.cullingMask & (1 << iObject.gameObject.layer)) != 0 && aPoint.x >= 0f && aPoint.x <= 1f && aPoint.y >= 0f && aPoint.y <= 1f) {
+				return true;
+			}
+		}
+		return false;
+	}
 }

@@ -43,8 +43,7 @@ public class ELEZ_Menu : MonoBehaviour
 			zResume.SetBlind(true, true);
 		}
 
-		BringIn(iResumeObject);
-		StartCoroutine(BootProcess());
+		StartCoroutine(BootProcess(iResumeObject));
 	}
 
 	// 表示のたびの準備
@@ -153,9 +152,13 @@ public class ELEZ_Menu : MonoBehaviour
 		return mResumeObject.GetComponent<ELEZ_Menu>();
 	}
 
-	// 出現
-	private IEnumerator BootProcess()
+	// 出現、BringIn はサブクラスの Boot が終わった次のフレーム
+	private IEnumerator BootProcess(GameObject iResumeObject)
 	{
+		yield return null;
+		if (mIsTerminate) yield break;
+		BringIn(iResumeObject);
+
 		float zStartTime = Time.realtimeSinceStartup;
 		while (Time.realtimeSinceStartup - zStartTime < BOOT_SECONDS)
 		{

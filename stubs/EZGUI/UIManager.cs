@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+[System.Serializable]
 public class EZCameraSettings
 {
 	public Camera camera;
@@ -37,6 +38,14 @@ public class UIManager : MonoBehaviour
 		return true;
 	}
 
+	// "Name", or "Parent/Name" where several buttons share a name
+	static bool IsNamed( Transform iButton, string iName )
+	{
+		int lSlash = iName.LastIndexOf( '/' );
+		if ( lSlash < 0 ) return iButton.name == iName;
+		return iButton.name == iName.Substring( lSlash + 1 ) && iButton.parent != null && IsNamed( iButton.parent, iName.Substring( 0, lSlash ) );
+	}
+
 	// front-most: seen by the deepest camera, then nearest it
 	static UIButton Find( string iName, bool iDraggable )
 	{
@@ -44,7 +53,7 @@ public class UIManager : MonoBehaviour
 		UIButton lBest = null;
 		float lBestDepth = 0f, lBestDistance = 0f;
 		foreach ( UIButton lButton in GameObject.FindLive<UIButton>() ) {
-			if ( lButton.name != iName || !lButton.IsTappable() || ( iDraggable && !lButton.IsDraggable ) ) continue;
+			if ( !IsNamed( lButton.transform, iName ) || !lButton.IsTappable() || ( iDraggable && !lButton.IsDraggable ) ) continue;
 			Vector3 lPosition = lButton.transform.position;
 			float lDepth = float.NegativeInfinity, lDistance = lPosition.z;
 			foreach ( Camera lCamera in lCameras ) {

@@ -1,0 +1,64 @@
+// The maker's library under the game's menus: dialogs, child menus, data tables.
+using UnityEngine;
+using Xunit;
+
+public class LibraryTests : GameTest
+{
+	// Menu_Title.OnDialogFinish(GARRILIX_Dialog): yes to the first-run question starts the tutorial (no: TitleTests).
+	[Fact]
+	public void TutorialQuestionYesStartsTutorial()
+	{
+		PlayerPrefs.SetInt("Language", (int)Localize.Language.JAPANESE);
+		Boot(10f);
+		Press("OK", 2.5f);
+		Assert.Equal("チュートリアルをプレイしますか？", Text("Message"));
+		Assert.False(UIManager.Press("OK"));
+
+		Press("Yes", 2f);
+		Assert.False(TutorialManager.IsFinish());
+		Assert.True(TutorialManager.IsOperationDisabled());
+		Assert.True(Menu<Menu_Title>("Menu_Title").StartButton.IsHidden());
+		Assert.Equal(Game.Scene.STAGE_SELECT, SceneManager.GetRequestScene());
+		AssertNoExceptions();
+	}
+
+	// Menu_DailyBonus.OnDialogFinish(ELEZ_Dialog): the OK of the payout dialog saves and lets a touch close the menu.
+	[Fact]
+	public void DailyBonusPayoutDialogReachesMenu()
+	{
+		PlayerPrefs.SetInt("IsTutorialFinish", 1);
+		PlayerPrefs.SetInt("Language", (int)Localize.Language.ENGLISH);
+		PlayerPrefs.SetInt("DailyBonus_Count", 1);
+		Boot(12f);
+		Assert.True(IsOpen("Menu_DailyBonus"));
+
+		Press("Bonus_001", 3f);
+		Assert.Contains("1 gem", Text("Message"));
+		Assert.Equal(1, Gem.GetCount());
+
+		Press("OK");
+		Assert.Equal(0, PlayerPrefs.GetInt("DailyBonus_Count", -1));
+		Assert.True(IsOpen("Menu_DailyBonus"));
+		Input.InjectTouch(new Vector2(400f, 240f), TouchPhase.Ended);
+		EngineHost.Run(1f);
+		Assert.False(IsOpen("Menu_DailyBonus"));
+		Assert.True(Menu<Menu_Title>("Menu_Title").IsEnable());
+		AssertNoExceptions();
+	}
+
+	// Scene_Title closes the title on leaving; an open child goes with it.
+	[Fact]
+	public void ChildMenuClosesWithParent()
+	{
+		PlayerPrefs.SetInt("IsTutorialFinish", 1);
+		Boot(12f);
+		Press("Help");
+		Assert.True(IsOpen("Menu_Help"));
+
+		Menu<Menu_Title>("Menu_Title").Terminate();
+		EngineHost.Run(1f);
+		Assert.False(IsOpen("Menu_Title"));
+		Assert.False(IsOpen("Menu_Help"));
+		AssertNoExceptions();
+	}
+}
