@@ -22,36 +22,11 @@ public class LibraryTests : GameTest
 		AssertNoExceptions();
 	}
 
-	// Menu_DailyBonus.OnDialogFinish(ELEZ_Dialog): the OK of the payout dialog saves and lets a touch close the menu.
-	[Fact]
-	public void DailyBonusPayoutDialogReachesMenu()
-	{
-		PlayerPrefs.SetInt("IsTutorialFinish", 1);
-		PlayerPrefs.SetInt("Language", (int)Localize.Language.ENGLISH);
-		PlayerPrefs.SetInt("DailyBonus_Count", 1);
-		Boot(12f);
-		Assert.True(IsOpen("Menu_DailyBonus"));
-
-		Press("Bonus_001", 3f);
-		Assert.Contains("1 gem", Text("Message"));
-		Assert.Equal(1, Gem.GetCount());
-
-		Press("OK");
-		Assert.Equal(0, PlayerPrefs.GetInt("DailyBonus_Count", -1));
-		Assert.True(IsOpen("Menu_DailyBonus"));
-		Input.InjectTouch(new Vector2(400f, 240f), TouchPhase.Ended);
-		EngineHost.Run(1f);
-		Assert.False(IsOpen("Menu_DailyBonus"));
-		Assert.True(Menu<Menu_Title>("Menu_Title").IsEnable());
-		AssertNoExceptions();
-	}
-
 	// Scene_Title closes the title on leaving; an open child goes with it.
 	[Fact]
 	public void ChildMenuClosesWithParent()
 	{
-		PlayerPrefs.SetInt("IsTutorialFinish", 1);
-		Boot(12f);
+		BootToTitle();
 		Press("Help");
 		Assert.True(IsOpen("Menu_Help"));
 

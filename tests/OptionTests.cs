@@ -64,7 +64,7 @@ public class OptionTests : GameTest
 	public void CreditsScrollAndLoop()
 	{
 		BootToTitle();
-		Press("Credit", 0f);
+		Press("Credit", 1f / 60f);
 		Menu_Credits aCredits = Menu<Menu_Credits>("Menu_Credits");
 		Assert.Equal(GameStrings.GetString("Credits_Text_000"), aCredits.Texts[0].Text);
 		float aStart = aCredits.Scroll.localPosition.y;
