@@ -75,7 +75,7 @@ public static class Program
 	{
 		Vector2 aPosition = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
 		if (iName != null) {
-			GameObject aObject = GameObject.Find(iName);
+			GameObject aObject = GameObject.Find(iName) ?? GameObject.Find(iName + "(Clone)");
 			if (aObject == null) {
 				return false;
 			}
@@ -102,7 +102,7 @@ public static class Program
 			.Where(zMenu => zMenu.IsBoot()).OrderByDescending(zMenu => zMenu.IsEnable()).ThenBy(zMenu => zMenu.transform.position.z).ToArray();
 		foreach (ELEZ_Menu aMenu in aMenus) {
 			Console.WriteLine("[" + aMenu.name + "]" + (aMenu.IsEnable() ? "" : " (behind)"));
-			UIButton[] aAll = aMenu.GetComponentsInChildren<UIButton>();
+			UIButton[] aAll = aMenu.GetComponentsInChildren<UIButton>().Where(zButton => zButton.GetComponent<ELEZ_ButtonAction>() != null).ToArray();
 			string[] aButtons = aAll.Where(zButton => !zButton.IsHidden() && IsOnScreen(zButton.transform))
 				.Select(zButton => aAll.Count(zOther => zOther.name == zButton.name) > 1 ? zButton.transform.parent.name + "/" + zButton.name : zButton.name).ToArray();
 			if (aButtons.Length > 0) {
@@ -117,6 +117,13 @@ public static class Program
 			foreach (SpriteText aText in aMenu.GetComponentsInChildren<SpriteText>()) {
 				if (!aText.IsHidden() && !string.IsNullOrEmpty(aText.Text) && IsOnScreen(aText.transform) && !IsUnder(aText.transform, aOtherPages)) {
 					Console.WriteLine("  " + aText.name + ": " + aText.Text.Replace("\n", " / "));
+				}
+			}
+			// numbers drawn with one glyph a character
+			foreach (UI_String aString in aMenu.GetComponentsInChildren<UI_String>()) {
+				UIButton[] aGlyphs = aString.GetComponentsInChildren<UIButton>().Where(zGlyph => zGlyph.gameObject != aString.gameObject && !zGlyph.IsHidden()).OrderBy(zGlyph => zGlyph.transform.position.x).ToArray();
+				if (aGlyphs.Length > 0 && IsOnScreen(aString.transform)) {
+					Console.WriteLine("  " + aString.name + ": " + string.Concat(aGlyphs.Select(zGlyph => zGlyph.text)));
 				}
 			}
 		}

@@ -13,7 +13,7 @@ using System.Collections.Generic;
 public class ELEZ_Menu : MonoBehaviour
 {
 	private const float BOOT_SECONDS = 0.3f;			// 出現
-	private const float TERMINATE_SECONDS = 0.3f;		// 消去
+	private const float TERMINATE_SECONDS = 0.1f;		// 消去（バトル終了の DestroyMenus までに閉じ終わる）
 	private const float BLIND_SECONDS = 0.2f;			// ブラインドの演出
 
 	private bool mIsBoot = false;

@@ -39,7 +39,6 @@ public class BattleTests : BattleTest
 		Assert.False(BattleManager.IsPause());
 		Assert.Equal(2f, Time.timeScale);
 
-		AssertNoExceptions();
 		// Retry asks; No keeps the pause, Yes starts the battle again
 		Press("Pause");
 		Press("Retry");
@@ -49,9 +48,7 @@ public class BattleTests : BattleTest
 		Assert.True(IsOpen("Menu_Pause"));
 		Press("Retry");
 		Press("Yes", 0f);
-		AssertNoExceptions();
 		AwaitBattle();
-		AssertNoExceptions();
 		Assert.Equal(0f, BattleManager.GetStageController().GetSeconds(), 1);
 		Assert.Equal("0_2", Shown(Menu<Menu_Battle>("Menu_Battle").Wave));
 

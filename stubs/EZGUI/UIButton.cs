@@ -86,8 +86,8 @@ public class UIButton : MonoBehaviour, IUIObject
 		mDragStart = transform.position;
 		DropTarget = null;
 		DropHandled = false;
+		// no StartDrag: the scripts free the held slot on it, and a drop onto a filled slot swaps only while the dragged object still knows its slot
 		Send( gameObject, EZDragDropEvent.Grab );
-		Send( gameObject, EZDragDropEvent.StartDrag );
 		if ( iTarget != null ) {
 			Vector3 lPosition = iTarget.transform.position;
 			lPosition.z = transform.position.z;

@@ -7,15 +7,18 @@ namespace UnityEngine
 {
 	public static class Input
 	{
-		static bool sHasPendingTouch, sHasTouch;
-		static Touch sPendingTouch, sTouch;
-		static Vector2 sLastTouchPosition;
+		static bool sHasPendingTouch, sHasTouch, sHasPendingSecond, sHasSecond;
+		static Touch sPendingTouch, sTouch, sPendingSecond, sSecond;
+		static Vector2 sLastTouchPosition, sLastSecondPosition;
 		static List<KeyCode> sPendingKeys = new List<KeyCode>();
 		static List<KeyCode> sKeys = new List<KeyCode>();
 
-		public static int touchCount { get { return sHasTouch ? 1 : 0; } }
+		public static int touchCount { get { return sHasTouch ? (sHasSecond ? 2 : 1) : 0; } }
 		public static Touch GetTouch(int iIndex)
 		{
+			if (iIndex == 1 && sHasTouch && sHasSecond) {
+				return sSecond;
+			}
 			if (!sHasTouch || iIndex != 0) {
 				throw new ArgumentException("Index out of bounds.");
 			}
@@ -31,6 +34,15 @@ namespace UnityEngine
 			sHasPendingTouch = true;
 		}
 
+		// host: two touches (a pinch) for the next frame
+		public static void InjectTouch(Vector2 iPosition, Vector2 iSecondPosition, TouchPhase iPhase)
+		{
+			InjectTouch(iPosition, iPhase);
+			sPendingSecond.mPosition = iSecondPosition;
+			sPendingSecond.mPhase = iPhase;
+			sHasPendingSecond = true;
+		}
+
 		// host: a key pressed in the next frame
 		public static void InjectKeyDown(KeyCode iKey) { sPendingKeys.Add(iKey); }
 
@@ -42,6 +54,13 @@ namespace UnityEngine
 				sTouch = sPendingTouch;
 				sTouch.mDeltaPosition = sTouch.mPhase == TouchPhase.Began ? Vector2.zero : sTouch.mPosition - sLastTouchPosition;
 				sLastTouchPosition = sTouch.mPosition;
+			}
+			sHasSecond = sHasPendingSecond;
+			sHasPendingSecond = false;
+			if (sHasSecond) {
+				sSecond = sPendingSecond;
+				sSecond.mDeltaPosition = sSecond.mPhase == TouchPhase.Began ? Vector2.zero : sSecond.mPosition - sLastSecondPosition;
+				sLastSecondPosition = sSecond.mPosition;
 			}
 			sKeys.Clear();
 			sKeys.AddRange(sPendingKeys);
@@ -61,13 +80,13 @@ namespace UnityEngine
 			foreach (AudioSource lSource in GameObject.FindLive<AudioSource>()) {
 				lSource.HostTick();
 			}
-			sHasTouch = false;
+			sHasTouch = sHasSecond = false;
 			sKeys.Clear();
 		}
 
 		internal static void HostReset()
 		{
-			sHasTouch = sHasPendingTouch = false;
+			sHasTouch = sHasPendingTouch = sHasSecond = sHasPendingSecond = false;
 			sKeys.Clear();
 			sPendingKeys.Clear();
 			Resources.HostReset();
