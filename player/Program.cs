@@ -108,6 +108,12 @@ public static class Program
 			if (aButtons.Length > 0) {
 				Console.WriteLine("  buttons: " + string.Join(", ", aButtons));
 			}
+			// the menu's own pictures that are shown (speed icons, medals, check marks)
+			string[] aIcons = aMenu.GetType().GetFields().SelectMany(zField => zField.GetValue(aMenu) as UIButton[] ?? new[] { zField.GetValue(aMenu) as UIButton })
+				.Where(zIcon => zIcon != null && zIcon.GetComponent<ELEZ_ButtonAction>() == null && !zIcon.IsHidden()).Select(zIcon => zIcon.name).ToArray();
+			if (aIcons.Length > 0) {
+				Console.WriteLine("  icons: " + string.Join(", ", aIcons));
+			}
 			// a paged list shows its current page only
 			UI_PagingList[] aLists = aMenu.GetComponentsInChildren<UI_PagingList>();
 			Transform[] aOtherPages = aLists.SelectMany(zList => zList.GetItems().Where((zItem, zIndex) => zIndex != zList.GetCurrentPage()).Select(zItem => zItem.transform)).ToArray();

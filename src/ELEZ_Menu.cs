@@ -122,15 +122,15 @@ public class ELEZ_Menu : MonoBehaviour
 		mBlindEndTime = iIsTween ? Time.realtimeSinceStartup + BLIND_SECONDS : 0f;
 	}
 
-	// 開くまで非アクティブ
 	protected virtual void Awake()
 	{
 		mChildren = new List<ELEZ_Menu>();
-		if (!mIsBoot) gameObject.SetActiveRecursively(false);
 	}
 
+	// 開くまで非アクティブ（生成と同時に子の Awake が済むよう、最初の Start で）
 	protected virtual void Start()
 	{
+		if (!mIsBoot) gameObject.SetActiveRecursively(false);
 	}
 
 	// iName が iPrefix で始まればその後ろ、違えば null

@@ -31,7 +31,8 @@ public abstract class BattleTest : GameTest
 		RunUntil(() => BattleManager.GetMapManager() == null);
 		RunUntil(() => BattleManager.GetMapManager() != null);
 		BuildRoute();
-		RunUntil(() => BattleManager.IsBattle() && !SceneManager.IsChangeScene());
+		// and its opening camera move is over (the field takes no touch before)
+		RunUntil(() => BattleManager.IsBattle() && !SceneManager.IsChangeScene() && GameObject.FindWithTag("CameraController").GetComponent<iTween>() == null);
 		mHolder = Object.FindObjectsOfType(typeof(CrystalHolder)).Cast<CrystalHolder>().Single();
 		mGoal = GameObject.FindWithTag("Goal_Ground").transform.GetChild(0);
 	}
@@ -86,5 +87,33 @@ public abstract class BattleTest : GameTest
 	protected static string Shown(UI_String iString)
 	{
 		return string.Concat(iString.Locators.Reverse().Select(zLocator => zLocator.childCount > 0 ? zLocator.GetChild(0).GetComponent<UIButton>().text : ""));
+	}
+
+	protected static void Touch(Vector3 iScreenPoint, TouchPhase iPhase)
+	{
+		Input.InjectTouch(new Vector2(iScreenPoint.x, iScreenPoint.y), iPhase);
+		EngineHost.Step();
+	}
+
+	// The slot's icon dragged onto the grid (a finger held 80 px under it): the operation menu opens to deploy.
+	protected void DragSlotToGrid(int iSlot)
+	{
+		Touch(UIManager.instance.rayCamera.WorldToScreenPoint(GameObject.Find("Slot_" + iSlot).transform.Find("UI_UnitIconBG_001").position), TouchPhase.Began);
+		Vector3 aGrid = Camera.main.WorldToScreenPoint(mGrid.transform.position) + Vector3.down * 80;
+		Touch(aGrid, TouchPhase.Moved);
+		Touch(aGrid, TouchPhase.Ended);
+		EngineHost.Run(0.5f);
+	}
+
+	// A touch on a placed animal: the operation menu opens to upgrade or sell.
+	protected static void TouchAnimal(AnimalController iAnimal)
+	{
+		Touch(Camera.main.WorldToScreenPoint(iAnimal.transform.position), TouchPhase.Began);
+		EngineHost.Run(0.5f);
+	}
+
+	protected static AnimalController Animal()
+	{
+		return Object.FindObjectsOfType(typeof(AnimalController)).Cast<AnimalController>().SingleOrDefault();
 	}
 }

@@ -1,32 +1,53 @@
-// Issue 15: the guided first play (stage select, unit select, the scripted battle on stage 999).
-using System;
+// Issue 15: the guided first play (stage select, unit select, the scripted battle on stage 999, the closing messages).
+using System.Linq;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class TutorialTests : BattleTest
 {
 	int mMessage = 0;
 
-	// The next message is shown (its number in order), then a tap closes it.
-	void Message()
+	// The next message in order is shown; a tap closes it.
+	void Message(int iCount = 1)
 	{
-		RunUntil(() => IsOpen("Dialog_Tutorial"));
-		Assert.Equal(GameStrings.GetString(string.Format("TutorialMessage_{0:000}", mMessage++)), Text("Message"));
-		EngineHost.Run(1f);
-		Touch(new Vector2(400, 240), new Vector2(400, 240));
-		RunUntil(() => !IsOpen("Dialog_Tutorial"));
+		for (int i = 0; i < iCount; i++) {
+			RunUntil(() => IsOpen("Dialog_Tutorial"));
+			Assert.Equal(GameStrings.GetString(string.Format("TutorialMessage_{0:000}", mMessage++)), Text("Message"));
+			EngineHost.Run(1f);
+			Tap(new Vector2(400, 240));
+			RunUntil(() => !IsOpen("Dialog_Tutorial"));
+		}
 	}
 
-	static void Touch(Vector2 iFrom, Vector2 iTo)
+	static void Tap(Vector2 iAt)
 	{
-		Input.InjectTouch(iFrom, TouchPhase.Began);
+		Touch(iAt, iAt);
+	}
+
+	// One finger: down at the first point, moved through the others, up at the last.
+	static void Touch(params Vector2[] iPoints)
+	{
+		Input.InjectTouch(iPoints[0], TouchPhase.Began);
 		EngineHost.Step();
-		for (int i = 1; i <= 10; i++) {
-			Input.InjectTouch(iFrom + (iTo - iFrom) * (i / 10f), TouchPhase.Moved);
+		for (int i = 1; i < iPoints.Length; i++) {
+			for (int k = 1; k <= 10; k++) {
+				Input.InjectTouch(iPoints[i - 1] + (iPoints[i] - iPoints[i - 1]) * (k / 10f), TouchPhase.Moved);
+				EngineHost.Step();
+			}
+		}
+		Input.InjectTouch(iPoints[iPoints.Length - 1], TouchPhase.Ended);
+		EngineHost.Step();
+	}
+
+	// Two fingers moving from iFrom apart to iTo apart about the screen centre.
+	static void Pinch(float iFrom, float iTo)
+	{
+		for (int i = 0; i <= 10; i++) {
+			float aHalf = (iFrom + (iTo - iFrom) * i / 10f) * 0.5f;
+			Input.InjectTouch(new Vector2(400 - aHalf, 240), new Vector2(400 + aHalf, 240), i == 0 ? TouchPhase.Began : TouchPhase.Moved);
 			EngineHost.Step();
 		}
-		Input.InjectTouch(iTo, TouchPhase.Ended);
-		EngineHost.Step();
 	}
 
 	static void AwaitFinger(string iLocator)
@@ -34,31 +55,39 @@ public class TutorialTests : BattleTest
 		RunUntil(() => GameObject.FindWithTag(iLocator) != null && GameObject.FindWithTag(iLocator).transform.Find("UI_TutorialFinger") != null);
 	}
 
-	// Stage select and unit select as the player goes through them, up to Start.
-	void ThroughMenus()
+	static void AwaitAndTap(string iImage)
+	{
+		RunUntil(() => GameObject.Find(iImage) != null);
+		EngineHost.Run(1f);
+		Tap(new Vector2(400, 240));
+	}
+
+	// Stage select and unit select as the player goes through them, up to Start. The first swipe either
+	// leaves page 1 (the tutorial asks to swipe back) or turns back to it before the finger lifts.
+	void ThroughMenus(bool iIsLeavingPage)
 	{
 		Boot(10f);
 		Press("OK");
 		Press("Yes");
-		Message();
-		Message();
+		Message(2);
 		AwaitFinger("TutorialLocator_001");
-		Touch(new Vector2(600, 240), new Vector2(200, 240));
-		Message();
-		AwaitFinger("TutorialLocator_001");
-		Touch(new Vector2(200, 240), new Vector2(600, 240));
+		if (iIsLeavingPage) {
+			Touch(new Vector2(600, 240), new Vector2(200, 240));
+			Message();
+			AwaitFinger("TutorialLocator_001");
+			Touch(new Vector2(200, 240), new Vector2(600, 240));
+		} else {
+			Touch(new Vector2(600, 240), new Vector2(200, 240), new Vector2(600, 240), new Vector2(600, 240), new Vector2(600, 240), new Vector2(600, 240), new Vector2(600, 240), new Vector2(600, 240), new Vector2(600, 240), new Vector2(600, 240));
+			mMessage++;
+		}
 		Message();
 		AwaitFinger("TutorialLocator_002");
 		Press("UI_CategorySelectBG_WOODS");
-		Message();
-		Message();
-		Message();
-		Message();
+		Message(4);
 		AwaitFinger("TutorialLocator_003");
 		Press("Easy", 3f);
 		Assert.Equal(Game.Scene.UNIT_SELECT, SceneManager.GetCurrentScene());
-		Message();
-		Message();
+		Message(2);
 		AwaitFinger("TutorialLocator_004");
 		// the menu's other buttons are locked once it has booted
 		Assert.False(UIManager.Press("Back"));
@@ -71,7 +100,7 @@ public class TutorialTests : BattleTest
 	[Fact]
 	public void YesLeadsThroughStageSelectAndUnitSelectIntoTheBattleOnStage999()
 	{
-		ThroughMenus();
+		ThroughMenus(true);
 		RunUntil(() => SceneManager.GetCurrentScene() == Game.Scene.BATTLE);
 		Assert.Equal(999, Stages.GetCurrentID());
 		Assert.NotNull(Animals.GetBattleSlots()[0]);
@@ -87,7 +116,7 @@ public class TutorialTests : BattleTest
 		return aObject;
 	}
 
-	// The route the battle looks up, with three grids for the three animals the tutorial places.
+	// The route the battle looks up, with a grid for each of the three animals the tutorial places.
 	static GameObject[] BuildRoute()
 	{
 		Transform aRoute = Make("Route", null, Vector3.zero).transform;
@@ -114,66 +143,78 @@ public class TutorialTests : BattleTest
 		return new Vector2(aPoint.x, aPoint.y - iDown);
 	}
 
-	// The finger shown on the slot: the animal is dragged from the slot onto the grid, then Deploy.
-	static void Deploy(string iSlot, GameObject iGrid)
+	// Where the finger shows: the animal dragged from the slot onto the grid, then Deploy.
+	static void Deploy(string iLocator, string iSlot, GameObject iGrid)
 	{
-		RunUntil(() => GameObject.FindWithTag(iSlot == "Slot_1" ? "TutorialLocator_006" : "TutorialLocator_007").transform.Find("UI_TutorialFinger") != null);
+		AwaitFinger(iLocator);
 		Touch(OnScreen(UIManager.instance.rayCamera, GameObject.Find(iSlot).transform.position), OnScreen(Camera.main, iGrid.transform.position, 80f));
 		RunUntil(() => IsOpen("Menu_BattleOperation"));
 		Press("Deploy");
 	}
 
-	static void Log(string iText) { System.IO.File.AppendAllText("/tmp/t6/log.txt", EngineHost.FrameCount + " " + iText + "\n"); }
+	// Every enemy is defeated once placed, until the next message.
+	static void DefeatUntilMessage()
+	{
+		RunUntil(() => {
+			foreach (EnemyController aEnemy in Enemies()) {
+				aEnemy.Damage(10000f, 1f, false);
+			}
+			return IsOpen("Dialog_Tutorial");
+		}, 60f);
+	}
 
 	[Fact]
-	public void TheTutorialBattleRunsToTheEndThenTheTutorialIsFinishedWithFiveGemsSaved()
+	public void TheTutorialBattleRunsToItsEndThenTheTutorialIsFinishedWithFiveGemsSaved()
 	{
-		ThroughMenus();
+		ThroughMenus(false);
 		RunUntil(() => BattleManager.GetMapManager() != null);
 		GameObject[] aGrids = BuildRoute();
-		RunUntil(() => BattleManager.IsBattle());
-		Log("battle");
-		for (int i = 0; i < 8; i++) {
-			Message();
-		}
-		Log("pinch");
-		// pinch out, then in
+		Message(8);
 		RunUntil(() => GameObject.Find("UI_PinchOut") != null);
-		for (int i = 0; i < 10; i++) {
-			Input.InjectTouch(new Vector2(350 - 10 * i, 240), new Vector2(450 + 10 * i, 240), i == 0 ? TouchPhase.Began : TouchPhase.Moved);
-			EngineHost.Step();
-		}
-		EngineHost.Run(1f);
+		Pinch(100f, 300f);
 		RunUntil(() => GameObject.Find("UI_PinchIn") != null);
-		for (int i = 0; i < 10; i++) {
-			Input.InjectTouch(new Vector2(250 + 10 * i, 240), new Vector2(550 - 10 * i, 240), i == 0 ? TouchPhase.Began : TouchPhase.Moved);
-			EngineHost.Step();
-		}
-		Log("pinched");
-		for (int i = 0; i < 6; i++) {
-			Message();
-		}
-		Log("image");
-		RunUntil(() => GameObject.Find("UI_TutorialImage_001") != null);
-		EngineHost.Run(1f);
-		Touch(new Vector2(400, 240), new Vector2(400, 240));
-		Deploy("Slot_1", aGrids[0]);
-		Log("deployed");
+		Pinch(300f, 100f);
+		Message(6);
+		AwaitAndTap("UI_TutorialImage_001");
+		Deploy("TutorialLocator_006", "Slot_1", aGrids[0]);
 		Message();
-		Log("msg25 enemies=" + Enemies().Length + " cost=" + BattleManager.GetCost());
+
+		// the first enemy comes into the animal's range and walks out of it again; once it is defeated
+		// (cost paid) the tutorial adds the cost of a second animal
 		EnemyController aEnemy = NextEnemy();
-		Log("enemy enemies=" + Enemies().Length + " cost=" + BattleManager.GetCost() + " wave=" + BattleManager.GetStageController().GetWaveCount());
-		aGrids[0].GetComponent<Grid>().GetUnitBase().GetAttackSensor().SendMessage("OnTriggerEnter", aEnemy.collider);
-		EngineHost.Run(0.5f);
-		Log("target " + (aGrids[0].GetComponent<Grid>().GetUnitBase().GetAttackSensor().GetTarget() != null));
-		aEnemy.Damage(10000, 1, false);
-		EngineHost.Run(0.5f);
-		Log("killed enemies=" + Enemies().Length + " cost=" + BattleManager.GetCost() + " count=" + BattleManager.GetEnemyCount());
+		AttackSensor aSensor = aGrids[0].GetComponent<Grid>().GetUnitBase().GetAttackSensor();
+		aSensor.SendMessage("OnTriggerEnter", aEnemy.collider);
+		EngineHost.Run(2f);
+		aSensor.SendMessage("OnTriggerExit", aEnemy.collider);
+		Message(2);
+		EngineHost.Run(1f);
+		aEnemy.Damage(10000f, 1f, false);
 		Message();
+		Deploy("TutorialLocator_006", "Slot_1", aGrids[1]);
+		Message(2);
+		Deploy("TutorialLocator_007", "Slot_2", aGrids[2]);
+		DefeatUntilMessage();
+		Message(2);
+		AwaitAndTap("UI_TutorialImage_002");
+
+		// the first animal: a tap on it, then Upgrade
+		AnimalController aAnimal = Object.FindObjectsOfType(typeof(AnimalController)).Cast<AnimalController>().Single(zAnimal => zAnimal.GetUnitBase() == aGrids[0].GetComponent<Grid>().GetUnitBase());
+		Tap(OnScreen(Camera.main, aAnimal.transform.position));
+		RunUntil(() => IsOpen("Menu_BattleOperation"));
+		Press("Upgrade");
+		Assert.Equal(2, aAnimal.GetLevel());
 		Message();
-		Log("msg27 enemies=" + Enemies().Length + " cost=" + BattleManager.GetCost() + " count=" + BattleManager.GetEnemyCount());
-		EngineHost.Run(5f);
-		Log("later enemies=" + Enemies().Length + " cost=" + BattleManager.GetCost() + " count=" + BattleManager.GetEnemyCount());
+		DefeatUntilMessage();
+
+		// back in stage select: the closing messages, then the flag and the gems, saved
+		Assert.Equal(Game.Scene.STAGE_SELECT, SceneManager.GetCurrentScene());
+		Message(4);
+		EngineHost.Run(0.5f);
+		AssertNoExceptions();
+		EngineHost.Reset();
+		Boot();
+		Assert.True(TutorialManager.IsFinish());
+		Assert.Equal(5, Gem.GetCount());
 		AssertNoExceptions();
 	}
 }

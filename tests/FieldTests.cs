@@ -1,0 +1,112 @@
+// Issue 12: the battle field: deploying, upgrading and selling animals by touch, attacks on enemies, crystals.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class FieldTests : BattleTest
+{
+	[Fact]
+	public void DeployUpgradeAndSellPayTheirCostsAndAreRefusedWithoutEnough()
+	{
+		StartBattle(1, Stages.EASY, 4, 2);
+
+		// the elephant (90 of 100) is placed on the grid
+		DragSlotToGrid(1);
+		Menu_BattleOperation aMenu = Menu<Menu_BattleOperation>("Menu_BattleOperation");
+		Assert.True(IsOpen("Menu_BattleOperation"));
+		Assert.Equal("90", Shown(aMenu.DeployCost));
+		Assert.True(aMenu.Upgrade.IsHidden());
+		Press("Deploy", 0.5f);
+		AnimalController aElephant = Animal();
+		Assert.Equal(10f, BattleManager.GetCost());
+		Assert.Equal(1, aElephant.GetLevel());
+		Assert.False(IsOpen("Menu_BattleOperation"));
+
+		// upgrade costs 130: refused with 10; selling gives half of 90 back
+		TouchAnimal(aElephant);
+		Assert.Equal("130", Shown(aMenu.UpgradeCost));
+		Assert.Equal("45", Shown(aMenu.SellCost));
+		Assert.True(aMenu.Deploy.IsHidden());
+		Press("Upgrade", 0.5f);
+		Assert.Equal(1, aElephant.GetLevel());
+		Assert.Equal(10f, BattleManager.GetCost());
+		Press("Sell", 0.5f);
+		Assert.Equal(55f, BattleManager.GetCost());
+		Assert.Null(Animal());
+		Assert.False(mGrid.GetComponent<Grid>().GetUnitBase().IsDeployed());
+
+		// with 55 the elephant is refused; the gorilla (50) goes, and with more cost is upgraded for 80
+		DragSlotToGrid(1);
+		Press("Deploy", 0.5f);
+		Assert.Null(Animal());
+		Assert.Equal(55f, BattleManager.GetCost());
+		Assert.True(IsOpen("Menu_BattleOperation"));
+		Touch(Camera.main.WorldToScreenPoint(mGrid.transform.position + Vector3.forward * 5), TouchPhase.Began);
+		EngineHost.Run(0.5f);
+		Assert.False(IsOpen("Menu_BattleOperation"));
+		DragSlotToGrid(2);
+		Press("Deploy", 0.5f);
+		AnimalController aGorilla = Animal();
+		Assert.Equal(2, aGorilla.GetAnimal().ID);
+		Assert.Equal(5f, BattleManager.GetCost());
+		BattleManager.AddCost(100);
+		TouchAnimal(aGorilla);
+		Press("Upgrade", 0.5f);
+		Assert.Equal(2, aGorilla.GetLevel());
+		Assert.Equal(25f, BattleManager.GetCost());
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void AnAttackHitsSlowsAndKillsACarrierForItsCostAndItsCrystalGoesBack()
+	{
+		StartBattle(1, Stages.EASY, 4);
+		DragSlotToGrid(1);
+		Press("Deploy", 0.5f);
+		EnemyController aEnemy = NextEnemy();
+
+		// at the holder the enemy takes a crystal
+		Crystal aCrystal = Object.FindObjectsOfType(typeof(Crystal)).Cast<Crystal>().First();
+		Vector3 aHome = aCrystal.transform.position;
+		mHolder.SendMessage("OnTriggerEnter", aEnemy.collider);
+		mHolder.SendMessage("OnTriggerStay", aCrystal.collider);
+		mHolder.SendMessage("OnTriggerExit", aEnemy.collider);
+		Assert.Equal(1, aEnemy.GetCrystalCount());
+		Assert.True(aCrystal.IsStole());
+		Assert.Equal(1, BattleManager.GetStoleEnergy());
+
+		// in the elephant's range: its shot takes 15 of 24 and halves the speed for 2 s
+		mGrid.GetComponent<Grid>().GetUnitBase().GetAttackSensor().SendMessage("OnTriggerEnter", aEnemy.collider);
+		Hit(aEnemy);
+		Assert.Equal(9f, aEnemy.GetHP(), 3);
+		EngineHost.Step();
+		Assert.Equal(1f, aEnemy.GetNavMeshAgent().speed, 3);
+		EngineHost.Run(2f);
+		Assert.Equal(2f, aEnemy.GetNavMeshAgent().speed, 3);
+
+		// the next shot kills it: its cost (10) is paid and its crystal is left
+		Hit(aEnemy);
+		Assert.True(aEnemy.IsDead());
+		Assert.Equal(20f, BattleManager.GetCost());
+		Assert.False(aCrystal.IsStole());
+
+		// the crystal goes back to its slot and the holder takes it in
+		RunUntil(() => aEnemy == null && Vector3.Distance(aCrystal.transform.position, aHome) < 0.1f);
+		mHolder.SendMessage("OnTriggerStay", aCrystal.collider);
+		Assert.Equal(0, BattleManager.GetStoleEnergy());
+		AssertNoExceptions();
+	}
+
+	// Steps until the animal's attack is out, sending it the enemy as its trigger would, until it lands.
+	static void Hit(EnemyController iEnemy)
+	{
+		float aHP = iEnemy.GetHP();
+		RunUntil(() => {
+			foreach (AttackBase aAttack in Object.FindObjectsOfType(typeof(AttackBase)).Cast<AttackBase>().Where(zAttack => zAttack.collider != null && zAttack.collider.enabled)) {
+				aAttack.SendMessage("OnTriggerEnter", iEnemy.collider);
+			}
+			return iEnemy.GetHP() < aHP;
+		}, 10f);
+	}
+}
