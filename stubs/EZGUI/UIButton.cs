@@ -29,6 +29,8 @@ public class UIButton : MonoBehaviour, IUIObject
 	public float height;
 	public string text = "";
 	public Color color = Color.white;
+	// layers a drop target may be on; an object on another layer is no target
+	public int dropMask = -1;
 
 	public bool IsDraggable { get; set; }
 	public GameObject DropTarget { get; set; }
@@ -83,6 +85,7 @@ public class UIButton : MonoBehaviour, IUIObject
 
 	internal void DragOnto( GameObject iTarget )
 	{
+		if ( iTarget != null && ( dropMask & ( 1 << iTarget.layer ) ) == 0 ) iTarget = null;
 		mDragStart = transform.position;
 		DropTarget = null;
 		DropHandled = false;
