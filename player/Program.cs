@@ -104,7 +104,8 @@ public static class Program
 			Console.WriteLine("[" + aMenu.name + "]" + (aMenu.IsEnable() ? "" : " (behind)"));
 			UIButton[] aAll = aMenu.GetComponentsInChildren<UIButton>().Where(zButton => zButton.GetComponent<ELEZ_ButtonAction>() != null).ToArray();
 			string[] aButtons = aAll.Where(zButton => !zButton.IsHidden() && IsOnScreen(zButton.transform))
-				.Select(zButton => aAll.Count(zOther => zOther.name == zButton.name) > 1 ? zButton.transform.parent.name + "/" + zButton.name : zButton.name).ToArray();
+				.Select(zButton => (aAll.Count(zOther => zOther.name == zButton.name) > 1 ? zButton.transform.parent.name + "/" + zButton.name : zButton.name)
+					+ (zButton.controlState == UIButton.CONTROL_STATE.DISABLED ? " (off)" : "")).ToArray();
 			if (aButtons.Length > 0) {
 				Console.WriteLine("  buttons: " + string.Join(", ", aButtons));
 			}
