@@ -1,6 +1,6 @@
 // The host's part (Unity's player stand-in): boots the game from its boot prefab, runs its frames,
 // takes typed input one command a line and prints the screen. Commands:
-//   press NAME | drag NAME TARGET | tap [NAME] | back | wait SECONDS | screen | quit
+//   press NAME | drag NAME TARGET | tap [NAME] | swipe left|right | back | wait SECONDS | screen | quit
 using System;
 using System.Globalization;
 using System.Linq;
@@ -34,6 +34,10 @@ public static class Program
 				break;
 			case "tap":
 				Report(Tap(aWords.Length > 1 ? aWords[1] : null), aLine);
+				EngineHost.Run(sSettleSeconds);
+				break;
+			case "swipe":
+				Swipe(aWords.Length > 1 && aWords[1] == "left" ? -1f : 1f);
 				EngineHost.Run(sSettleSeconds);
 				break;
 			case "back":
@@ -93,6 +97,20 @@ public static class Program
 		Input.InjectTouch(aPosition, TouchPhase.Ended);
 		EngineHost.Step();
 		return true;
+	}
+
+	// One finger across the screen centre, 400 pixels in 10 frames.
+	private static void Swipe(float iDirection)
+	{
+		Vector2 aStart = new Vector2(Screen.width * 0.5f - 200f * iDirection, Screen.height * 0.5f);
+		Input.InjectTouch(aStart, TouchPhase.Began);
+		EngineHost.Step();
+		for (int i = 1; i <= 10; i++) {
+			Input.InjectTouch(aStart + Vector2.right * (40f * i * iDirection), TouchPhase.Moved);
+			EngineHost.Step();
+		}
+		Input.InjectTouch(aStart + Vector2.right * (400f * iDirection), TouchPhase.Ended);
+		EngineHost.Step();
 	}
 
 	// The booted menus front to back, their buttons and texts shown on screen ("Parent/Name" where a name repeats).
