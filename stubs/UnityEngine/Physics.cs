@@ -82,7 +82,7 @@ namespace UnityEngine
 
 		internal override void GetLocalBox(out Vector3 oCenter, out Vector3 oSize) { oCenter = Vector3.zero; oSize = new Vector3(mRadius * 2f, Math.Max(mHeight, mRadius * 2f), mRadius * 2f); }
 
-		// moves by iMotion; a downward move stops on the first solid collider below the controller's bottom
+		// moves by iMotion; a downward move stops on the first solid collider below the controller's top (one it stands in lifts it out)
 		public CollisionFlags Move(Vector3 iMotion)
 		{
 			Vector3 lPosition = transform.position;
@@ -93,8 +93,8 @@ namespace UnityEngine
 				GetWorldBounds(out lMin, out lMax);
 				float lBottom = lPosition.y - lMin.y;
 				RaycastHit lHit;
-				Vector3 lFrom = new Vector3(lTarget.x, lMin.y + 0.01f, lTarget.z);
-				if (Physics.Cast(new Ray(lFrom, Vector3.down), 0f, out lHit, -iMotion.y + 0.02f, -1, this, true)) {
+				Vector3 lFrom = new Vector3(lTarget.x, lMax.y, lTarget.z);
+				if (Physics.Cast(new Ray(lFrom, Vector3.down), 0f, out lHit, lMax.y - lMin.y - iMotion.y + 0.01f, -1, this, true)) {
 					lTarget.y = lHit.point.y + lBottom;
 					mIsGrounded = true;
 				}
