@@ -45,7 +45,7 @@ public abstract class BattleTest : GameTest
 		Assert.True(iCondition(), "timed out");
 	}
 
-	static GameObject Make(string iName, Transform iParent, Vector3 iPosition, int iLayer = 0)
+	protected static GameObject Make(string iName, Transform iParent, Vector3 iPosition, int iLayer = 0)
 	{
 		GameObject aObject = new GameObject(iName);
 		aObject.transform.parent = iParent;

@@ -107,15 +107,6 @@ public class TutorialTests : BattleTest
 		AssertNoExceptions();
 	}
 
-	static GameObject Make(string iName, Transform iParent, Vector3 iPosition, int iLayer = 0)
-	{
-		GameObject aObject = new GameObject(iName);
-		aObject.transform.parent = iParent;
-		aObject.transform.position = iPosition;
-		aObject.layer = iLayer;
-		return aObject;
-	}
-
 	// The route the battle looks up, with a grid for each of the three animals the tutorial places.
 	static GameObject[] BuildRoute()
 	{
