@@ -15,7 +15,6 @@ public class EL_FlickRotation : MonoBehaviour
 	// false で回転を止めて惰性も消す
 	public bool Enable
 	{
-		get { return mIsEnable; }
 		set { mIsEnable = value; mSpeed = 0f; }
 	}
 

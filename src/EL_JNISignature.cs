@@ -9,9 +9,9 @@ public static class EL_JNISignature
 		return "L" + iClassName + ";";
 	}
 
-	// 関数型 "(引数)戻り値"
-	public static string Function(string iReturn, params string[] iArguments)
+	// 引数の無い関数型 "()戻り値"
+	public static string Function(string iReturn)
 	{
-		return "(" + string.Concat(iArguments) + ")" + iReturn;
+		return "()" + iReturn;
 	}
 }

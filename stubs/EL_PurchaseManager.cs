@@ -1,6 +1,6 @@
 // Stand-in for the maker's billing bridge to the app store (EL_PurchaseManager). There is no store: it answers
 // unpaid, a purchase ends cancelled on a later frame and a restore ends with nothing restored. Only a test's own
-// call (SetTestOutcome, Refund) makes purchases succeed or fail or sends a refund. The results are sent from
+// call (SetTestOutcome, Refund) makes purchases succeed or sends a refund. The results are sent from
 // the Update of a hidden object it makes for them.
 using System;
 using System.Collections.Generic;
@@ -10,9 +10,11 @@ public delegate void EL_PurchaseEventHandler(string iProductID);
 public delegate void EL_RestoreEventHandler();
 
 public class EL_PurchaseManager : MonoBehaviour {
-	public enum Outcome { CANCELLED, FAILED, SUCCEEDED }
+	public enum Outcome { CANCELLED, SUCCEEDED }
 
-	public static event EL_PurchaseEventHandler PurchaseSucceededEvent, PurchaseCancelledEvent, PurchaseRefundedEvent, PurchaseFailedEvent;
+	public static event EL_PurchaseEventHandler PurchaseSucceededEvent, PurchaseCancelledEvent, PurchaseRefundedEvent;
+	// no purchase here fails: a failure is never sent
+	public static event EL_PurchaseEventHandler PurchaseFailedEvent { add {} remove {} }
 	public static event EL_RestoreEventHandler RestoreTransactionSucceededEvent, RestoreTransactionFailedEvent;
 
 	static EL_PurchaseManager sDriver;
@@ -53,7 +55,7 @@ public class EL_PurchaseManager : MonoBehaviour {
 		Outcome lOutcome = sOutcome;
 		Send(() => {
 			sPurchasingID = null;
-			EL_PurchaseEventHandler lEvent = lOutcome == Outcome.SUCCEEDED ? PurchaseSucceededEvent : lOutcome == Outcome.FAILED ? PurchaseFailedEvent : PurchaseCancelledEvent;
+			EL_PurchaseEventHandler lEvent = lOutcome == Outcome.SUCCEEDED ? PurchaseSucceededEvent : PurchaseCancelledEvent;
 			if (lEvent != null) lEvent(iProductID);
 		});
 		return true;

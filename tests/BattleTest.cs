@@ -54,22 +54,26 @@ public abstract class BattleTest : GameTest
 		return aObject;
 	}
 
-	// Start, three halfway points, crystal holder and goal along x, one grid and the ground under it.
-	void BuildRoute()
+	// Start, three halfway points, crystal holder and goal along x, the ground, and grids 4 apart about x 0.
+	protected GameObject[] BuildRoute(int iGridCount = 1)
 	{
-		GameObject aRoute = Make("Route", null, Vector3.zero);
-		aRoute.tag = "RouteData";
-		Transform aParent = aRoute.transform;
-		Make("StartPoint_Ground", aParent, new Vector3(-20, 0, 0));
-		Make("HalfwayPoint_Ground_001", aParent, new Vector3(-10, 0, 0));
-		Make("HalfwayPoint_Ground_002", aParent, new Vector3(0, 0, 0));
-		Make("HalfwayPoint_Ground_003", aParent, new Vector3(10, 0, 0));
-		Make("Crystal_Holder", aParent, new Vector3(15, 0, 5));
-		Make("GoalPoint_Ground", aParent, new Vector3(20, 0, 0));
-		Make("Ground", aParent, new Vector3(0, -0.5f, 0), (int)Game.Layer.GROUND).AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
-		mGrid = Make("Grid", aParent, new Vector3(0, 0, 3), 10);
-		mGrid.tag = "Grid";
-		mGrid.AddComponent<BoxCollider>();
+		Transform aRoute = Make("Route", null, Vector3.zero).transform;
+		aRoute.gameObject.tag = "RouteData";
+		Make("StartPoint_Ground", aRoute, new Vector3(-20, 0, 0));
+		Make("HalfwayPoint_Ground_001", aRoute, new Vector3(-10, 0, 0));
+		Make("HalfwayPoint_Ground_002", aRoute, new Vector3(0, 0, 0));
+		Make("HalfwayPoint_Ground_003", aRoute, new Vector3(10, 0, 0));
+		Make("Crystal_Holder", aRoute, new Vector3(15, 0, 5));
+		Make("GoalPoint_Ground", aRoute, new Vector3(20, 0, 0));
+		Make("Ground", aRoute, new Vector3(0, -0.5f, 0), (int)Game.Layer.GROUND).AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+		GameObject[] aGrids = new GameObject[iGridCount];
+		for (int i = 0; i < iGridCount; i++) {
+			aGrids[i] = Make("Grid", aRoute, new Vector3(4 * i - 2 * (iGridCount - 1), 0, 3), 10);
+			aGrids[i].tag = "Grid";
+			aGrids[i].AddComponent<BoxCollider>();
+		}
+		mGrid = aGrids[0];
+		return aGrids;
 	}
 
 	protected static EnemyController[] Enemies()
@@ -83,33 +87,18 @@ public abstract class BattleTest : GameTest
 		return Enemies()[0];
 	}
 
-	// What a UI_String shows: its glyphs' texts, left to right.
-	protected static string Shown(UI_String iString)
+	// The slot dragged onto the grid (a finger held 80 px under it): the operation menu opens to deploy.
+	protected static void DragSlotToGrid(int iSlot, GameObject iGrid)
 	{
-		return string.Concat(iString.Locators.Reverse().Select(zLocator => zLocator.childCount > 0 ? zLocator.GetChild(0).GetComponent<UIButton>().text : ""));
+		Touch(OnScreen(UIManager.instance.rayCamera, GameObject.Find("Slot_" + iSlot).transform.position), OnScreen(Camera.main, iGrid.transform.position, 80f));
+		RunUntil(() => IsOpen("Menu_BattleOperation"));
 	}
 
-	protected static void Touch(Vector3 iScreenPoint, TouchPhase iPhase)
+	// A tap on a placed animal: the operation menu opens to upgrade or sell.
+	protected static void TapAnimal(AnimalController iAnimal)
 	{
-		Input.InjectTouch(new Vector2(iScreenPoint.x, iScreenPoint.y), iPhase);
-		EngineHost.Step();
-	}
-
-	// The slot's icon dragged onto the grid (a finger held 80 px under it): the operation menu opens to deploy.
-	protected void DragSlotToGrid(int iSlot)
-	{
-		Touch(UIManager.instance.rayCamera.WorldToScreenPoint(GameObject.Find("Slot_" + iSlot).transform.Find("UI_UnitIconBG_001").position), TouchPhase.Began);
-		Vector3 aGrid = Camera.main.WorldToScreenPoint(mGrid.transform.position) + Vector3.down * 80;
-		Touch(aGrid, TouchPhase.Moved);
-		Touch(aGrid, TouchPhase.Ended);
-		EngineHost.Run(0.5f);
-	}
-
-	// A touch on a placed animal: the operation menu opens to upgrade or sell.
-	protected static void TouchAnimal(AnimalController iAnimal)
-	{
-		Touch(Camera.main.WorldToScreenPoint(iAnimal.transform.position), TouchPhase.Began);
-		EngineHost.Run(0.5f);
+		Tap(OnScreen(Camera.main, iAnimal.transform.position));
+		RunUntil(() => IsOpen("Menu_BattleOperation"));
 	}
 
 	protected static AnimalController Animal()

@@ -110,7 +110,7 @@ public class BattleTests : BattleTest
 		Press("Continue", 2f);
 		Assert.True(IsOpen("Menu_ReleaseAnimal"));
 		Assert.Equal(BGM.NEW_ANIMAL, SoundManager.GetCurrentBGM());
-		Input.InjectTouch(new Vector2(400, 240), TouchPhase.Ended);
+		Tap(new Vector2(400, 240));
 		EngineHost.Run(1.5f);
 		Assert.False(IsOpen("Menu_ReleaseAnimal"));
 		Assert.Equal(GameStrings.GetString("Unlocked_NewStage"), Text("Message"));

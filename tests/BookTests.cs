@@ -14,11 +14,8 @@ public class BookTests : GameTest
 		Animal_Book[] aBooks = Object.FindObjectsOfType(typeof(Animal_Book)).Cast<Animal_Book>().ToArray();
 		Assert.Equal(Animals.GetAnimals().Where(zAnimal => zAnimal.IsUnlocked()).Select(zAnimal => zAnimal.ID).OrderBy(zID => zID), aBooks.Select(zBook => zBook.AnimalID).OrderBy(zID => zID));
 
-		// a touch ending on the animal, as the camera sees it
-		Vector3 aPoint = Camera.main.WorldToScreenPoint(aBooks[0].transform.position);
-		Input.InjectTouch(new Vector2(aPoint.x, aPoint.y), TouchPhase.Began);
-		EngineHost.Step();
-		Input.InjectTouch(new Vector2(aPoint.x, aPoint.y), TouchPhase.Ended);
+		// a tap on the animal, as the camera sees it
+		Tap(OnScreen(Camera.main, aBooks[0].transform.position));
 		EngineHost.Run(2f);
 		Menu_BookDetail aDetail = Menu<Menu_BookDetail>("Menu_BookDetail");
 		Assert.True(aDetail.IsBoot());

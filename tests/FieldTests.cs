@@ -12,7 +12,7 @@ public class FieldTests : BattleTest
 		StartBattle(1, Stages.EASY, 4, 2);
 
 		// the elephant (90 of 100) is placed on the grid
-		DragSlotToGrid(1);
+		DragSlotToGrid(1, mGrid);
 		Menu_BattleOperation aMenu = Menu<Menu_BattleOperation>("Menu_BattleOperation");
 		Assert.True(IsOpen("Menu_BattleOperation"));
 		Assert.Equal("90", Shown(aMenu.DeployCost));
@@ -24,7 +24,7 @@ public class FieldTests : BattleTest
 		Assert.False(IsOpen("Menu_BattleOperation"));
 
 		// upgrade costs 130: refused with 10; selling gives half of 90 back
-		TouchAnimal(aElephant);
+		TapAnimal(aElephant);
 		Assert.Equal("130", Shown(aMenu.UpgradeCost));
 		Assert.Equal("45", Shown(aMenu.SellCost));
 		Assert.True(aMenu.Deploy.IsHidden());
@@ -37,21 +37,21 @@ public class FieldTests : BattleTest
 		Assert.False(mGrid.GetComponent<Grid>().GetUnitBase().IsDeployed());
 
 		// with 55 the elephant is refused; the gorilla (50) goes, and with more cost is upgraded for 80
-		DragSlotToGrid(1);
+		DragSlotToGrid(1, mGrid);
 		Press("Deploy", 0.5f);
 		Assert.Null(Animal());
 		Assert.Equal(55f, BattleManager.GetCost());
 		Assert.True(IsOpen("Menu_BattleOperation"));
-		Touch(Camera.main.WorldToScreenPoint(mGrid.transform.position + Vector3.forward * 5), TouchPhase.Began);
+		Tap(OnScreen(Camera.main, mGrid.transform.position + Vector3.forward * 5));
 		EngineHost.Run(0.5f);
 		Assert.False(IsOpen("Menu_BattleOperation"));
-		DragSlotToGrid(2);
+		DragSlotToGrid(2, mGrid);
 		Press("Deploy", 0.5f);
 		AnimalController aGorilla = Animal();
 		Assert.Equal(2, aGorilla.GetAnimal().ID);
 		Assert.Equal(5f, BattleManager.GetCost());
 		BattleManager.AddCost(100);
-		TouchAnimal(aGorilla);
+		TapAnimal(aGorilla);
 		Press("Upgrade", 0.5f);
 		Assert.Equal(2, aGorilla.GetLevel());
 		Assert.Equal(25f, BattleManager.GetCost());
@@ -62,7 +62,7 @@ public class FieldTests : BattleTest
 	public void AnAttackHitsSlowsAndKillsACarrierForItsCostAndItsCrystalGoesBack()
 	{
 		StartBattle(1, Stages.EASY, 4);
-		DragSlotToGrid(1);
+		DragSlotToGrid(1, mGrid);
 		Press("Deploy", 0.5f);
 		EnemyController aEnemy = NextEnemy();
 

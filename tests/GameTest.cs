@@ -75,6 +75,40 @@ public abstract class GameTest : IDisposable
 		return aObject == null ? null : aObject.GetComponent<SpriteText>().Text;
 	}
 
+	// One finger: down at the first point, moved over 10 frames to each next one, up at the last.
+	protected static void Touch(params Vector2[] iPoints)
+	{
+		Input.InjectTouch(iPoints[0], TouchPhase.Began);
+		EngineHost.Step();
+		for (int i = 1; i < iPoints.Length; i++) {
+			for (int k = 1; k <= 10; k++) {
+				Input.InjectTouch(iPoints[i - 1] + (iPoints[i] - iPoints[i - 1]) * (k / 10f), TouchPhase.Moved);
+				EngineHost.Step();
+			}
+		}
+		Input.InjectTouch(iPoints[iPoints.Length - 1], TouchPhase.Ended);
+		EngineHost.Step();
+	}
+
+	// A finger down and held still 10 frames, then up.
+	protected static void Tap(Vector2 iAt)
+	{
+		Touch(iAt, iAt);
+	}
+
+	// Where the camera sees a point, iDown pixels lower.
+	protected static Vector2 OnScreen(Camera iCamera, Vector3 iPosition, float iDown = 0f)
+	{
+		Vector3 aPoint = iCamera.WorldToScreenPoint(iPosition);
+		return new Vector2(aPoint.x, aPoint.y - iDown);
+	}
+
+	// What a UI_String shows: its glyphs' texts, left to right.
+	protected static string Shown(UI_String iString)
+	{
+		return string.Concat(iString.Locators.Reverse().Select(zLocator => zLocator.childCount > 0 ? zLocator.GetChild(0).GetComponent<UIButton>().text : ""));
+	}
+
 	protected static void AssertNoExceptions()
 	{
 		Assert.True(EngineHost.Exceptions.Count == 0, string.Join("\n", EngineHost.Exceptions.Select(zException => zException.ToString())));

@@ -4,11 +4,19 @@ using Xunit;
 
 public class OptionTests : GameTest
 {
+	// A tap reaches Menu_Title.OnButtonPressed: Option opens over the title, its panels slid out by iTween to their targets.
 	[Fact]
 	public void OptionSwitchesAreSavedAndHeldOnTheNextStart()
 	{
 		BootToTitle();
+		Transform aLeft = GameObject.Find("Left").transform;
+		Vector3 aHome = aLeft.position;
 		Press("Option");
+		Assert.Equal(aHome + Vector3.left * 200f, aLeft.position);
+		Assert.Null(aLeft.GetComponent<iTween>());
+		// the covered title hears no tap
+		Press("Start");
+		Assert.False(SceneManager.IsChangeScene());
 		Menu_Option aOption = Menu<Menu_Option>("Menu_Option");
 		Assert.True(aOption.Off_BGM.IsHidden());
 		Press("BGM/ON");
@@ -24,7 +32,7 @@ public class OptionTests : GameTest
 		Assert.True(SoundManager.IsSE());
 		Press("Back");
 		Assert.False(IsOpen("Menu_Option"));
-		Assert.Equal(Vector3.zero, Menu<Menu_Title>("Menu_Title").FadeOut_Left[0].transform.localPosition);
+		Assert.Equal(aHome, aLeft.position);
 
 		Application.Quit();
 		EngineHost.Step();
@@ -79,17 +87,11 @@ public class OptionTests : GameTest
 		AssertNoExceptions();
 	}
 
-	// A touch dragged sideways across the screen's middle over 10 frames, then let go.
-	private static void Swipe(float iDistance)
+	// A touch dragged sideways across the screen's middle, then let go.
+	static void Swipe(float iDistance)
 	{
-		Vector2 aPosition = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
-		Input.InjectTouch(aPosition, TouchPhase.Began);
-		EngineHost.Step();
-		for (int i = 1; i <= 10; i++) {
-			Input.InjectTouch(aPosition + Vector2.right * iDistance * i / 10f, TouchPhase.Moved);
-			EngineHost.Step();
-		}
-		Input.InjectTouch(aPosition + Vector2.right * iDistance, TouchPhase.Ended);
+		Vector2 aCentre = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+		Touch(aCentre, aCentre + Vector2.right * iDistance);
 		EngineHost.Run(1f);
 	}
 }

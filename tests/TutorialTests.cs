@@ -20,26 +20,6 @@ public class TutorialTests : BattleTest
 		}
 	}
 
-	static void Tap(Vector2 iAt)
-	{
-		Touch(iAt, iAt);
-	}
-
-	// One finger: down at the first point, moved through the others, up at the last.
-	static void Touch(params Vector2[] iPoints)
-	{
-		Input.InjectTouch(iPoints[0], TouchPhase.Began);
-		EngineHost.Step();
-		for (int i = 1; i < iPoints.Length; i++) {
-			for (int k = 1; k <= 10; k++) {
-				Input.InjectTouch(iPoints[i - 1] + (iPoints[i] - iPoints[i - 1]) * (k / 10f), TouchPhase.Moved);
-				EngineHost.Step();
-			}
-		}
-		Input.InjectTouch(iPoints[iPoints.Length - 1], TouchPhase.Ended);
-		EngineHost.Step();
-	}
-
 	// Two fingers moving from iFrom apart to iTo apart about the screen centre.
 	static void Pinch(float iFrom, float iTo)
 	{
@@ -68,6 +48,7 @@ public class TutorialTests : BattleTest
 	{
 		Boot(10f);
 		Press("OK");
+		// Yes to the question reaches Menu_Title.OnDialogFinish(GARRILIX_Dialog): the tutorial starts
 		Press("Yes");
 		Message(2);
 		AwaitFinger("TutorialLocator_001");
@@ -77,7 +58,7 @@ public class TutorialTests : BattleTest
 			AwaitFinger("TutorialLocator_001");
 			Touch(new Vector2(200, 240), new Vector2(600, 240));
 		} else {
-			Touch(new Vector2(600, 240), new Vector2(200, 240), new Vector2(600, 240), new Vector2(600, 240), new Vector2(600, 240), new Vector2(600, 240), new Vector2(600, 240), new Vector2(600, 240), new Vector2(600, 240), new Vector2(600, 240));
+			Touch(new Vector2(600, 240), new Vector2(200, 240), new Vector2(600, 240));
 			mMessage++;
 		}
 		Message();
@@ -107,39 +88,11 @@ public class TutorialTests : BattleTest
 		AssertNoExceptions();
 	}
 
-	// The route the battle looks up, with a grid for each of the three animals the tutorial places.
-	static GameObject[] BuildRoute()
-	{
-		Transform aRoute = Make("Route", null, Vector3.zero).transform;
-		aRoute.gameObject.tag = "RouteData";
-		Make("StartPoint_Ground", aRoute, new Vector3(-20, 0, 0));
-		Make("HalfwayPoint_Ground_001", aRoute, new Vector3(-10, 0, 0));
-		Make("HalfwayPoint_Ground_002", aRoute, new Vector3(0, 0, 0));
-		Make("HalfwayPoint_Ground_003", aRoute, new Vector3(10, 0, 0));
-		Make("Crystal_Holder", aRoute, new Vector3(15, 0, 5));
-		Make("GoalPoint_Ground", aRoute, new Vector3(20, 0, 0));
-		Make("Ground", aRoute, new Vector3(0, -0.5f, 0), (int)Game.Layer.GROUND).AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
-		GameObject[] aGrids = new GameObject[3];
-		for (int i = 0; i < 3; i++) {
-			aGrids[i] = Make("Grid", aRoute, new Vector3(-4 + 4 * i, 0, 3), 10);
-			aGrids[i].tag = "Grid";
-			aGrids[i].AddComponent<BoxCollider>();
-		}
-		return aGrids;
-	}
-
-	static Vector2 OnScreen(Camera iCamera, Vector3 iPosition, float iDown = 0f)
-	{
-		Vector3 aPoint = iCamera.WorldToScreenPoint(iPosition);
-		return new Vector2(aPoint.x, aPoint.y - iDown);
-	}
-
 	// Where the finger shows: the animal dragged from the slot onto the grid, then Deploy.
-	static void Deploy(string iLocator, string iSlot, GameObject iGrid)
+	static void Deploy(string iLocator, int iSlot, GameObject iGrid)
 	{
 		AwaitFinger(iLocator);
-		Touch(OnScreen(UIManager.instance.rayCamera, GameObject.Find(iSlot).transform.position), OnScreen(Camera.main, iGrid.transform.position, 80f));
-		RunUntil(() => IsOpen("Menu_BattleOperation"));
+		DragSlotToGrid(iSlot, iGrid);
 		Press("Deploy");
 	}
 
@@ -159,7 +112,7 @@ public class TutorialTests : BattleTest
 	{
 		ThroughMenus(false);
 		RunUntil(() => BattleManager.GetMapManager() != null);
-		GameObject[] aGrids = BuildRoute();
+		GameObject[] aGrids = BuildRoute(3);
 		Message(8);
 		RunUntil(() => GameObject.Find("UI_PinchOut") != null);
 		Pinch(100f, 300f);
@@ -167,7 +120,7 @@ public class TutorialTests : BattleTest
 		Pinch(300f, 100f);
 		Message(6);
 		AwaitAndTap("UI_TutorialImage_001");
-		Deploy("TutorialLocator_006", "Slot_1", aGrids[0]);
+		Deploy("TutorialLocator_006", 1, aGrids[0]);
 		Message();
 
 		// the first enemy comes into the animal's range and walks out of it again; once it is defeated
@@ -181,17 +134,16 @@ public class TutorialTests : BattleTest
 		EngineHost.Run(1f);
 		aEnemy.Damage(10000f, 1f, false);
 		Message();
-		Deploy("TutorialLocator_006", "Slot_1", aGrids[1]);
+		Deploy("TutorialLocator_006", 1, aGrids[1]);
 		Message(2);
-		Deploy("TutorialLocator_007", "Slot_2", aGrids[2]);
+		Deploy("TutorialLocator_007", 2, aGrids[2]);
 		DefeatUntilMessage();
 		Message(2);
 		AwaitAndTap("UI_TutorialImage_002");
 
 		// the first animal: a tap on it, then Upgrade
 		AnimalController aAnimal = Object.FindObjectsOfType(typeof(AnimalController)).Cast<AnimalController>().Single(zAnimal => zAnimal.GetUnitBase() == aGrids[0].GetComponent<Grid>().GetUnitBase());
-		Tap(OnScreen(Camera.main, aAnimal.transform.position));
-		RunUntil(() => IsOpen("Menu_BattleOperation"));
+		TapAnimal(aAnimal);
 		Press("Upgrade");
 		Assert.Equal(2, aAnimal.GetLevel());
 		Message();

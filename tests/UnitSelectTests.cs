@@ -32,12 +32,6 @@ public class UnitSelectTests : GameTest
 		return Menu<ELEZ_Menu>(iDialog).GetComponentsInChildren<SpriteText>().First(z => z.name == "Message").Text;
 	}
 
-	// a number drawn one glyph a character
-	static string Glyphs(UI_String iString)
-	{
-		return string.Concat(iString.GetComponentsInChildren<UIButton>().OrderBy(z => z.transform.position.x).Select(z => z.text));
-	}
-
 	[Fact]
 	public void SlottedAnimalsGoIntoBattleAndAreSaved()
 	{
@@ -95,7 +89,7 @@ public class UnitSelectTests : GameTest
 		PlayerPrefs.SetInt("GemCount", 15);
 		Menu_UnitSelect aMenu = ToUnitSelect();
 		Press("SlotLock");
-		Assert.Equal("x10", Glyphs(Menu<Dialog_PurchaseSlotQuestion>("Dialog_PurchaseSlotQuestion").AppleCount));
+		Assert.Equal("x10", Shown(Menu<Dialog_PurchaseSlotQuestion>("Dialog_PurchaseSlotQuestion").AppleCount));
 		Press("Yes", 2f);
 		Assert.Equal(GameStrings.GetString("SlotExtension_Succeeded"), Message("Dialog_Common"));
 		Press("OK");
@@ -103,7 +97,7 @@ public class UnitSelectTests : GameTest
 		Assert.Equal(1, Animals.GetUnlockedSlotCount());
 
 		Press("SlotLock");
-		Assert.Equal("x20", Glyphs(Menu<Dialog_PurchaseSlotQuestion>("Dialog_PurchaseSlotQuestion").AppleCount));
+		Assert.Equal("x20", Shown(Menu<Dialog_PurchaseSlotQuestion>("Dialog_PurchaseSlotQuestion").AppleCount));
 		Press("Yes");
 		Assert.Equal(GameStrings.GetString("Purchase_PossessionShortOfGem"), Message("Dialog_Common"));
 		Press("OK");
@@ -145,7 +139,7 @@ public class UnitSelectTests : GameTest
 
 		Press("UI_AnimalIcon_S_004");
 		Assert.Equal(GameStrings.GetString("UnitSelect_UnitReleaseInfo_Gem", 30), Text("UnitDescription"));
-		Assert.Equal("x30", Glyphs(Menu<Dialog_PurchaseUnitQuestion>("Dialog_PurchaseUnitQuestion").GemCount));
+		Assert.Equal("x30", Shown(Menu<Dialog_PurchaseUnitQuestion>("Dialog_PurchaseUnitQuestion").GemCount));
 		Press("Yes");
 		Assert.Equal(GameStrings.GetString("Purchase_PossessionShortOfGem"), Message("Dialog_Common"));
 		Press("OK");

@@ -5,14 +5,12 @@ public class SpriteText : MonoBehaviour
 {
 	public string text = "";
 	public Color color = Color.white;
-	// height of one line, one character's width too
-	public float characterSize = 1f;
 
 	private bool mHidden;
 
 	public string Text { get { return text; } set { text = value; } }
 
-	// corners of the text block, centred on the object
+	// corners of the text block, centred on the object; a character and a line are 1 unit
 	public Vector3 TopLeft { get { Vector2 lSize = Size(); return new Vector3( -lSize.x / 2f, lSize.y / 2f, 0f ); } }
 	public Vector3 BottomRight { get { Vector2 lSize = Size(); return new Vector3( lSize.x / 2f, -lSize.y / 2f, 0f ); } }
 
@@ -31,6 +29,6 @@ public class SpriteText : MonoBehaviour
 		string[] lLines = ( text ?? "" ).Split( '\n' );
 		int lLongest = 0;
 		foreach ( string lLine in lLines ) lLongest = Mathf.Max( lLongest, lLine.Length );
-		return new Vector2( lLongest * characterSize, lLines.Length * characterSize );
+		return new Vector2( lLongest, lLines.Length );
 	}
 }

@@ -23,7 +23,7 @@ public struct EZDragDropParams
 // A sprite button: tapped and dragged by UIManager.Press / UIManager.Drag.
 public class UIButton : MonoBehaviour, IUIObject
 {
-	public enum CONTROL_STATE { NORMAL, OVER, ACTIVE, DISABLED }
+	public enum CONTROL_STATE { NORMAL, ACTIVE, DISABLED }
 
 	public float width;
 	public float height;

@@ -34,7 +34,7 @@ public class UIManager : MonoBehaviour
 	{
 		UIButton lButton = Find( iName, true );
 		if ( lButton == null ) return false;
-		lButton.DragOnto( GameObject.HostFind( iTarget ) );
+		lButton.DragOnto( GameObject.Find( iTarget ) );
 		return true;
 	}
 

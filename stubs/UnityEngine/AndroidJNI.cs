@@ -1,8 +1,8 @@
 // Stand-in for Unity 4 UnityEngine.AndroidJNI as used against the game's Android activity: every class,
 // field and method resolves to a non-zero id; the activity's methods act on readable host state:
 // InitializeAdView / TerminateAdView show and hide the banner (BannerShown), OpenReviews counts a
-// review request (ReviewRequests), ShowFullScreenAds counts the ad (FullScreenAds) and, the ad closing
-// at once, sends OnFinishFullScreenAds to the GameObject named Native on the next frame;
+// review request (ReviewRequests); ShowFullScreenAds, the ad closing at once, sends
+// OnFinishFullScreenAds to the GameObject named Native on the next frame;
 // GetApplicationURL answers the store page of the activity's package.
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public static bool BannerShown { get; private set; }
 		public static int ReviewRequests { get; private set; }
-		public static int FullScreenAds { get; private set; }
 
 		// ids are 1-based indices into sNames
 		static IntPtr Id(string iName)
@@ -54,14 +53,14 @@ namespace UnityEngine
 			case "InitializeAdView": BannerShown = true; break;
 			case "TerminateAdView": BannerShown = false; break;
 			case "OpenReviews": ++ReviewRequests; break;
-			case "ShowFullScreenAds": ++FullScreenAds; ++sPendingAdsClose; break;
+			case "ShowFullScreenAds": ++sPendingAdsClose; break;
 			}
 		}
 
 		internal static void HostBeginFrame()
 		{
 			for (; sPendingAdsClose > 0; --sPendingAdsClose) {
-				GameObject lNative = GameObject.HostFind("Native");
+				GameObject lNative = GameObject.Find("Native");
 				if (lNative != null) {
 					lNative.SendMessage("OnFinishFullScreenAds");
 				}
@@ -73,7 +72,7 @@ namespace UnityEngine
 			sNames.Clear();
 			sPendingAdsClose = 0;
 			BannerShown = false;
-			ReviewRequests = FullScreenAds = 0;
+			ReviewRequests = 0;
 		}
 	}
 

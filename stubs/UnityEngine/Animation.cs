@@ -1,6 +1,6 @@
 // Stand-in for Unity 4 legacy UnityEngine.Animation, AnimationState and AnimationClip. Nothing is
 // animated: a playing state's time runs on by Time.deltaTime x speed; at the end of its clip a state
-// stops (Once/Default, time back to 0), wraps (Loop/PingPong) or keeps playing with time running past
+// stops (Default, time back to 0), wraps (Loop) or keeps playing with time running past
 // the end (ClampForever). The clips come from the view:
 //   <Animation clip="Idle" playAutomatically="false">
 //     <clips> <Item name="Idle" length="1.5" wrapMode="Loop"/> <Item name="Open" length="0.5" wrapMode="ClampForever"/> </clips>
@@ -17,16 +17,15 @@ namespace UnityEngine
 		public AnimationClip[] clips;
 		public bool playAutomatically = true;
 		AnimationClip mClip;
-		Dictionary<string, AnimationState> mStates;
-		int mStatesOwner, mAutoPlayOwner;
+		// not copied by Instantiate: a clone builds its own states and plays automatically itself
+		[NonSerialized] Dictionary<string, AnimationState> mStates;
+		[NonSerialized] bool mAutoPlayed;
 
 		public AnimationClip clip { get { return mClip; } set { mClip = value; } }
 
-		// the states of this component (a clone builds its own from the clips)
 		Dictionary<string, AnimationState> States()
 		{
-			if (mStates == null || mStatesOwner != Periphery.Id(this)) {
-				mStatesOwner = Periphery.Id(this);
+			if (mStates == null) {
 				mStates = new Dictionary<string, AnimationState>();
 				if (clips != null) {
 					foreach (AnimationClip lClip in clips) {
@@ -92,8 +91,8 @@ namespace UnityEngine
 			if (!enabled) {
 				return;
 			}
-			if (mAutoPlayOwner != Periphery.Id(this)) {
-				mAutoPlayOwner = Periphery.Id(this);
+			if (!mAutoPlayed) {
+				mAutoPlayed = true;
 				if (playAutomatically && !isPlaying) {
 					Play();
 				}
@@ -130,7 +129,6 @@ namespace UnityEngine
 			case WrapMode.ClampForever:
 				break;
 			case WrapMode.Loop:
-			case WrapMode.PingPong:
 				mTime = lLength > 0f ? mTime - (float)Math.Floor(mTime / lLength) * lLength : 0f;
 				break;
 			default:
@@ -148,5 +146,5 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Loop = 2, ClampForever = 8 }
 }

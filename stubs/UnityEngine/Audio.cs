@@ -2,8 +2,6 @@
 // the clip's length in real time (or until stopped when looping). A source given no clip holds a blank
 // clip of length 0, standing in for the sound art that is not written. Views may set clip (`@Folder/Name`),
 // volume and loop on an <AudioSource/>.
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

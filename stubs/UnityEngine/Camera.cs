@@ -2,7 +2,6 @@
 // The screen is the game's design resolution, 800 x 480. Views may set fov, orthographic,
 // orthographicSize, depth and cullingMask on a <Camera/>.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -11,7 +10,6 @@ namespace UnityEngine
 		float mFov = 60f, mOrthographicSize = 5f, mDepth;
 		bool mOrthographic;
 		int mCullingMask = -1;
-		TransparencySortMode mTransparencySortMode;
 
 		// the first enabled, active camera tagged MainCamera
 		public static Camera main
@@ -33,7 +31,7 @@ namespace UnityEngine
 		public float orthographicSize { get { return mOrthographicSize; } set { mOrthographicSize = value; } }
 		public float depth { get { return mDepth; } set { mDepth = value; } }
 		public int cullingMask { get { return mCullingMask; } set { mCullingMask = value; } }
-		public TransparencySortMode transparencySortMode { set { mTransparencySortMode = value; } }
+		public TransparencySortMode transparencySortMode { set { } }
 
 		// half extents of the view at distance 1 (perspective) or in world units (orthographic)
 		Vector2 HalfExtents()

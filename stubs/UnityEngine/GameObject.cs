@@ -44,7 +44,6 @@ namespace UnityEngine
 
 		// Unity 4: reading active gives the state in the hierarchy
 		public bool active { get { return activeInHierarchy; } }
-		public bool activeSelf { get { return mActiveSelf; } }
 		public bool activeInHierarchy
 		{
 			get
@@ -56,12 +55,6 @@ namespace UnityEngine
 				}
 				return true;
 			}
-		}
-
-		internal void SetActive(bool iState)
-		{
-			mActiveSelf = iState;
-			RefreshActive(this);
 		}
 
 		public void SetActiveRecursively(bool iState)
@@ -169,21 +162,12 @@ namespace UnityEngine
 		// ---------------------------------------------------------------- messages
 		public void SendMessage(string iMethodName) { MonoBehaviour.Message(this, iMethodName, null, false, SendMessageOptions.RequireReceiver, 0); }
 		public void SendMessage(string iMethodName, object iValue) { MonoBehaviour.Message(this, iMethodName, iValue, true, SendMessageOptions.RequireReceiver, 0); }
-		public void SendMessage(string iMethodName, SendMessageOptions iOptions) { MonoBehaviour.Message(this, iMethodName, null, false, iOptions, 0); }
 		public void SendMessage(string iMethodName, object iValue, SendMessageOptions iOptions) { MonoBehaviour.Message(this, iMethodName, iValue, true, iOptions, 0); }
 		public void BroadcastMessage(string iMethodName, object iParameter, SendMessageOptions iOptions) { MonoBehaviour.Message(this, iMethodName, iParameter, true, iOptions, 1); }
 
 		// ---------------------------------------------------------------- finding live objects
 		public static GameObject FindWithTag(string iTag) { return FindGameObjectWithTag(iTag); }
-		public static GameObject FindGameObjectWithTag(string iTag)
-		{
-			foreach (GameObject lObject in sLive) {
-				if (lObject.mTag == iTag && lObject.activeInHierarchy) {
-					return lObject;
-				}
-			}
-			return null;
-		}
+		public static GameObject FindGameObjectWithTag(string iTag) { return sLive.Find(z => z.mTag == iTag && z.activeInHierarchy); }
 		public static GameObject[] FindGameObjectsWithTag(string iTag)
 		{
 			return sLive.FindAll(z => z.mTag == iTag && z.activeInHierarchy).ToArray();
@@ -191,7 +175,6 @@ namespace UnityEngine
 
 		// the first live object named iName active in the hierarchy
 		public static GameObject Find(string iName) { return sLive.Find(z => z.mName == iName && z.activeInHierarchy); }
-		internal static GameObject HostFind(string iName) { return Find(iName); }
 
 		// components of type T on live objects active in the hierarchy, in creation order (for the stand-ins)
 		internal static List<T> FindLive<T>() where T : Component

@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		static bool sHasPendingTouch, sHasTouch, sHasPendingSecond, sHasSecond;
 		static Touch sPendingTouch, sTouch, sPendingSecond, sSecond;
-		static Vector2 sLastTouchPosition, sLastSecondPosition;
 		static List<KeyCode> sPendingKeys = new List<KeyCode>();
 		static List<KeyCode> sKeys = new List<KeyCode>();
 
@@ -46,22 +45,22 @@ namespace UnityEngine
 		// host: a key pressed in the next frame
 		public static void InjectKeyDown(KeyCode iKey) { sPendingKeys.Add(iKey); }
 
+		// the pending touch becomes the frame's, moved by the distance from the last one
+		static bool Take(ref bool iHasPending, Touch iPending, ref Touch iTouch)
+		{
+			if (iHasPending) {
+				iPending.mDeltaPosition = iPending.mPhase == TouchPhase.Began ? Vector2.zero : iPending.mPosition - iTouch.mPosition;
+				iTouch = iPending;
+			}
+			bool lHas = iHasPending;
+			iHasPending = false;
+			return lHas;
+		}
+
 		internal static void HostBeginFrame()
 		{
-			sHasTouch = sHasPendingTouch;
-			sHasPendingTouch = false;
-			if (sHasTouch) {
-				sTouch = sPendingTouch;
-				sTouch.mDeltaPosition = sTouch.mPhase == TouchPhase.Began ? Vector2.zero : sTouch.mPosition - sLastTouchPosition;
-				sLastTouchPosition = sTouch.mPosition;
-			}
-			sHasSecond = sHasPendingSecond;
-			sHasPendingSecond = false;
-			if (sHasSecond) {
-				sSecond = sPendingSecond;
-				sSecond.mDeltaPosition = sSecond.mPhase == TouchPhase.Began ? Vector2.zero : sSecond.mPosition - sLastSecondPosition;
-				sLastSecondPosition = sSecond.mPosition;
-			}
+			sHasTouch = Take(ref sHasPendingTouch, sPendingTouch, ref sTouch);
+			sHasSecond = Take(ref sHasPendingSecond, sPendingSecond, ref sSecond);
 			sKeys.Clear();
 			sKeys.AddRange(sPendingKeys);
 			sPendingKeys.Clear();
@@ -93,12 +92,6 @@ namespace UnityEngine
 			PlayerPrefs.HostReset();
 			AndroidJNI.HostReset();
 		}
-	}
-
-	internal static class Periphery
-	{
-		// identity that a field copy made by Instantiate does not carry over to the clone
-		internal static int Id(object iObject) { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(iObject); }
 	}
 
 	public struct Touch

@@ -23,7 +23,6 @@ namespace UnityEngine
 		public static float Distance(Vector3 iA, Vector3 iB) { return (iA - iB).magnitude; }
 		public static Vector3 Lerp(Vector3 iA, Vector3 iB, float iT) { iT = Mathf.Clamp(iT, 0f, 1f); return iA + (iB - iA) * iT; }
 		internal static Vector3 Cross(Vector3 iA, Vector3 iB) { return new Vector3(iA.y * iB.z - iA.z * iB.y, iA.z * iB.x - iA.x * iB.z, iA.x * iB.y - iA.y * iB.x); }
-		internal static float Dot(Vector3 iA, Vector3 iB) { return iA.x * iB.x + iA.y * iB.y + iA.z * iB.z; }
 		internal static Vector3 Scale(Vector3 iA, Vector3 iB) { return new Vector3(iA.x * iB.x, iA.y * iB.y, iA.z * iB.z); }
 		public static Vector3 operator +(Vector3 iA, Vector3 iB) { return new Vector3(iA.x + iB.x, iA.y + iB.y, iA.z + iB.z); }
 		public static Vector3 operator -(Vector3 iA, Vector3 iB) { return new Vector3(iA.x - iB.x, iA.y - iB.y, iA.z - iB.z); }

@@ -1,7 +1,5 @@
 // Stand-in for Unity 4 UnityEngine.NavMeshAgent and NavMeshHit: there is no navigation mesh; an agent
 // walks in a straight line to its destination at its speed (scaled time), facing where it goes.
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -116,11 +116,6 @@ namespace UnityEngine
 			}
 			return lFound.ToArray();
 		}
-		public static Object FindObjectOfType(Type iType)
-		{
-			Object[] lFound = FindObjectsOfType(iType);
-			return lFound.Length > 0 ? lFound[0] : null;
-		}
 
 		// nothing is unloaded here (LoadLevel loads no scene)
 		public static void DontDestroyOnLoad(Object iTarget) { }
@@ -238,13 +233,6 @@ namespace UnityEngine
 				IList lTo = (IList)Activator.CreateInstance(lType);
 				foreach (object lItem in (IList)iValue) {
 					lTo.Add(CopyValue(lItem, iMap));
-				}
-				return lTo;
-			}
-			if (iValue is IDictionary && lType.IsGenericType) {
-				IDictionary lTo = (IDictionary)Activator.CreateInstance(lType);
-				foreach (DictionaryEntry lItem in (IDictionary)iValue) {
-					lTo[lItem.Key] = CopyValue(lItem.Value, iMap);
 				}
 				return lTo;
 			}

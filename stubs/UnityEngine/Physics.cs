@@ -2,7 +2,6 @@
 // RaycastHit and Physics. No simulation: rays test the world bounds (axis-aligned boxes) of active,
 // enabled colliders on the mask; triggers and collisions are not simulated.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -12,7 +11,7 @@ namespace UnityEngine
 		internal bool mIsTrigger;
 
 		public bool enabled { get { return mEnabled; } set { mEnabled = value; } }
-		public bool isTrigger { get { return mIsTrigger; } set { mIsTrigger = value; } }
+		public bool isTrigger { set { mIsTrigger = value; } }
 
 		public Vector3 ClosestPointOnBounds(Vector3 iPosition)
 		{
@@ -83,7 +82,7 @@ namespace UnityEngine
 		internal override void GetLocalBox(out Vector3 oCenter, out Vector3 oSize) { oCenter = Vector3.zero; oSize = new Vector3(mRadius * 2f, Math.Max(mHeight, mRadius * 2f), mRadius * 2f); }
 
 		// moves by iMotion; a downward move stops on the first solid collider below the controller's top (one it stands in lifts it out)
-		public CollisionFlags Move(Vector3 iMotion)
+		public void Move(Vector3 iMotion)
 		{
 			Vector3 lPosition = transform.position;
 			Vector3 lTarget = lPosition + iMotion;
@@ -100,15 +99,12 @@ namespace UnityEngine
 				}
 			}
 			transform.position = lTarget;
-			return mIsGrounded ? CollisionFlags.Below : CollisionFlags.None;
 		}
 	}
-	public enum CollisionFlags { None = 0, Below = 4 }
 
 	public class Rigidbody : Component
 	{
-		RigidbodyConstraints mConstraints;
-		public RigidbodyConstraints constraints { set { mConstraints = value; } }
+		public RigidbodyConstraints constraints { set { } }
 	}
 
 	public enum RigidbodyConstraints

@@ -1,5 +1,5 @@
 // Stand-in for Unity 4 UnityEngine rendering parts: Renderer, MeshRenderer, Material, ParticleSystem.
-// Nothing is drawn; they keep the state the scripts set and read (enabled, colours, emission).
+// Nothing is drawn; they keep the state the scripts set and read (enabled, colours); particles do nothing.
 using System;
 
 namespace UnityEngine
@@ -7,18 +7,17 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		bool mEnabled = true;
-		Material mSharedMaterial, mInstance;
-		int mInstanceOwner;
+		Material mSharedMaterial;
+		[NonSerialized] Material mInstance;
 		public bool enabled { get { return mEnabled; } set { mEnabled = value; } }
-		// this renderer's own copy (a clone of this renderer makes its own) of the shared material, made on the first read, as in Unity
+		// this renderer's own copy (mInstance is not copied, so a clone makes its own) of the shared material, made on the first read, as in Unity
 		public Material material
 		{
 			get
 			{
-				if (mInstance == null || !ReferenceEquals(mInstance, mSharedMaterial) || mInstanceOwner != Periphery.Id(this)) {
+				if (mInstance == null || !ReferenceEquals(mInstance, mSharedMaterial)) {
 					mInstance = mSharedMaterial != null ? new Material(mSharedMaterial) : new Material();
 					mSharedMaterial = mInstance;
-					mInstanceOwner = Periphery.Id(this);
 				}
 				return mInstance;
 			}
@@ -43,13 +42,10 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		bool mEnableEmission = true, mIsPlaying;
-		float mStartSize = 1f;
-		int mEmitted;
-		public bool enableEmission { set { mEnableEmission = value; } }
-		public float startSize { set { mStartSize = value; } }
-		public void Play() { mIsPlaying = true; }
-		public void Stop() { mIsPlaying = false; }
-		public void Emit(int iCount) { mEmitted += iCount; }
+		public bool enableEmission { set { } }
+		public float startSize { set { } }
+		public void Play() { }
+		public void Stop() { }
+		public void Emit(int iCount) { }
 	}
 }

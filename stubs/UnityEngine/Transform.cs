@@ -1,5 +1,4 @@
 // Stand-in for Unity 4 Transform: parent/children hierarchy, local and world pose.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 

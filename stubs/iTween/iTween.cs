@@ -57,7 +57,7 @@ public class iTween : MonoBehaviour
 	public static void Stop( GameObject iTarget )
 	{
 		foreach ( iTween lTween in sTweens.ToArray() ) {
-			if ( lTween != null && !lTween.mDone && lTween.gameObject == iTarget ) lTween.Finish( false );
+			if ( lTween != null && lTween.gameObject == iTarget ) lTween.Finish( false );
 		}
 	}
 
@@ -110,7 +110,7 @@ public class iTween : MonoBehaviour
 	{
 		mStarted = true;
 		foreach ( iTween lTween in sTweens.ToArray() ) {
-			if ( lTween != this && lTween != null && lTween.mStarted && !lTween.mDone && lTween.gameObject == gameObject && lTween.mType == mType ) lTween.Finish( false );
+			if ( lTween != this && lTween != null && lTween.mStarted && lTween.gameObject == gameObject && lTween.mType == mType ) lTween.Finish( false );
 		}
 		Transform lT = transform;
 		switch ( mType ) {
