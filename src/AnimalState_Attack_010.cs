@@ -17,7 +17,7 @@ public class AnimalState_Attack_010 : AnimalState_AttackBase
 		
 		LoadAttack( mThis.GetAnimal().GetID() );
 		
-		Attack attack = CreateAttack< Attack >();
+		Attack_010 attack = CreateAttack< Attack_010 >();
 		// The hit area is a child of the animal, with a sphere radius equal to the attack range.
 		attack.transform.parent = mThis.transform;
 		attack.transform.localPosition = Vector3.zero;

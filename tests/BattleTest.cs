@@ -54,8 +54,8 @@ public abstract class BattleTest : GameTest
 		return aObject;
 	}
 
-	// Start, three halfway points, crystal holder and goal along x, the ground, and grids 4 apart about x 0.
-	protected GameObject[] BuildRoute(int iGridCount = 1)
+	// Start, three halfway points, crystal holder and goal along x, the ground, and grids 4 apart about x 0, iSide beside the path.
+	protected GameObject[] BuildRoute(int iGridCount = 1, float iSide = 1f)
 	{
 		Transform aRoute = Make("Route", null, Vector3.zero).transform;
 		aRoute.gameObject.tag = "RouteData";
@@ -63,12 +63,12 @@ public abstract class BattleTest : GameTest
 		Make("HalfwayPoint_Ground_001", aRoute, new Vector3(-10, 0, 0));
 		Make("HalfwayPoint_Ground_002", aRoute, new Vector3(0, 0, 0));
 		Make("HalfwayPoint_Ground_003", aRoute, new Vector3(10, 0, 0));
-		Make("Crystal_Holder", aRoute, new Vector3(15, 0, 5));
+		Make("Crystal_Holder", aRoute, new Vector3(15, 0, 0));
 		Make("GoalPoint_Ground", aRoute, new Vector3(20, 0, 0));
 		Make("Ground", aRoute, new Vector3(0, -0.5f, 0), (int)Game.Layer.GROUND).AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
 		GameObject[] aGrids = new GameObject[iGridCount];
 		for (int i = 0; i < iGridCount; i++) {
-			aGrids[i] = Make("Grid", aRoute, new Vector3(4 * i - 2 * (iGridCount - 1), 0, 3), 10);
+			aGrids[i] = Make("Grid", aRoute, new Vector3(4 * i - 2 * (iGridCount - 1), 0, iSide), 10);
 			aGrids[i].tag = "Grid";
 			aGrids[i].AddComponent<BoxCollider>();
 		}

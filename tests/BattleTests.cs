@@ -3,22 +3,14 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 public class BattleTests : BattleTest
 {
 	[Fact]
 	public void BattleOpensWithCountersAndItsSpeedAndPauseButtonsWork()
 	{
-		// from the title through stage select and unit select (gorilla and hedgehog), as the player goes
-		BootToTitle();
-		Press("Start", 3f);
-		Press("UI_CategorySelectBG_WOODS", 2f);
-		Press("Easy", 3f);
-		Assert.True(UIManager.Drag("Unit_1/UI_UnitSelect", "Slot_1"));
-		Assert.True(UIManager.Drag("Unit_6/UI_UnitSelect", "Slot_2"));
-		Press("Start", 0f);
-		AwaitBattle();
+		// the gorilla and the hedgehog
+		StartBattle(1, Stages.EASY, 2, 8);
 		Menu_Battle aMenu = Menu<Menu_Battle>("Menu_Battle");
 		Assert.True(aMenu.IsBoot());
 		Assert.Equal("100", Shown(aMenu.Cost));
@@ -135,20 +127,12 @@ public class BattleTests : BattleTest
 	{
 		StartBattle(1, Stages.EASY, 2);
 		string aSave = File.ReadAllText(Path.Combine(mSaveFolder, "PlayerPrefs.xml"));
-		for (int aEnergy = 4; aEnergy >= 0; aEnergy--) {
-			EnemyController aEnemy = NextEnemy();
-			for (int i = 0; i < 3; i++) {
-				aEnemy.SendMessage("OnHalfwayPoint");
-			}
-			mHolder.SendMessage("OnTriggerEnter", aEnemy.collider);
-			mHolder.SendMessage("OnTriggerStay", Object.FindObjectsOfType(typeof(Crystal)).Cast<Crystal>().First(zCrystal => !zCrystal.IsStole()).collider);
-			mHolder.SendMessage("OnTriggerExit", aEnemy.collider);
-			RunUntil(() => Vector3.Distance(aEnemy.transform.position, mGoal.position) < 1f);
-			mGoal.SendMessage("OnTriggerEnter", aEnemy.collider);
-			Assert.Equal(aEnergy, BattleManager.GetEnergy());
-			EngineHost.Step();
-		}
-		Assert.False(BattleManager.IsBattle());
+
+		// the enemies walk the route, take the crystals at the holder and carry them to the goal, one energy each
+		RunUntil(() => BattleManager.GetEnergy() < 5, 60f);
+		Assert.Equal(4, BattleManager.GetEnergy());
+		RunUntil(() => !BattleManager.IsBattle(), 60f);
+		Assert.Equal(0, BattleManager.GetEnergy());
 
 		// the result: failed, no score, no medal; Retry and Continue offered
 		EngineHost.Run(1.5f);
@@ -162,9 +146,11 @@ public class BattleTests : BattleTest
 		Assert.False(Stages.GetStage(1, Stages.EASY).IsClear());
 		Assert.Equal(aSave, File.ReadAllText(Path.Combine(mSaveFolder, "PlayerPrefs.xml")));
 
+		// Retry: a new battle, the result menu closed with the battle menu, its parent
 		Press("Retry", 0f);
 		AwaitBattle();
 		Assert.Equal(5, BattleManager.GetEnergy());
+		Assert.False(IsOpen("Menu_Result"));
 		AssertNoExceptions();
 	}
 }

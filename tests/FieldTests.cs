@@ -59,54 +59,34 @@ public class FieldTests : BattleTest
 	}
 
 	[Fact]
-	public void AnAttackHitsSlowsAndKillsACarrierForItsCostAndItsCrystalGoesBack()
+	public void EnemiesInAnAnimalsRangeAreHitSlowedAndDefeatedForTheirCost()
 	{
-		StartBattle(1, Stages.EASY, 4);
+		StartBattle(1, Stages.EASY, 4, 10);
 		DragSlotToGrid(1, mGrid);
 		Press("Deploy", 0.5f);
+
+		// the first enemy walks into the elephant's range: its shot takes 15 of 24 and halves the speed for 2 s
 		EnemyController aEnemy = NextEnemy();
-
-		// at the holder the enemy takes a crystal
-		Crystal aCrystal = Object.FindObjectsOfType(typeof(Crystal)).Cast<Crystal>().First();
-		Vector3 aHome = aCrystal.transform.position;
-		mHolder.SendMessage("OnTriggerEnter", aEnemy.collider);
-		mHolder.SendMessage("OnTriggerStay", aCrystal.collider);
-		mHolder.SendMessage("OnTriggerExit", aEnemy.collider);
-		Assert.Equal(1, aEnemy.GetCrystalCount());
-		Assert.True(aCrystal.IsStole());
-		Assert.Equal(1, BattleManager.GetStoleEnergy());
-
-		// in the elephant's range: its shot takes 15 of 24 and halves the speed for 2 s
-		mGrid.GetComponent<Grid>().GetUnitBase().GetAttackSensor().SendMessage("OnTriggerEnter", aEnemy.collider);
-		Hit(aEnemy);
+		RunUntil(() => aEnemy.GetHP() < 24f);
 		Assert.Equal(9f, aEnemy.GetHP(), 3);
 		EngineHost.Step();
 		Assert.Equal(1f, aEnemy.GetNavMeshAgent().speed, 3);
 		EngineHost.Run(2f);
 		Assert.Equal(2f, aEnemy.GetNavMeshAgent().speed, 3);
 
-		// the next shot kills it: its cost (10) is paid and its crystal is left
-		Hit(aEnemy);
-		Assert.True(aEnemy.IsDead());
-		Assert.Equal(20f, BattleManager.GetCost());
-		Assert.False(aCrystal.IsStole());
-
-		// the crystal goes back to its slot and the holder takes it in
-		RunUntil(() => aEnemy == null && Vector3.Distance(aCrystal.transform.position, aHome) < 0.1f);
-		mHolder.SendMessage("OnTriggerStay", aCrystal.collider);
-		Assert.Equal(0, BattleManager.GetStoleEnergy());
+		// the elephant sold (45 back) for the lion (50): an enemy in its range, numbed, loses HP every
+		// frame while the roar lasts, and falls, paying its cost (10)
+		TapAnimal(Animal());
+		Press("Sell", 0.5f);
+		DragSlotToGrid(2, mGrid);
+		Press("Deploy", 0f);
+		Assert.Equal(5f, BattleManager.GetCost());
+		RunUntil(() => (aEnemy = Enemies().FirstOrDefault(zEnemy => zEnemy.transform.Find("Enemy_Hit_Numbness(Clone)") != null)) != null, 40f);
+		float aHP = aEnemy.GetHP();
+		EngineHost.Step();
+		Assert.True(aEnemy.GetHP() < aHP);
+		RunUntil(() => aEnemy.IsDead());
+		Assert.True(BattleManager.GetCost() >= 15f);
 		AssertNoExceptions();
-	}
-
-	// Steps until the animal's attack is out, sending it the enemy as its trigger would, until it lands.
-	static void Hit(EnemyController iEnemy)
-	{
-		float aHP = iEnemy.GetHP();
-		RunUntil(() => {
-			foreach (AttackBase aAttack in Object.FindObjectsOfType(typeof(AttackBase)).Cast<AttackBase>().Where(zAttack => zAttack.collider != null && zAttack.collider.enabled)) {
-				aAttack.SendMessage("OnTriggerEnter", iEnemy.collider);
-			}
-			return iEnemy.GetHP() < aHP;
-		}, 10f);
 	}
 }

@@ -112,7 +112,8 @@ public class TutorialTests : BattleTest
 	{
 		ThroughMenus(false);
 		RunUntil(() => BattleManager.GetMapManager() != null);
-		GameObject[] aGrids = BuildRoute(3);
+		// the grids 3 beside the path: the first enemy only passes the edge of the first animal's range
+		GameObject[] aGrids = BuildRoute(3, 3f);
 		Message(8);
 		RunUntil(() => GameObject.Find("UI_PinchOut") != null);
 		Pinch(100f, 300f);
@@ -125,14 +126,9 @@ public class TutorialTests : BattleTest
 
 		// the first enemy comes into the animal's range and walks out of it again; once it is defeated
 		// (cost paid) the tutorial adds the cost of a second animal
-		EnemyController aEnemy = NextEnemy();
-		AttackSensor aSensor = aGrids[0].GetComponent<Grid>().GetUnitBase().GetAttackSensor();
-		aSensor.SendMessage("OnTriggerEnter", aEnemy.collider);
-		EngineHost.Run(2f);
-		aSensor.SendMessage("OnTriggerExit", aEnemy.collider);
 		Message(2);
 		EngineHost.Run(1f);
-		aEnemy.Damage(10000f, 1f, false);
+		DefeatUntilMessage();
 		Message();
 		Deploy("TutorialLocator_006", 1, aGrids[1]);
 		Message(2);

@@ -5,7 +5,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-	// The host drives frames: input, Start calls, FixedUpdate, Update, coroutines, LateUpdate, end-of-frame Destroy, stand-ins' tick and input cleared.
+	// The host drives frames: input, Start calls, FixedUpdate and trigger messages, Update, coroutines, LateUpdate, end-of-frame Destroy, stand-ins' tick and input cleared.
 	public static class EngineHost
 	{
 		internal const float cFrameSeconds = 1f / 60f;
@@ -30,6 +30,7 @@ namespace UnityEngine
 			MonoBehaviour.RunStarts();
 			for (sFixedTime += Time.sDeltaTime; sFixedTime >= cFixedSeconds; sFixedTime -= cFixedSeconds) {
 				MonoBehaviour.RunMessage("FixedUpdate");
+				Physics.HostStep();
 			}
 			MonoBehaviour.RunMessage("Update");
 			MonoBehaviour.RunCoroutines();
@@ -72,6 +73,7 @@ namespace UnityEngine
 			Application.sPendingLevel = null;
 			Application.sQuit = false;
 			Input.HostReset();
+			Physics.HostReset();
 			Exceptions.Clear();
 		}
 

@@ -1,7 +1,11 @@
 // Stand-in for Unity 4 UnityEngine physics: colliders, CharacterController, Rigidbody, LayerMask, Ray,
 // RaycastHit and Physics. No simulation: rays test the world bounds (axis-aligned boxes) of active,
-// enabled colliders on the mask; triggers and collisions are not simulated.
+// enabled colliders on the mask. Each physics step sends OnTriggerEnter/Stay/Exit for overlapping
+// pairs where one is a trigger and the layers meet (ProjectSettings/LayerCollisionMatrix.txt);
+// shapes are spheres, upright capsules and, for the rest, their bounds. No collisions, no rigid bodies.
 using System;
+using System.Collections.Generic;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -22,6 +26,9 @@ namespace UnityEngine
 
 		// local box of the shape (centre, full size) before the transform
 		internal virtual void GetLocalBox(out Vector3 oCenter, out Vector3 oSize) { oCenter = Vector3.zero; oSize = Vector3.one; }
+
+		// the shape for overlaps: a box (oMin, oMax) grown by the returned radius
+		internal virtual float GetCore(out Vector3 oMin, out Vector3 oMax) { GetWorldBounds(out oMin, out oMax); return 0f; }
 
 		internal void GetWorldBounds(out Vector3 oMin, out Vector3 oMax)
 		{
@@ -51,6 +58,12 @@ namespace UnityEngine
 		float mRadius = 0.5f;
 		public float radius { get { return mRadius; } set { mRadius = value; } }
 		internal override void GetLocalBox(out Vector3 oCenter, out Vector3 oSize) { oCenter = Vector3.zero; oSize = Vector3.one * (mRadius * 2f); }
+		internal override float GetCore(out Vector3 oMin, out Vector3 oMax)
+		{
+			Vector3 lScale = transform.lossyScale;
+			oMin = oMax = transform.position;
+			return mRadius * Math.Max(Math.Abs(lScale.x), Math.Max(Math.Abs(lScale.y), Math.Abs(lScale.z)));
+		}
 	}
 
 	public class CapsuleCollider : Collider
@@ -66,6 +79,18 @@ namespace UnityEngine
 			oSize = Vector3.one * (mRadius * 2f);
 			float lLength = Math.Max(mHeight, mRadius * 2f);
 			if (mDirection == 0) { oSize.x = lLength; } else if (mDirection == 1) { oSize.y = lLength; } else { oSize.z = lLength; }
+		}
+		// upright: the axis from the lower to the upper centre, grown by the radius
+		internal override float GetCore(out Vector3 oMin, out Vector3 oMax)
+		{
+			if (mDirection != 1) {
+				return base.GetCore(out oMin, out oMax);
+			}
+			Vector3 lScale = transform.lossyScale;
+			Vector3 lHalf = Vector3.up * (Math.Max(mHeight * 0.5f - mRadius, 0f) * Math.Abs(lScale.y));
+			oMin = transform.position - lHalf;
+			oMax = transform.position + lHalf;
+			return mRadius * Math.Max(Math.Abs(lScale.x), Math.Abs(lScale.z));
 		}
 	}
 
@@ -143,7 +168,70 @@ namespace UnityEngine
 
 	public static class Physics
 	{
+		// the layers each layer meets (the project's physics setting)
+		static bool[,] sMeet;
+		// the pairs that touched at the last step
+		static HashSet<(Collider, Collider)> sTouching = new HashSet<(Collider, Collider)>();
+
 		public static Vector3 gravity { get { return new Vector3(0f, -9.81f, 0f); } }
+
+		// one step's trigger messages, to the scripts of both objects with the other collider
+		internal static void HostStep()
+		{
+			if (sMeet == null) {
+				sMeet = new bool[32, 32];
+				foreach (string lLine in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "LayerCollisionMatrix.txt"))) {
+					string[] lLayers = lLine.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+					for (int i = 1; i < lLayers.Length; i++) {
+						sMeet[int.Parse(lLayers[0]), int.Parse(lLayers[i])] = sMeet[int.Parse(lLayers[i]), int.Parse(lLayers[0])] = true;
+					}
+				}
+			}
+			List<Collider> lColliders = GameObject.FindLive<Collider>().FindAll(z => z.enabled);
+			HashSet<(Collider, Collider)> lTouching = new HashSet<(Collider, Collider)>();
+			for (int i = 0; i < lColliders.Count; i++) {
+				for (int k = i + 1; k < lColliders.Count; k++) {
+					Collider lA = lColliders[i], lB = lColliders[k];
+					if ((lA.mIsTrigger || lB.mIsTrigger) && lA.gameObject != lB.gameObject && sMeet[lA.gameObject.layer, lB.gameObject.layer] && Overlaps(lA, lB)) {
+						lTouching.Add((lA, lB));
+					}
+				}
+			}
+			foreach ((Collider, Collider) lPair in lTouching) {
+				Send(lPair, sTouching.Contains(lPair) ? "OnTriggerStay" : "OnTriggerEnter");
+			}
+			// as in Unity 4, a collider destroyed or switched off leaves without an Exit
+			foreach ((Collider, Collider) lPair in sTouching) {
+				if (!lTouching.Contains(lPair) && IsLive(lPair.Item1) && IsLive(lPair.Item2)) {
+					Send(lPair, "OnTriggerExit");
+				}
+			}
+			sTouching = lTouching;
+		}
+
+		internal static void HostReset()
+		{
+			sTouching.Clear();
+		}
+
+		static bool IsLive(Collider iCollider) { return iCollider != null && iCollider.enabled && iCollider.gameObject.activeInHierarchy; }
+
+		static void Send((Collider, Collider) iPair, string iMessage)
+		{
+			iPair.Item1.gameObject.SendMessage(iMessage, iPair.Item2, SendMessageOptions.DontRequireReceiver);
+			iPair.Item2.gameObject.SendMessage(iMessage, iPair.Item1, SendMessageOptions.DontRequireReceiver);
+		}
+
+		// the gap between the two boxes, against the sum of their radii
+		static bool Overlaps(Collider iA, Collider iB)
+		{
+			Vector3 lMinA, lMaxA, lMinB, lMaxB;
+			float lRadius = iA.GetCore(out lMinA, out lMaxA) + iB.GetCore(out lMinB, out lMaxB);
+			Vector3 lGap = new Vector3(Gap(lMinA.x, lMaxA.x, lMinB.x, lMaxB.x), Gap(lMinA.y, lMaxA.y, lMinB.y, lMaxB.y), Gap(lMinA.z, lMaxA.z, lMinB.z, lMaxB.z));
+			return lGap.sqrMagnitude <= lRadius * lRadius;
+		}
+
+		static float Gap(float iMinA, float iMaxA, float iMinB, float iMaxB) { return Math.Max(0f, Math.Max(iMinA - iMaxB, iMinB - iMaxA)); }
 
 		public static bool Raycast(Ray iRay, float iDistance, int iLayerMask) { RaycastHit lHit; return Cast(iRay, 0f, out lHit, iDistance, iLayerMask, null, false); }
 		public static bool Raycast(Ray iRay, out RaycastHit oHit, float iDistance, int iLayerMask) { return Cast(iRay, 0f, out oHit, iDistance, iLayerMask, null, false); }
