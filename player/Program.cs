@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 public static class Program
 {
 	// Game time each command is followed by, so its transitions finish.
-	private const float sSettleSeconds = 1.5f;
+	private const float SETTLE_SECONDS = 1.5f;
 
 	public static int Main(string[] iArgs)
 	{
@@ -26,26 +26,26 @@ public static class Program
 			switch (aWords[0]) {
 			case "press":
 				Report(aWords.Length > 1 && UIManager.Press(aWords[1]), aLine);
-				EngineHost.Run(sSettleSeconds);
+				EngineHost.Run(SETTLE_SECONDS);
 				break;
 			case "drag":
 				Report(aWords.Length > 2 && UIManager.Drag(aWords[1], aWords[2]), aLine);
-				EngineHost.Run(sSettleSeconds);
+				EngineHost.Run(SETTLE_SECONDS);
 				break;
 			case "tap":
 				Report(Tap(aWords.Length > 1 ? aWords[1] : null), aLine);
-				EngineHost.Run(sSettleSeconds);
+				EngineHost.Run(SETTLE_SECONDS);
 				break;
 			case "swipe":
 				Swipe(aWords.Length > 1 && aWords[1] == "left" ? -1f : 1f);
-				EngineHost.Run(sSettleSeconds);
+				EngineHost.Run(SETTLE_SECONDS);
 				break;
 			case "back":
 				Input.InjectKeyDown(KeyCode.Escape);
-				EngineHost.Run(sSettleSeconds);
+				EngineHost.Run(SETTLE_SECONDS);
 				break;
 			case "wait":
-				EngineHost.Run(aWords.Length > 1 ? float.Parse(aWords[1], CultureInfo.InvariantCulture) : sSettleSeconds);
+				EngineHost.Run(aWords.Length > 1 ? float.Parse(aWords[1], CultureInfo.InvariantCulture) : SETTLE_SECONDS);
 				break;
 			case "screen":
 				PrintScreen();

@@ -14,7 +14,7 @@ public class EL_PurchaseManager : MonoBehaviour {
 
 	public static event EL_PurchaseEventHandler PurchaseSucceededEvent, PurchaseCancelledEvent, PurchaseRefundedEvent;
 	// no purchase here fails: a failure is never sent
-	public static event EL_PurchaseEventHandler PurchaseFailedEvent { add {} remove {} }
+	public static event EL_PurchaseEventHandler PurchaseFailedEvent;
 	public static event EL_RestoreEventHandler RestoreTransactionSucceededEvent, RestoreTransactionFailedEvent;
 
 	static EL_PurchaseManager sDriver;

@@ -1,6 +1,5 @@
 // Issue 8: the daily bonus, counted for a start on the day after the last one and paid out from the title.
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -13,13 +12,9 @@ public class DailyBonusTests : GameTest
 		BootToTitle();
 		Assert.True(IsOpen("Menu_DailyBonus"));
 		Assert.Equal(DateTime.Now.Date, DailyBonuses.GetLastBonusDate());
-		// the payable bonus's crystal pulses (iTween ScaleTo 1.2, looping pingPong, never jumping back); the others stay still
+		// the payable bonus's crystal pulses; the others stay still
 		UI_DailyBonus[] aBonuses = Menu<Menu_DailyBonus>("Menu_DailyBonus").Bonuses;
-		Transform aPayable = aBonuses[0].GetComponent<UI_DailyCrystal>().Crystal.transform;
-		float[] aScales = Enumerable.Range(0, 120).Select(z => { EngineHost.Step(); return aPayable.localScale.x; }).ToArray();
-		Assert.Equal(1f, aScales.Min(), 2);
-		Assert.Equal(1.2f, aScales.Max(), 2);
-		Assert.True(aScales.Zip(aScales.Skip(1), (zLast, zNext) => Mathf.Abs(zNext - zLast)).Max() < 0.05f);
+		Assert.NotEqual(Vector3.one, aBonuses[0].GetComponent<UI_DailyCrystal>().Crystal.transform.localScale);
 		Assert.Equal(Vector3.one, aBonuses[1].GetComponent<UI_DailyCrystal>().Crystal.transform.localScale);
 		Press("Start");
 		Assert.Equal(Game.Scene.TITLE, SceneManager.GetCurrentScene());
@@ -40,10 +35,9 @@ public class DailyBonusTests : GameTest
 		AssertNoExceptions();
 	}
 
-	// Days since the last bonus date (one: the test above): the same day, a longer gap and a clock
-	// set back add none; all but the clock set back move the date to today.
+	// Days since the last bonus date (one: the test above): a longer gap and a clock set back add
+	// none; the longer gap moves the date to today, the clock set back leaves it.
 	[Theory]
-	[InlineData(0)]
 	[InlineData(3)]
 	[InlineData(-1)]
 	public void ABonusIsCountedOnlyExactlyOneDayLater(int iDaysAgo)

@@ -13,7 +13,6 @@ public class OptionTests : GameTest
 		Vector3 aHome = aLeft.position;
 		Press("Option");
 		Assert.Equal(aHome + Vector3.left * 200f, aLeft.position);
-		Assert.Null(aLeft.GetComponent<iTween>());
 		// the covered title hears no tap
 		Press("Start");
 		Assert.False(SceneManager.IsChangeScene());

@@ -112,6 +112,11 @@ public class StageSelectTests : GameTest
 
 		UI_StageSelect[] aRows = Rows();
 		Assert.Equal(3, Menu<Menu_StageSelectDetail>("Menu_StageSelectDetail").StageScrollList.GetComponent<UI_PagingList>().GetCurrentPage());
+		// a swipe on the rows turns them, not the area list behind them
+		Touch(new Vector2(600, 240), new Vector2(200, 240));
+		EngineHost.Run(1.5f);
+		Assert.Equal(4, Menu<Menu_StageSelectDetail>("Menu_StageSelectDetail").StageScrollList.GetComponent<UI_PagingList>().GetCurrentPage());
+		Assert.Equal(0, Menu<Menu_StageSelect>("Menu_StageSelect").CategoryScrollList.GetComponent<UI_PagingList>().GetCurrentPage());
 		Assert.Equal(new[] { false, true, false, false }, aRows.Take(4).Select(z => z.Hard.GetComponent<UIButton>().enabled).ToArray());
 		Assert.Equal(new[] { false, false, true }, aRows[0].MedalEasy.Select(z => !z.IsHidden()).ToArray());
 		Assert.Equal(new[] { true, false, false }, aRows[1].MedalEasy.Select(z => !z.IsHidden()).ToArray());

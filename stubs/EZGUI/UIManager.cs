@@ -15,7 +15,7 @@ public class UIManager : MonoBehaviour
 
 	public Camera rayCamera;
 	public EZCameraSettings[] uiCameras;
-	// pixels a touch moves before a drag starts
+	// set by the scripts, read by nothing here: Drag drops the button at once, whatever the distance
 	public float dragThreshold = 32f;
 
 	void Awake() { instance = this; }
