@@ -183,7 +183,8 @@ namespace UnityEngine
 				foreach (string lLine in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "LayerCollisionMatrix.txt"))) {
 					string[] lLayers = lLine.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 					for (int i = 1; i < lLayers.Length; i++) {
-						sMeet[int.Parse(lLayers[0]), int.Parse(lLayers[i])] = sMeet[int.Parse(lLayers[i]), int.Parse(lLayers[0])] = true;
+						int lLayer = int.Parse(lLayers[0]), lOther = int.Parse(lLayers[i]);
+						sMeet[lLayer, lOther] = sMeet[lOther, lLayer] = true;
 					}
 				}
 			}
