@@ -930,10 +930,10 @@ public class AnimalController : MonoBehaviour
             }
 
             // スピードアップ比率が最も高い処理を選択する
+            // The rate is worked out anew each frame, so a departed supporter's rate no longer counts.
+            SetSupport_SpeedUp(1.0f, true);
             foreach (var aSpeedUp in mSpeedUps)
             {
-                // mIntervalRate is never raised here, so while any speed-up is listed it can only
-                // stay at or drop toward the lowest supporter rate until the list is empty.
                 SetSupport_SpeedUp(aSpeedUp.GetRate(), false);
             }
 
@@ -941,7 +941,7 @@ public class AnimalController : MonoBehaviour
             // スピードアップ处理が不要になったか判定
             mSpeedUps.RemoveAll(aSpeedUp => aSpeedUp.IsFinish());
         }
-        else if (mIntervalRate != 1.0f)
+        else
         {
             // Once every speed-up has ended, the rate is reset to 1.0 and the effect is destroyed.
             SetSupport_SpeedUp(1.0f, true);

@@ -76,6 +76,12 @@ public class AnimalState_Attack_002 : AnimalState_AttackBase
 	
 	private void Shoot_Begin ()
 	{
+		// With no instance made at motion start there is nothing to release.
+		if( mIsBeganShoot == false )
+		{
+			return;
+		}
+		
 		// Unparents the held instance so it no longer follows the locator; after this its lifetime
 		// belongs to Attack_002.
 		mThis.GetAttackLocator().DetachChildren();
@@ -95,6 +101,7 @@ public class AnimalState_Attack_002 : AnimalState_AttackBase
 		attack.SetTargetPosition( mTargetPosiotion );
 		
 		mIsBeganShoot = false;
+		mAttackTransform = null;
 		
 		SoundManager.Play( SE.ATTACK_GORILLA );
 	}

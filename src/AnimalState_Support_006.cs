@@ -26,6 +26,10 @@ public class AnimalState_Support_006 : EL_FSMState<ANIMAL_STATE, AnimalControlle
 			// alive.
 			Object.Destroy(mSupport.gameObject);
 		}
+		if (mEff != null)
+		{
+			Object.Destroy(mEff.gameObject);
+		}
 
 		// サポートエフェクトデータの作成と設定
 		string	path			= string.Format("Attacks/Support_{0:000}", GetThis().GetAnimal().GetID());

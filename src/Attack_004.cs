@@ -58,8 +58,8 @@ public class Attack_004 : AttackBase {
   protected override void Awake() {
     base.Awake();
 
-    // Lifetime cap of 3s; the DestroySeconds field is not used.
-    Destroy(gameObject, 3.0f);
+    // Lifetime cap of DestroySeconds.
+    Destroy(gameObject, DestroySeconds);
   }
   #endregion
 }

@@ -46,6 +46,9 @@ public class Attack_014 : AttackBase {
 
   void OnTriggerEnter(Collider iCollider) {
     if(mIsHit) { return; }
+    // Only an enemy takes the single pull attempt.
+    EnemyController enemy = iCollider.GetComponent<EnemyController>();
+    if(enemy == null) { return; }
     mIsHit = true;
     
     // Range(0, 100) gives 0 to 99, so a support of 30 succeeds 30% of the time and 100 or more
@@ -55,8 +58,6 @@ public class Attack_014 : AttackBase {
     if(percentage < mAnimal.GetSupport()) {
       mIsSucceeded = true;
 
-      EnemyController enemy = iCollider.GetComponent<EnemyController>();
-      // Assumes the first collider carries an EnemyController.
       enemy.ChangeState(ENEMY_STATE.BLOW);
     }
   }

@@ -511,13 +511,8 @@ public class CameraController : MonoBehaviour
 		// Rest angle first
 		this.MainCamera.localRotation = Quaternion.identity;
 		
-		// Apply quake
-		if (this.mQuakeOffset != Vector3.zero)
-		{
-			// The camera position is written only for a non-zero offset, so after the last quake
-			// ends the final position is kept.
-			this.MainCamera.localPosition = this.mQuakeOffset;
-		}
+		// Apply quake; once the last quake ends the offset is zero and the camera is back in place.
+		this.MainCamera.localPosition = this.mQuakeOffset;
     }
 
     /// <summary>
@@ -630,8 +625,8 @@ public class CameraController : MonoBehaviour
 
             float aDeltaTime = Time.deltaTime;
 
-            // Calculate this time's offset
-            this.mOffset *= this.mRemainingSeconds / this.mSeconds;
+            // Calculate this time's offset; a quake of no seconds has none.
+            this.mOffset *= this.mSeconds > 0f ? this.mRemainingSeconds / this.mSeconds : 0f;
 
             // Calculate remainder second
             this.mRemainingSeconds = Mathf.Max(this.mRemainingSeconds - aDeltaTime, 0f);

@@ -122,6 +122,12 @@ public class Crystal : MonoBehaviour
 			return;
 		}
 
+		// Only a crystal taken from its slot counts; one dropped by a dead carrier is counted already.
+		if (this.mIsTakeIn)
+		{
+			BattleManager.AddStoleEnergy(1);
+		}
+
 		// Reel
 		this.mIsTakeIn = false;
 		this.mIsToSlot = false;
@@ -132,8 +138,6 @@ public class Crystal : MonoBehaviour
 		// Set target
 		this.mEnemyController = iEnemy;
 		this.mTrace = iTrace;
-
-		BattleManager.AddStoleEnergy(1);
 	}
 
 	/// <summary>

@@ -721,17 +721,18 @@ public class EnemyController : MonoBehaviour
 			aUIPos.y += 80.0f;
 			aUIPos.z = 0.0f;
 			
-			Vector3 aScreenPos2 = Camera.mainCamera.WorldToScreenPoint(aUIPos);
-			// When the marker would be off screen it is clamped in from each edge by a 30-unit
-			// margin scaled by the UI-to-screen ratio.
+			// The marker's screen position, from its UI position.
+			Vector3 aScreenPos2 = new Vector3((aUIPos.x/UI_Manager.BASED_RESOLUTION.x+0.5f)*Screen.width, (aUIPos.y/UI_Manager.BASED_RESOLUTION.y+0.5f)*Screen.height, 0.0f);
+			// When the marker would be off screen it is clamped in from each edge of the UI by a
+			// 30-pixel margin in UI units.
 			if( !(0.0f <= aScreenPos2.x && aScreenPos2.x <= Screen.width && 0.0f <= aScreenPos2.y && aScreenPos2.y <= Screen.height) )
 			{
 				aUIPos.x = Mathf.Clamp(aUIPos.x, 
-					Screen.width*-0.5f+30.0f*(UI_Manager.BASED_RESOLUTION.x/(float)Screen.width), 
-					Screen.width*0.5f-30.0f*(UI_Manager.BASED_RESOLUTION.x/(float)Screen.width));
+					UI_Manager.BASED_RESOLUTION.x*-0.5f+30.0f*(UI_Manager.BASED_RESOLUTION.x/(float)Screen.width), 
+					UI_Manager.BASED_RESOLUTION.x*0.5f-30.0f*(UI_Manager.BASED_RESOLUTION.x/(float)Screen.width));
 				aUIPos.y = Mathf.Clamp(aUIPos.y, 
-					Screen.height*-0.5f+30.0f*(UI_Manager.BASED_RESOLUTION.y/(float)Screen.height), 
-					Screen.height*0.5f-30.0f*(UI_Manager.BASED_RESOLUTION.y/(float)Screen.height));
+					UI_Manager.BASED_RESOLUTION.y*-0.5f+30.0f*(UI_Manager.BASED_RESOLUTION.y/(float)Screen.height), 
+					UI_Manager.BASED_RESOLUTION.y*0.5f-30.0f*(UI_Manager.BASED_RESOLUTION.y/(float)Screen.height));
 			}
 			
 			mUICaution.localPosition = aUIPos;

@@ -82,7 +82,7 @@ public class MapManager : MonoBehaviour
 
     /// <summary>
     /// Same map ID reactivates the children Release disabled, one per frame; any other ID loads the
-    /// map from scratch. Grids then get fresh Grid and UnitBase components in either case.
+    /// map from scratch. Grids then get a fresh UnitBase in either case, and a Grid component once.
     /// </summary>
     IEnumerator LoadProcess(int iMapID)
     {
@@ -105,9 +105,12 @@ public class MapManager : MonoBehaviour
 
         foreach (GameObject aGridNode in mGrids)
         {
-            // AddComponent runs on every Load, including same-map reloads, so a grid can collect
-            // more than one Grid component.
-            Grid aGrid = aGridNode.AddComponent<Grid>();
+            // A grid reused by a same-map reload keeps its Grid component and gets a new UnitBase.
+            Grid aGrid = aGridNode.GetComponent<Grid>();
+            if (aGrid == null)
+            {
+                aGrid = aGridNode.AddComponent<Grid>();
+            }
             aGrid.OptimizePosition();
 
             // UnitBase objects go under the scene root, not under the grid, so they keep existing

@@ -8,8 +8,12 @@ using Object = UnityEngine.Object;
 public abstract class BattleTest : GameTest
 {
 	protected GameObject mGrid;
+	protected GameObject[] mGrids;
 	protected Transform mGoal;
 	protected CrystalHolder mHolder;
+	// the grids of a battle that StartBattle starts: how many, how far apart
+	protected int mGridCount = 1;
+	protected float mGridSpacing = 4f;
 
 	// From the title's save, the stage and line-up unit select would set, then the battle scene.
 	protected void StartBattle(int iStage, int iDifficulty, params int[] iAnimals)
@@ -30,7 +34,7 @@ public abstract class BattleTest : GameTest
 	{
 		RunUntil(() => BattleManager.GetMapManager() == null);
 		RunUntil(() => BattleManager.GetMapManager() != null);
-		BuildRoute();
+		mGrids = BuildRoute(mGridCount);
 		// and its opening camera move is over (the field takes no touch before)
 		RunUntil(() => BattleManager.IsBattle() && !SceneManager.IsChangeScene() && GameObject.FindWithTag("CameraController").GetComponent<iTween>() == null);
 		mHolder = Object.FindObjectsOfType(typeof(CrystalHolder)).Cast<CrystalHolder>().Single();
@@ -54,7 +58,7 @@ public abstract class BattleTest : GameTest
 		return aObject;
 	}
 
-	// Start, three halfway points, crystal holder and goal along x, the ground, and grids 4 apart about x 0, iSide beside the path.
+	// Start, three halfway points, crystal holder and goal along x, the ground, and grids mGridSpacing apart about x 0, iSide beside the path.
 	protected GameObject[] BuildRoute(int iGridCount = 1, float iSide = 1f)
 	{
 		Transform aRoute = Make("Route", null, Vector3.zero).transform;
@@ -68,7 +72,7 @@ public abstract class BattleTest : GameTest
 		Make("Ground", aRoute, new Vector3(0, -0.5f, 0), (int)Game.Layer.GROUND).AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
 		GameObject[] aGrids = new GameObject[iGridCount];
 		for (int i = 0; i < iGridCount; i++) {
-			aGrids[i] = Make("Grid", aRoute, new Vector3(4 * i - 2 * (iGridCount - 1), 0, iSide), 10);
+			aGrids[i] = Make("Grid", aRoute, new Vector3(mGridSpacing * (i - (iGridCount - 1) / 2f), 0, iSide), 10);
 			aGrids[i].tag = "Grid";
 			aGrids[i].AddComponent<BoxCollider>();
 		}

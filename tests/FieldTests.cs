@@ -89,4 +89,65 @@ public class FieldTests : BattleTest
 		Assert.True(BattleManager.GetCost() >= 15f);
 		AssertNoExceptions();
 	}
+
+	[Fact]
+	public void AGazellesSpeedUpOfItsNeighboursAttacksLastsWhileItStands()
+	{
+		mGridCount = 3;
+		mGridSpacing = 1.5f;
+		StartBattle(1, Stages.EASY, 2, 6);
+		BattleManager.AddCost(1000);
+		foreach (int i in new[] { 1, 0, 2 }) {
+			DragSlotToGrid(i == 1 ? 1 : 2, mGrids[i]);
+			Press("Deploy", 0.5f);
+		}
+		AnimalController[] aAnimals = mGrids.Select(zGrid => Object.FindObjectsOfType(typeof(AnimalController)).Cast<AnimalController>().Single(zAnimal => zAnimal.GetUnitBase() == zGrid.GetComponent<Grid>().GetUnitBase())).ToArray();
+
+		// the gorilla attacks every 2 s; the gazelles beside it (0.8, and 0.7 at level 2) take the best rate
+		TapAnimal(aAnimals[2]);
+		Press("Upgrade");
+		Assert.Equal(2f * 0.7f, aAnimals[1].GetInterval(), 3);
+		Assert.NotNull(aAnimals[1].transform.Find("Animal_SpeedUp(Clone)"));
+
+		// the level 2 gazelle sold: the other's rate; both sold: none, and the speed-up effect is gone
+		Press("Sell");
+		Assert.Equal(2f * 0.8f, aAnimals[1].GetInterval(), 3);
+		TapAnimal(aAnimals[0]);
+		Press("Sell");
+		Assert.Equal(2f, aAnimals[1].GetInterval(), 3);
+		Assert.Null(aAnimals[1].transform.Find("Animal_SpeedUp(Clone)"));
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void ACrystalDroppedByADefeatedThiefAndTakenAgainCountsOnce()
+	{
+		StartBattle(1, Stages.EASY);
+
+		// a thief falls in the holder's area beside another enemy with room, which takes its crystal up
+		Crystal aCrystal = null;
+		RunUntil(() => (aCrystal = Crystals().FirstOrDefault(zCrystal => zCrystal.IsStole() && Enemies().Any(zEnemy => zEnemy != zCrystal.GetThief() && zEnemy.IsCrystalArea() && !zEnemy.IsFullSteal()))) != null, 60f);
+		aCrystal.GetThief().Damage(1000f, 1f, false);
+		RunUntil(() => aCrystal.IsStole());
+		Assert.Equal(Crystals().Count(zCrystal => zCrystal.IsStole()), BattleManager.GetStoleEnergy());
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void AQuakeOfNoSecondsLeavesTheCameraInPlace()
+	{
+		StartBattle(1, Stages.EASY);
+
+		// an effect's quake left at 0 seconds shakes nothing
+		CameraQuake aQuake = new GameObject("Quake").AddComponent<CameraQuake>();
+		aQuake.Amplitude = new Vector2(1f, 1f);
+		EngineHost.Step(2);
+		Assert.Equal(Vector3.zero, CameraController.GetInstance().MainCamera.localPosition);
+		AssertNoExceptions();
+	}
+
+	static Crystal[] Crystals()
+	{
+		return Object.FindObjectsOfType(typeof(Crystal)).Cast<Crystal>().ToArray();
+	}
 }
