@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Persists progress and settings in PlayerPrefs; every key written in Save is read back in Load
@@ -130,10 +131,10 @@ public class GameData : EL_Singleton<GameData> {
 		DailyBonuses.SetPayableBonusCount(GetInt(PREFIX_DAILY_BONUS, KEY_COUNT, 0));
 		DailyBonuses.SetPayableBonusIndex(GetInt(PREFIX_DAILY_BONUS, KEY_INDEX, 0));
 		string date = GetString (PREFIX_DAILY_BONUS, KEY_LAST_DATE, null);		
-		// DateTime.Parse throws on text it cannot read; the date is saved with ToString, so both
-		// run under the same culture.
+		// DateTime.Parse throws on text it cannot read; the date is saved with the invariant culture
+		// and read back with it, so a change of the device's culture between runs does not matter.
 		if (date != null && date != string.Empty) {			
-			DailyBonuses.SetLastBonusDate (DateTime.Parse (date));
+			DailyBonuses.SetLastBonusDate (DateTime.Parse (date, CultureInfo.InvariantCulture));
 		}
 		// ボリューム.
 		SoundManager.SetIsBGM (GetInt(KEY_VOLUME_BGM,  1) == 1) ;
@@ -221,7 +222,7 @@ public class GameData : EL_Singleton<GameData> {
 		SetInt(KEY_UNLOCKED_SLOT_COUNT, Animals.GetUnlockedSlotCount());
 
 		// デイリーボーナス.
-		SetString(PREFIX_DAILY_BONUS, KEY_LAST_DATE, DailyBonuses.GetLastBonusDate ().ToString ());
+		SetString(PREFIX_DAILY_BONUS, KEY_LAST_DATE, DailyBonuses.GetLastBonusDate ().ToString (CultureInfo.InvariantCulture));
 		SetInt(PREFIX_DAILY_BONUS, KEY_COUNT, DailyBonuses.GetPayableBonusCount ());
 		SetInt(PREFIX_DAILY_BONUS, KEY_INDEX, DailyBonuses.GetPayableBonusIndex ());
 

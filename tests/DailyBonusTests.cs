@@ -1,5 +1,6 @@
 // Issue 8: the daily bonus, counted for a start on the day after the last one and paid out from the title.
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +9,7 @@ public class DailyBonusTests : GameTest
 	[Fact]
 	public void AStartTheNextDayPaysTheBonusFromTheTitle()
 	{
-		PlayerPrefs.SetString("DailyBonus_LastDate", DateTime.Now.Date.AddDays(-1).ToString());
+		PlayerPrefs.SetString("DailyBonus_LastDate", DateTime.Now.Date.AddDays(-1).ToString(CultureInfo.InvariantCulture));
 		BootToTitle();
 		Assert.True(IsOpen("Menu_DailyBonus"));
 		Assert.Equal(DateTime.Now.Date, DailyBonuses.GetLastBonusDate());
@@ -43,11 +44,29 @@ public class DailyBonusTests : GameTest
 	public void ABonusIsCountedOnlyExactlyOneDayLater(int iDaysAgo)
 	{
 		DateTime aLastDate = DateTime.Now.Date.AddDays(-iDaysAgo);
-		PlayerPrefs.SetString("DailyBonus_LastDate", aLastDate.ToString());
+		PlayerPrefs.SetString("DailyBonus_LastDate", aLastDate.ToString(CultureInfo.InvariantCulture));
 		BootToTitle();
 		Assert.Equal(0, DailyBonuses.GetPayableBonusCount());
 		Assert.False(IsOpen("Menu_DailyBonus"));
 		Assert.Equal(iDaysAgo < 0 ? aLastDate : DateTime.Now.Date, DailyBonuses.GetLastBonusDate());
 		AssertNoExceptions();
+	}
+
+	// The last bonus date saved under one culture (a Buddhist-era year) is read back under another.
+	[Fact]
+	public void TheLastBonusDateIsReadBackAfterTheCultureChanged()
+	{
+		CultureInfo aCulture = CultureInfo.CurrentCulture;
+		try {
+			CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+			BootToTitle();
+			Press("Start", 4f);
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Restart(9f);
+			Assert.Equal(DateTime.Now.Date, DailyBonuses.GetLastBonusDate());
+			AssertNoExceptions();
+		} finally {
+			CultureInfo.CurrentCulture = aCulture;
+		}
 	}
 }
