@@ -18,6 +18,8 @@ public class Dialog_Quit : ELEZ_Dialog
 	protected override void Awake()
 	{
 		base.Awake();
+
+		UpdateStatus();
 	}
 
 	/// <summary>

@@ -27,9 +27,10 @@ public class TitleTests : GameTest
 		Assert.True(TutorialManager.IsFinish());
 		Assert.False(Menu<Menu_Title>("Menu_Title").StartButton.IsHidden());
 
-		// back: the quit dialog; No keeps the game, Yes quits (and saves)
+		// back: the quit dialog, below the ad banner; No keeps the game, Yes quits (and saves)
 		Back();
 		Assert.True(IsOpen("Dialog_Quit"));
+		Assert.Equal(-UI_Manager.AD_VIEW_SIZE.y * 0.6666667f, Menu<Dialog_Quit>("Dialog_Quit").CenterLocator.localPosition.y);
 		Press("No");
 		Assert.False(IsOpen("Dialog_Quit"));
 		Assert.False(EngineHost.QuitRequested);
