@@ -251,7 +251,8 @@ public class Menu_Title : GARRILIX_Menu
 
         if (aUIWhiteOut != null)
         {
-            Destroy(aUIWhiteOut.gameObject);
+            // Kept until the reverse fade below has played.
+            Destroy(aUIWhiteOut.gameObject, aWhiteOutAnim["UI_WhiteOut"].length);
         }
 
         if (SceneManager.GetPreviousScene() != Game.Scene.BOOK)

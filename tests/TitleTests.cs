@@ -45,4 +45,24 @@ public class TitleTests : GameTest
 		Assert.Equal(Localize.Language.JAPANESE, Localize.GetLanguage());
 		AssertNoExceptions();
 	}
+
+	// The intro's white-out stays while it fades back from white into the game camera, then goes.
+	[Fact]
+	public void TheWhiteOutFadesIntoTheGameCameraBeforeItGoes()
+	{
+		PlayerPrefs.SetInt("IsTutorialFinish", 1);
+		Boot(0f);
+		GameObject aWhiteOut = null;
+		for (int i = 0; i < 1200 && aWhiteOut == null; i++) {
+			EngineHost.Step();
+			aWhiteOut = GameObject.Find("UI_WhiteOut");
+		}
+		EngineHost.Run(0.6f);
+		Assert.False(aWhiteOut == null);
+		Assert.True(aWhiteOut.GetComponent<Animation>().isPlaying);
+		Assert.Equal(-1f, aWhiteOut.GetComponent<Animation>()["UI_WhiteOut"].speed);
+		EngineHost.Run(0.5f);
+		Assert.True(aWhiteOut == null);
+		AssertNoExceptions();
+	}
 }
