@@ -77,8 +77,10 @@ public class Stages : EL_XMLImportSingleton<Stages>
 		public static int AddLatestID(int iValue)
 		{
 				// Progress is judged only on the NORMAL list. Nothing advances until the furthest
-				// stage is cleared there, and the method then returns 0.
-				if (GetStage(GetLatestID(), NORMAL).IsClear() == false)
+				// stage is cleared there, and the method then returns 0; a furthest ID with no stage
+				// there (past the last one) counts as not cleared.
+				Stage lLatestStage = GetStage(GetLatestID(), NORMAL);
+				if (lLatestStage == null || lLatestStage.IsClear() == false)
 						return 0;
 
 				int lPreValue = GetLatestID();

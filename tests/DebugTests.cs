@@ -40,4 +40,17 @@ public class DebugTests : GameTest
 		Assert.Equal(0, PlayerPrefs.GetInt("IsTutorialFinish", 0));
 		AssertNoExceptions();
 	}
+
+	// A save past the last stage (stage 31 cleared: the furthest ID is 32, which has no stage).
+	[Fact]
+	public void TheStageButtonHoldsPastTheLastStage()
+	{
+		PlayerPrefs.SetInt("LatestStageID", 32);
+		BootToTitle();
+		GameDebug.BootDebugMenu(null);
+		EngineHost.Run(1f);
+		Press("Stage/Add");
+		Assert.Equal("32", Text("StageNum"));
+		AssertNoExceptions();
+	}
 }
