@@ -72,7 +72,7 @@ public class Menu_Credits : ELEZ_Menu
 		// Once the bottom of the scroll area passes half the base resolution height, it jumps back
 		// to just below the screen and loops.
 		if( (aLocalPosition.y - aArea.Size.y) > (UI_Manager.BASED_RESOLUTION.y * 0.5f) ){
-			aLocalPosition.y = -( Screen.height * 0.5f );
+			aLocalPosition.y = -( UI_Manager.BASED_RESOLUTION.y * 0.5f );
 		}
 
 		Scroll.localPosition = aLocalPosition;
