@@ -20,6 +20,7 @@ public class Menu_ReleaseAnimal : ELEZ_Menu
 		base.BringIn( iResumeObject );
 
 		mIsTerminate	= false;
+		mSeconds		= 0.0f;
 
 		Transform aEff	= UI_Manager.CreateUI<Transform>( EffLocator, "UI_AnimalRelease" );
 		// The release effect removes itself after 2 s, whether or not the menu has closed.
