@@ -25,7 +25,7 @@ public class UI_ScrollListItem : MonoBehaviour
     
     // Scroll is converted to animation seconds at 60 units per second, and the animation time is
     // clamped to the clip length.
-    var lTime       = Mathf.Clamp( ( iScroll.x + this.ZeroSeconds ) / 60.0f, 0, mState.length );
+    var lTime       = Mathf.Clamp( iScroll.x / 60.0f + this.ZeroSeconds, 0, mState.length );
 
     // Sample is skipped when the time has not changed, which avoids repeated pose evaluation.
     if ( lTime != this.mState.time )
