@@ -94,6 +94,10 @@ public class Native : EL_Singleton<Native> {
 		// The activity exposes itself through a static sInstance field of its own class type.
 		System.IntPtr aInstanceField = AndroidJNI.GetStaticFieldID(aClass, "sInstance", EL_JNISignature.Class(aClassName));
 		System.IntPtr aRefAPI = AndroidJNI.GetStaticObjectField(aClass, aInstanceField);
+		// The reference to an earlier activity is let go before the current one is taken.
+		if (!System.IntPtr.Zero.Equals(sReference_Activity)) {
+			AndroidJNI.DeleteGlobalRef(sReference_Activity);
+		}
 		sReference_Activity = AndroidJNI.NewGlobalRef(aRefAPI);
 
 		sFunction_GetApplicationURL = AndroidJNI.GetMethodID(aClass, "GetApplicationURL", EL_JNISignature.Function("Ljava/lang/String;"));

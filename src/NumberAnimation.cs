@@ -27,10 +27,11 @@ public class NumberAnimation : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Waits until mSeconds passes iDelay; mSeconds is never reset, so the delay only counts once.
+	/// Waits until mSeconds passes iDelay; each call counts its delay from the start.
 	/// </summary>
 	public void SetValue(float iValue, float iDelay) {
 		mDelay = iDelay;
+		mSeconds = 0f;
 		SetValue(iValue, false);
 	}
 

@@ -9,6 +9,7 @@ public class UI_AnimalSlot : MonoBehaviour
 	public UIButton AntiAircraftIcon;
 	
 	private GameObject mIcon;
+	private GameObject mPanel;
 	private bool	   mIsDisabled;
 
 	void Awake()
@@ -28,14 +29,17 @@ public class UI_AnimalSlot : MonoBehaviour
 
 	public void SetUp()
 	{
-		// Only the tracked icon is removed; the background panel made by an earlier SetUp stays.
+		// The icon and background panel made by an earlier SetUp are removed.
 		if (mIcon != null) {
 			Destroy (mIcon);
+		}
+		if (mPanel != null) {
+			Destroy (mPanel);
 		}
 
 		ELEZ_ButtonGroup Button = GetComponent<ELEZ_ButtonGroup>();
 		Animal iAnimal = Button.GetParameter<Animal>();
-		// An empty slot just loses its icon.
+		// An empty slot just loses its icon and panel.
 		if (iAnimal == null) {
 			return;
 		}
@@ -45,6 +49,7 @@ public class UI_AnimalSlot : MonoBehaviour
 		// panel.
 		AnimalPanel.transform.localPosition = Vector3.forward*-1.0f;
 		AnimalPanel.Setup();
+		mPanel = AnimalPanel.gameObject;
 
 		iconName = string.Format("AnimalIcons/UI_AnimalIcon_L_{0:000}", iAnimal.ID);
 		Transform AnimalIcon = UI_Manager.CreateUI<Transform>(transform, iconName);
@@ -69,13 +74,12 @@ public class UI_AnimalSlot : MonoBehaviour
 
 		Transform[] Transforms = GetComponentsInChildren<Transform>();
 		foreach (Transform iTransform in Transforms) {
-			// Destroys every child and plays the out sound once for each, so one clear can play it
-			// several times.
+			// Destroys every child; the out sound plays once for the clear.
 			if (iTransform.GetComponent<UI_AnimalSlot>() != this) {
 				Destroy (iTransform.gameObject );
-				SoundManager.Play (SE.SLOT_OUT);
 			}
 		}
+		SoundManager.Play (SE.SLOT_OUT);
 
 		Cost.SetString ("");
 	}

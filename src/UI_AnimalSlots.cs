@@ -47,12 +47,12 @@ public class UI_AnimalSlots : MonoBehaviour
 			Animal i = Button.GetParameter<Animal>();
 			if( i == null ) {
 				AddAnimal( index, iAnimal );
-				break;
+				return true;
 			}
 		}
 
-		// Also returns true when every slot is full and nothing was added.
-		return true;
+		// Every slot is full and nothing was added.
+		return false;
 	}
 
 	public void AddAnimal( int iIndex, Animal aAnimal )

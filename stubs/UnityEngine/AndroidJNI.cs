@@ -35,6 +35,7 @@ namespace UnityEngine
 		// the static field holds the activity: its handle names the activity's class
 		public static IntPtr GetStaticObjectField(IntPtr iClass, IntPtr iField) { return Id(NameOf(iClass)); }
 		public static IntPtr NewGlobalRef(IntPtr iObject) { return iObject; }
+		public static void DeleteGlobalRef(IntPtr iObject) { }
 		public static IntPtr GetMethodID(IntPtr iClass, string iName, string iSignature) { return Id(iName); }
 		public static IntPtr NewStringUTF(string iBytes) { return Id(iBytes); }
 
