@@ -34,8 +34,8 @@ public class Menu_DebugRender : ELEZ_Menu
 		mFrameCount		= 0;
 		mLastUpdateTime	= 0;
 
-		// Shows the FPS from the frame delta at Awake time.
-		FPSDefine.Text = GetFPSString( Time.deltaTime );
+		// Shows the frame rate the game asks for.
+		FPSDefine.Text = GetFPSString( 1.0f / Application.targetFrameRate );
 	}
 
 	//---------------------------------------------------------------------------

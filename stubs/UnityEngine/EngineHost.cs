@@ -107,7 +107,8 @@ namespace UnityEngine
 		public static string loadedLevelName { get { return sLevel; } }
 		public static void Quit() { sQuit = true; }
 		public static SystemLanguage systemLanguage { get { return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "ja" ? SystemLanguage.Japanese : SystemLanguage.English; } }
-		public static int targetFrameRate { set { } }
+		static int sTargetFrameRate = -1;
+		public static int targetFrameRate { get { return sTargetFrameRate; } set { sTargetFrameRate = value; } }
 	}
 	public enum SystemLanguage { English = 10, Japanese = 22 }
 
