@@ -1,5 +1,4 @@
 // Base of the battle tests: a battle started as unit select starts it, with the route objects a route scene would hold.
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -39,14 +38,6 @@ public abstract class BattleTest : GameTest
 		RunUntil(() => BattleManager.IsBattle() && !SceneManager.IsChangeScene() && GameObject.FindWithTag("CameraController").GetComponent<iTween>() == null);
 		mHolder = Object.FindObjectsOfType(typeof(CrystalHolder)).Cast<CrystalHolder>().Single();
 		mGoal = GameObject.FindWithTag("Goal_Ground").transform.GetChild(0);
-	}
-
-	protected static void RunUntil(Func<bool> iCondition, float iSeconds = 30f)
-	{
-		for (int i = 0; i < iSeconds * 60 && !iCondition(); i++) {
-			EngineHost.Step();
-		}
-		Assert.True(iCondition(), "timed out");
 	}
 
 	protected static GameObject Make(string iName, Transform iParent, Vector3 iPosition, int iLayer = 0)

@@ -46,6 +46,14 @@ public abstract class GameTest : IDisposable
 		Boot(iSeconds);
 	}
 
+	protected static void RunUntil(Func<bool> iCondition, float iSeconds = 30f)
+	{
+		for (int i = 0; i < iSeconds * 60 && !iCondition(); i++) {
+			EngineHost.Step();
+		}
+		Assert.True(iCondition(), "timed out");
+	}
+
 	protected static void Press(string iName, float iSeconds = 1.5f)
 	{
 		Assert.True(UIManager.Press(iName), "no visible button " + iName);

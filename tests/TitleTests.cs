@@ -53,10 +53,7 @@ public class TitleTests : GameTest
 		PlayerPrefs.SetInt("IsTutorialFinish", 1);
 		Boot(0f);
 		GameObject aWhiteOut = null;
-		for (int i = 0; i < 1200 && aWhiteOut == null; i++) {
-			EngineHost.Step();
-			aWhiteOut = GameObject.Find("UI_WhiteOut");
-		}
+		RunUntil(() => (aWhiteOut = GameObject.Find("UI_WhiteOut")) != null, 20f);
 		EngineHost.Run(0.6f);
 		Assert.False(aWhiteOut == null);
 		Assert.True(aWhiteOut.GetComponent<Animation>().isPlaying);
