@@ -45,7 +45,7 @@ public class UI_Manager : EL_Singleton<UI_Manager>
 	
 	public static bool IsBootPurchaseDialog()
 	{
-		ELEZ_Dialog dialog = GetMenu<ELEZ_Dialog>(EL_Singleton<UI_Manager>.GetInstance().PurchaseDialogName, false);
+		ELEZ_Dialog dialog = GetMenu<ELEZ_Dialog>(GetInstance().PurchaseDialogName, false);
 		return (dialog != null && dialog.IsBoot());
 	}
 
@@ -55,7 +55,7 @@ public class UI_Manager : EL_Singleton<UI_Manager>
 	/// </summary>
 	public static bool BootPurchaseDialog(GameObject iResumeObject, string iMessage)
 	{
-		ELEZ_Dialog dialog = GetMenu<ELEZ_Dialog>(EL_Singleton<UI_Manager>.GetInstance().PurchaseDialogName, true);
+		ELEZ_Dialog dialog = GetMenu<ELEZ_Dialog>(GetInstance().PurchaseDialogName, true);
 		if (dialog == null) return false;
 		if(dialog.IsBoot()) return false;
 		if (!dialog.Setup(iMessage, DIALOG_OK)) return false;
@@ -99,8 +99,8 @@ public class UI_Manager : EL_Singleton<UI_Manager>
 	{
 		// Quit is blocked until SetQuitDialogEnable(true); Initialize resets this to false.
 		if (!sIsQuitDialogEnable) return false;
-		string message = GameStrings.GetString(EL_Singleton<UI_Manager>.GetInstance().QuitDialogMessageID);
-		ELEZ_Dialog dialog = GetMenu<ELEZ_Dialog>(EL_Singleton<UI_Manager>.GetInstance().QuitDialogName, true);
+		string message = GameStrings.GetString(GetInstance().QuitDialogMessageID);
+		ELEZ_Dialog dialog = GetMenu<ELEZ_Dialog>(GetInstance().QuitDialogName, true);
 		if (dialog == null) return false;
 		if (!dialog.Setup(message, DIALOG_YES, DIALOG_NO)) return false;
 		dialog.Boot(iResumeObject);
@@ -119,7 +119,7 @@ public class UI_Manager : EL_Singleton<UI_Manager>
 	
 	public static bool BootCommonDialog(GameObject iResumeObject, string iMessage, params int[] iButtons)
 	{
-		ELEZ_Dialog dialog = GetMenu<ELEZ_Dialog>(EL_Singleton<UI_Manager>.GetInstance().CommonDialogName, true);
+		ELEZ_Dialog dialog = GetMenu<ELEZ_Dialog>(GetInstance().CommonDialogName, true);
 		if(dialog == null){ return false; }
 		if(dialog.IsBoot()){ return false; }
 		if(!dialog.Setup(iMessage, iButtons)){ return false; }
@@ -129,7 +129,7 @@ public class UI_Manager : EL_Singleton<UI_Manager>
 	
 	public static bool IsBootCommonDialog()
 	{
-		ELEZ_Dialog dialog = GetMenu<ELEZ_Dialog>(EL_Singleton<UI_Manager>.GetInstance().CommonDialogName, false);
+		ELEZ_Dialog dialog = GetMenu<ELEZ_Dialog>(GetInstance().CommonDialogName, false);
 		return (dialog != null && dialog.IsBoot());
 	}
 	
@@ -241,7 +241,7 @@ public class UI_Manager : EL_Singleton<UI_Manager>
 	{
 		if(sLoadingUI != null){ return; }
 		
-		sLoadingUI = CreateUI<Transform>(EL_Singleton<UI_Manager>.GetInstance().LoadingUIName).gameObject;
+		sLoadingUI = CreateUI<Transform>(GetInstance().LoadingUIName).gameObject;
 	}
 	
 	public static void FinishLoadingUI()
