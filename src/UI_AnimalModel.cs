@@ -65,8 +65,8 @@ public class UI_AnimalModel : MonoBehaviour
 		MeshRenderer[] meshRenders = copyUnit.GetComponentsInChildren<MeshRenderer>();
 		foreach(MeshRenderer renderer in meshRenders )
 		{
-			// Layer 8 puts every mesh on one layer for the preview.
-			renderer.gameObject.layer = 8;
+			// Every mesh goes on the UI layer for the preview.
+			renderer.gameObject.layer = (int)Game.Layer.UI;
 			// Locked animals are drawn with the lock material in place of their own.
 			renderer.sharedMaterial = iAnimal.IsUnlocked ()? renderer.material : MaterialAnimalLock;
 		}

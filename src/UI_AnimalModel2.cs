@@ -51,7 +51,7 @@ public class UI_AnimalModel2 : MonoBehaviour
 		MeshRenderer[] meshRenders = mModel.GetComponentsInChildren<MeshRenderer>();
 		foreach(MeshRenderer renderer in meshRenders )
 		{
-			renderer.gameObject.layer = 8;
+			renderer.gameObject.layer = (int)Game.Layer.UI;
 			renderer.sharedMaterial = iAnimal.IsUnlocked ()? renderer.material : MaterialAnimalLock;
 		}
 	}
