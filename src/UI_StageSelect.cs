@@ -133,8 +133,8 @@ public class UI_StageSelect : MonoBehaviour
       
       
       // ハードフラグを探査
-      if (    Stages.GetStage( iStage.ID, 1 ).IsClear()
-           && Stages.GetStage( iStage.ID, 2 ).IsClear() )
+      if (    Stages.GetStage( iStage.ID, Stages.EASY ).IsClear()
+           && Stages.GetStage( iStage.ID, Stages.NORMAL ).IsClear() )
       {
         var lUIButtonSpriteColor   = Hard.GetComponent<UI_Color>();
         lUIButtonSpriteColor.SetColor( Color.white );
@@ -186,7 +186,7 @@ public class UI_StageSelect : MonoBehaviour
     int lRank = 0;
     
     // Easy
-    lRank = Stages.GetStage( iStage.ID, 1 ).GetClearRank();
+    lRank = Stages.GetStage( iStage.ID, Stages.EASY ).GetClearRank();
 
     if ( lRank > 0 )
     {
@@ -195,7 +195,7 @@ public class UI_StageSelect : MonoBehaviour
     }
     
     // Normal
-    lRank = Stages.GetStage( iStage.ID, 2 ).GetClearRank();
+    lRank = Stages.GetStage( iStage.ID, Stages.NORMAL ).GetClearRank();
     
     if ( lRank > 0 )
     {
@@ -203,7 +203,7 @@ public class UI_StageSelect : MonoBehaviour
     }
     
     // Hard
-    lRank = Stages.GetStage( iStage.ID, 3 ).GetClearRank();
+    lRank = Stages.GetStage( iStage.ID, Stages.HARD ).GetClearRank();
     
     if ( lRank > 0 )
     {
