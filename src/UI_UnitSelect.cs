@@ -48,14 +48,14 @@ public class UI_UnitSelect : MonoBehaviour {
     if( iAnimal == null ) return;
     
     string lIconPath = string.Format( "AnimalIcons/UI_AnimalIcon_S_{0:000}", iAnimal.ID );
-    Transform lSanimalIconS = UI_Manager.CreateUI<Transform>( lAnimalIcon.transform, lIconPath );
-    Vector3 lPos = lSanimalIconS.localPosition;
+    Transform lIcon = UI_Manager.CreateUI<Transform>( lAnimalIcon.transform, lIconPath );
+    Vector3 lPos = lIcon.localPosition;
     // z of -3 puts the icon in front of the slot; the lock at z -2 below sits in front of the
     // icon.
     lPos.z = -3f;
-    lSanimalIconS.localPosition = lPos;
-    lSanimalIconS.GetComponent<UIButton>().SetColor( iAnimal.IsUnlocked() ? Color.gray : Color.black );
-    mIcon = lSanimalIconS.gameObject;
+    lIcon.localPosition = lPos;
+    lIcon.GetComponent<UIButton>().SetColor( iAnimal.IsUnlocked() ? Color.gray : Color.black );
+    mIcon = lIcon.gameObject;
     
     Transform lUnitResource = iAnimal.GetUnitResource();
     Game.Layer lLayer = lUnitResource.GetComponent<AnimalController>().Layer_Search;
@@ -72,12 +72,12 @@ public class UI_UnitSelect : MonoBehaviour {
       if( iAnimal.ReleaseAppleCount > 0 )
       {
         AppleCount.SetString( iAnimal.ReleaseAppleCount.ToString() );
-        lLock = UI_Manager.CreateUI<Transform>( lSanimalIconS, "UI_UnitSelect_Lock_Apple" );
+        lLock = UI_Manager.CreateUI<Transform>( lIcon, "UI_UnitSelect_Lock_Apple" );
       }
       else
       {
         AppleCount.SetString( string.Empty );
-        lLock = UI_Manager.CreateUI<Transform>( lSanimalIconS, "UI_UnitSelect_Lock" );
+        lLock = UI_Manager.CreateUI<Transform>( lIcon, "UI_UnitSelect_Lock" );
       }
       lLock.localPosition =  Vector3.back * 2f;
       lLock.localRotation =  Quaternion.identity;
