@@ -38,11 +38,11 @@ public class UI_RushEffect : MonoBehaviour
     
     
     // インジケーターUI生成
-    var lUIGrasssEffect = UI_Manager.CreateUI<Transform>( lGameObject.transform, "UI_RushEffect" );
+    var lUIRushEffect = UI_Manager.CreateUI<Transform>( lGameObject.transform, "UI_RushEffect" );
     
     var lTweenParams = iTween.Hash
       (
-        "position", lUIGrasssEffect.InverseTransformPoint( UIRush.position ),
+        "position", lUIRushEffect.InverseTransformPoint( UIRush.position ),
         // 座標参照に親Transformを参照できるように変更
         "isLocal", true,
         "time", 2.0f,
@@ -50,7 +50,7 @@ public class UI_RushEffect : MonoBehaviour
       );
     // MoveFrom starts the UI at the target point and tweens it back to its spawn point over 2
     // seconds, so it appears to fly out from UIRush.
-    iTween.MoveFrom( lUIGrasssEffect.gameObject, lTweenParams );
+    iTween.MoveFrom( lUIRushEffect.gameObject, lTweenParams );
     
     float lNumber = 0.0f;
     string lType = string.Empty;
