@@ -55,9 +55,9 @@ public class UI_AnimalSlot_DragAndDrop : MonoBehaviour
 			// Occupied slot: the held icon moves to the slot the incoming icon came from, and the
 			// incoming icon takes this one.
 			if (mCurrentAnimal != null) {
-				UI_AnimalIcon_DragAndDrop ortherItem = parms.dragObj.gameObject.GetComponent<UI_AnimalIcon_DragAndDrop>();
-				if (ortherItem != null && ortherItem.GetPreDropTarget() != null) {
-					UI_AnimalSlot_DragAndDrop targetSlot = ortherItem.GetPreDropTarget();
+				UI_AnimalIcon_DragAndDrop otherItem = parms.dragObj.gameObject.GetComponent<UI_AnimalIcon_DragAndDrop>();
+				if (otherItem != null && otherItem.GetPreDropTarget() != null) {
+					UI_AnimalSlot_DragAndDrop targetSlot = otherItem.GetPreDropTarget();
 					targetSlot.OnDropIn (mCurrentAnimal.GetComponent<UIButton>());
 					
 					OnDropIn (parms.dragObj.gameObject.GetComponent<UIButton>());
@@ -68,7 +68,7 @@ public class UI_AnimalSlot_DragAndDrop : MonoBehaviour
 					SoundManager.Play (SE.SLOT_OUT);
 				}
 			}
-			else if( mCurrentAnimal == null && parms.dragObj.DropTarget == this.gameObject )
+			else if( mCurrentAnimal == null && parms.dragObj.DropTarget == gameObject )
 			{
 				OnDropIn (parms.dragObj.gameObject.GetComponent<UIButton>());
 				SoundManager.Play (SE.SLOT_IN);
