@@ -49,7 +49,7 @@ public class UI_FunctionalRestriction : MonoBehaviour
 			
 			// The icon is created only while this object's renderer is visible, and at most one
 			// exists, since mUIRestriction is checked for null.
-			if(!this.renderer.enabled){
+			if(!renderer.enabled){
 				if(mUIRestriction != null){
 					Destroy(mUIRestriction.gameObject);
 				}
