@@ -12,9 +12,9 @@ public class UI_UnitSelects : MonoBehaviour {
   {
     Dictionary<int, Animal> lAnimalMap = Animals.GetAnimalMap();
     int lSetIndex = 0;
-    foreach ( Animal lAnimals in lAnimalMap.Values )
+    foreach ( Animal lAnimal in lAnimalMap.Values )
     {
-      UIUnitSelects[ lSetIndex ].SetUp( lAnimals );
+      UIUnitSelects[ lSetIndex ].SetUp( lAnimal );
       lSetIndex++;
     }
   }
