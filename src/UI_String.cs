@@ -110,17 +110,17 @@ public class UI_String : MonoBehaviour
             this.mWidth         += this.mWidths[ i ];
         }
 
-        var lExec = Vector3.zero;
+        var lCursor = Vector3.zero;
         switch (StringOrigin)
         {
         case Origin.LEFT:
             // Layout starts at the right edge and moves left; LEFT starts at the full width so the
             // text ends up extending right from the origin.
-            lExec.x += mWidth;
+            lCursor.x += mWidth;
             break;
 
         case Origin.CENTER:
-            lExec.x += mWidth * 0.5f;
+            lCursor.x += mWidth * 0.5f;
             break;
 
         case Origin.RIGHT:
@@ -134,7 +134,7 @@ public class UI_String : MonoBehaviour
                 continue;
             }
             
-            Vector3     lPosition           = lExec;
+            Vector3     lPosition           = lCursor;
             // Each character is centred on half its own width.
             lPosition.x        -= this.mWidths[ i ] * 0.5f;
             
@@ -146,7 +146,7 @@ public class UI_String : MonoBehaviour
 			lCharacter.localScale    = mCharacters[ i ].localScale;
 			mCharacters[ i ]         = lCharacter;
 
-            lExec.x   -= this.mWidths[ i ];
+            lCursor.x   -= this.mWidths[ i ];
         }
     }
     //---------------------------------------------------------------------
