@@ -34,8 +34,8 @@ public class UI_Action_Glow : MonoBehaviour {
 		if( mSeconds <= Seconds ) {
 			// The first half darkens and the second brightens, at one colour unit per second,
 			// clamped to 0.5 to 1.
-			float f = (mSeconds < (Seconds * 0.5f)) ? -1.0f : 1.0f;
-			float value = Mathf.Clamp( mColor.r + (f * Time.deltaTime), 0.5f, 1.0f );
+			float direction = (mSeconds < (Seconds * 0.5f)) ? -1.0f : 1.0f;
+			float value = Mathf.Clamp( mColor.r + (direction * Time.deltaTime), 0.5f, 1.0f );
 			mColor.r = value;
 			mColor.g = value;
 			mColor.b = value;
