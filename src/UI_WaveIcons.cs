@@ -30,8 +30,8 @@ public class UI_WaveIcons : MonoBehaviour {
       
       Wave    lWave   = Waves.GetWave( mPlacements[lWaveIndex].WaveID );
       // Icon 2 marks a wave that contains any aircraft; icon 1 marks a ground-only wave.
-      string  lIconID = string.Format( "EnemyIcons/UI_EnemyIcon_{0:000}", lWave.IsExistAirCraft() ? 2 : 1 );
-      Transform lItem = UI_Manager.CreateUI<Transform>( lIconID );
+      string  lIconPath = string.Format( "EnemyIcons/UI_EnemyIcon_{0:000}", lWave.IsExistAirCraft() ? 2 : 1 );
+      Transform lItem = UI_Manager.CreateUI<Transform>( lIconPath );
       lItem.parent = lScrollListItem.transform;
       lItem.localPosition = Vector3.zero;
       lItem.localRotation = Quaternion.identity;
