@@ -25,14 +25,14 @@ public class CameraQuake : MonoBehaviour
 	/// <summary>
 	/// The elapsed seconds.
 	/// </summary>
-	private float mSeconds;
+	private float mElapsedSeconds;
 
     /// <summary>
     /// Raises the awake event.
     /// </summary>
     private void Awake()
     {
-		this.mSeconds = 0f;
+		this.mElapsedSeconds = 0f;
 	}
 	
 	/// <summary>
@@ -42,7 +42,7 @@ public class CameraQuake : MonoBehaviour
 	{
 		// The quake is requested once after the delay and then the component disables itself; with
 		// no camera it is skipped.
-		if (this.mSeconds >= this.Delay)
+		if (this.mElapsedSeconds >= this.Delay)
 		{
 			CameraController aCamera = CameraController.GetInstance();
 			
@@ -54,6 +54,6 @@ public class CameraQuake : MonoBehaviour
 			this.enabled = false;
 		}
 
-		this.mSeconds += Time.deltaTime;
+		this.mElapsedSeconds += Time.deltaTime;
 	}
 }
