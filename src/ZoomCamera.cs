@@ -30,14 +30,14 @@ public class ZoomCamera : MonoBehaviour {
 
 		
 		// Scroll range rate is 1 to 1.3. Example: mZoom 5 with max 10 gives 1.5, clamped to 1.3.
-		float lClampZoom = Mathf.Clamp( 1f + mZoom / mZoomMax, 1f, 1.3f );
+		float lScrollRangeRate = Mathf.Clamp( 1f + mZoom / mZoomMax, 1f, 1.3f );
 		// Lowering the rate is eased with a lerp over frames, while raising it applies at once.
-		if( lClampZoom < Sensor.GetScrollRangeRate() )
+		if( lScrollRangeRate < Sensor.GetScrollRangeRate() )
 		{
-			lClampZoom = Mathf.Lerp( Sensor.GetScrollRangeRate(), lClampZoom, 30f * Time.deltaTime );
+			lScrollRangeRate = Mathf.Lerp( Sensor.GetScrollRangeRate(), lScrollRangeRate, 30f * Time.deltaTime );
 		}
 		
-		Sensor.SetScrollRangeRate( lClampZoom );
+		Sensor.SetScrollRangeRate( lScrollRangeRate );
 		
     if( GetComponent<CameraController>().enabled == false ) return;
     
