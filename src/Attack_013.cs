@@ -27,8 +27,8 @@ public class Attack_013 : AttackBase {
     mStartPosition = transform.position;
     mTarget = iAnimal.GetTarget().transform;
     // Aims half a unit above the target's origin. GetTarget must be non-null at setup.
-    Vector3 targetY = mTarget.position + (Vector3.up * 0.50f);
-    mDirection = (targetY - transform.position).normalized;
+    Vector3 targetPosition = mTarget.position + (Vector3.up * 0.50f);
+    mDirection = (targetPosition - transform.position).normalized;
     transform.LookAt(mTarget);
   }
   #endregion
