@@ -84,8 +84,7 @@ public class Game {
 	public static LayerMask GetLayerMask(params Layer[] iLayers) {
 		LayerMask mask = 0;
 		foreach (Layer layer in iLayers) {
-			// The & 31 keeps the shift within the 32 bits a LayerMask can hold.
-			mask |= 1 << ((int)layer & 31);
+			mask |= 1 << (int)layer;
 		}
 		return mask;
 	}
@@ -95,7 +94,7 @@ public class Game {
 		LayerMask mask = 0;
 		foreach (NavLayer layer in iLayers) {
 			// Same bit packing as the Layer overload but for navigation areas.
-			mask |= 1 << ((int)layer & 31);
+			mask |= 1 << (int)layer;
 		}
 		return mask;
 	}
