@@ -75,7 +75,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 		yield return null;
 		
 		// ステージセレクトシーンのロードが完了するまで待つ.
-		while ( ( int )SceneManager.GetCurrentScene() != ( int )Game.Scene.STAGE_SELECT )
+		while ( SceneManager.GetCurrentScene() != Game.Scene.STAGE_SELECT )
 		{
 			yield return null;
 		}
