@@ -712,7 +712,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 		SetRestriction( aBattle.gameObject, false, 5 );
 		
 		// At a speed above 1.2 the arrow stays up for three more seconds.
-		if ( 1.2f < Time.timeScale )
+		if ( Game.BATTLE_TIME_SCALE < Time.timeScale )
 		{
 			yield return new WaitForSeconds( 3.0f );
 		}
