@@ -186,9 +186,9 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 		aPagingList.ScrollRate = 0.0f;
 		
 		// 指が離れるまで待つ
-		EL_InputManager.Touch touch = default( EL_InputManager.Touch );
+		EL_InputManager.Touch aTouch;
 		// Waits until no touch is held, so the page is read only after the swipe has settled.
-		while ( EL_InputManager.GetTouch( out touch ) )
+		while ( EL_InputManager.GetTouch( out aTouch ) )
 		{
 			yield return null;
 		}
@@ -600,9 +600,9 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 		
 		yield return new WaitForSeconds( 1.0f );
 		
-		EL_InputManager.Touch touch = default( EL_InputManager.Touch );
+		EL_InputManager.Touch aTouch;
 		// Waits for any touch to dismiss the image.
-		while ( !EL_InputManager.GetTouch( out touch ) )
+		while ( !EL_InputManager.GetTouch( out aTouch ) )
 		{
 			yield return null;
 		}
@@ -859,7 +859,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 
 		yield return new WaitForSeconds( 1.0f );
 		
-		while ( !EL_InputManager.GetTouch( out touch ) )
+		while ( !EL_InputManager.GetTouch( out aTouch ) )
 		{
 			yield return null;
 		}
