@@ -326,7 +326,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 		// チュートリアル操作(ドラッグアンドドロップ)
 		Transform aFingerLocator = GameObject.FindWithTag( "TutorialLocator_004" ).transform;
 		Transform aTutorialFinger = UI_Manager.CreateUI< Transform >( aFingerLocator, "UI_TutorialFinger" );
-		// Stored in the field so CheckStatus_001 can find and replace this finger later.
+		// Stored in the field so CheckStatus_UnitSelect can find and replace this finger later.
 		mFinger_Drag = aTutorialFinger;
 		Tween_DragAndDropAnimation aTweenAnim = aFingerLocator.GetComponent< Tween_DragAndDropAnimation >();
 		aTweenAnim.Execute_From();
@@ -363,7 +363,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 		aTutorialFinger.animation.Play( "UI_TutorialFinger_Tap" );
 		mFinger_Tap = aTutorialFinger;
 		
-		while ( !CheckStatus_001() )
+		while ( !CheckStatus_UnitSelect() )
 		{
 			yield return null;
 		}
@@ -620,7 +620,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 		
 		sIsOperationDisabled = false;
 		
-		while ( !CheckStatus_003( 0, "TutorialLocator_006" ) )
+		while ( !CheckStatus_Deploy( 0, "TutorialLocator_006" ) )
 		{
 			yield return null;
 		}
@@ -758,7 +758,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 		SetRestriction( aBattle.gameObject, false, 2 );
 		sIsOperationDisabled = false;
 		
-		while ( !CheckStatus_003( 1, "TutorialLocator_006" ) )
+		while ( !CheckStatus_Deploy( 1, "TutorialLocator_006" ) )
 		{
 			yield return null;
 		}
@@ -810,7 +810,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 		int aDeployCount = mAnimalTransporter.GetDeployCount();
 		sIsOperationDisabled = false;
 		
-		while ( !CheckStatus_003( aDeployCount, "TutorialLocator_007" ) )
+		while ( !CheckStatus_Deploy( aDeployCount, "TutorialLocator_007" ) )
 		{
 			yield return null;
 		}
@@ -880,7 +880,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 			aSelectedAnimal = mAnimalTransporter.GetDeployedAnimal();
 		}
 		
-		while ( !CheckStatus_002( aUpgradeCount, aSelectedAnimal.transform ) )
+		while ( !CheckStatus_Upgrade( aUpgradeCount, aSelectedAnimal.transform ) )
 		{
 			yield return null;
 		}
@@ -1025,7 +1025,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 	/// UNIT_SELECT. Meanwhile it keeps the right hint on screen. If the slots are emptied again, it
 	/// shows the drag finger; otherwise it shows the tap finger on the start locator.
 	/// </summary>
-	private bool CheckStatus_001()
+	private bool CheckStatus_UnitSelect()
 	{
 		// Hints are not rebuilt while a scene change is in progress, because the locators they
 		// attach to may be going away.
@@ -1091,7 +1091,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 	/// step. When the operation menu is open, the finger points at the menu locator. When it is
 	/// closed, the finger follows the deployed animal on screen.
 	/// </summary>
-	private bool CheckStatus_002( int iUpgradeCount, Transform iDeployedAnimal )
+	private bool CheckStatus_Upgrade( int iUpgradeCount, Transform iDeployedAnimal )
 	{
 		if ( mMenuBattleOperation != null && mMenuBattleOperation.IsBoot() )
 		{
@@ -1182,7 +1182,7 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 	/// it shows a tap finger. Otherwise it shows a drag hint from the named locator. The caller
 	/// passes the count taken before the step, so one new deployment ends the wait.
 	/// </summary>
-	private bool CheckStatus_003( int iDeployCount, string iDragLocatorName )
+	private bool CheckStatus_Deploy( int iDeployCount, string iDragLocatorName )
 	{
 		if ( mMenuBattleOperation != null && mMenuBattleOperation.IsBoot() )
 		{
