@@ -693,8 +693,8 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 		yield return NextMessage();
 		
 		GameObject aArrow_ToggleAnimalDeploy = GameObject.FindWithTag( "TutorialArrow_004" );
-		Transform aToggleAnimalDeploy = UI_Manager.CreateUI< Transform >( aArrow_ToggleAnimalDeploy.transform, "UI_TutorialArrow" );
-		aToggleAnimalDeploy.animation.Play( "UI_TutorialArrow_Attention" );
+		Transform aToggleAnimalDeployArrow = UI_Manager.CreateUI< Transform >( aArrow_ToggleAnimalDeploy.transform, "UI_TutorialArrow" );
+		aToggleAnimalDeployArrow.animation.Play( "UI_TutorialArrow_Attention" );
 		
 		yield return NextMessage();
 		
@@ -717,9 +717,9 @@ public class TutorialManager : EL_Singleton< TutorialManager >
 			yield return new WaitForSeconds( 3.0f );
 		}
 		
-		if ( aToggleAnimalDeploy != null )
+		if ( aToggleAnimalDeployArrow != null )
 		{
-			Destroy( aToggleAnimalDeploy.gameObject );
+			Destroy( aToggleAnimalDeployArrow.gameObject );
 		}
 		
 		float aCost = BattleManager.GetCost();
