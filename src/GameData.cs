@@ -111,7 +111,7 @@ public class GameData : EL_Singleton<GameData> {
 			string animalKey = string.Empty;
 			animalKey = string.Format(PREFIX_ANIMAL_FORMAT, animal.ID);
 			// Animals with ReleaseStage 0 or less are always unlocked, whatever was saved.
-			animal.SetUnlocked(GetInt(animalKey, KEY_UNLOCKED, 0) == 1 || !(animal.ReleaseStage > 0));
+			animal.SetUnlocked(GetInt(animalKey, KEY_UNLOCKED, 0) == 1 || animal.ReleaseStage <= 0);
 			animal.SetNew(GetInt(animalKey, KEY_IS_NEW, 0) == 1);
 		}
 
