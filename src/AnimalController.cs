@@ -5,7 +5,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// スピードアップ效果処理クラス
+/// スピードアップ効果処理クラス
 /// </summary>
 public class SpeedUp
 {
@@ -33,9 +33,9 @@ public class SpeedUp
     }
 
     /// <summary>
-    /// サポート终了判定用を取得
+    /// サポート終了判定用を取得
     /// </summary>
-    /// <returns>サポート终了フラグ</returns>
+    /// <returns>サポート終了フラグ</returns>
     public bool IsFinish()
     {
         // The support is over once the supporting animal's component has been destroyed. The null
@@ -938,7 +938,7 @@ public class AnimalController : MonoBehaviour
             }
 
 
-            // スピードアップ处理が不要になったか判定
+            // スピードアップ処理が不要になったか判定
             mSpeedUps.RemoveAll(aSpeedUp => aSpeedUp.IsFinish());
         }
         else
