@@ -53,20 +53,20 @@ public class AnimalState_Approach : EL_FSMState<ANIMAL_STATE, AnimalController>
 
         // With no target, the unit heads back to its base point and counts as arrived within 0.5
         // units.
-        Vector3 aEnemyPosition = mThis.GetBasePoint().position;
+        Vector3 aDestination = mThis.GetBasePoint().position;
         float aDistance = 0.5f;
 
         if (mThis.GetTarget() != null)
         {
-            aEnemyPosition = mThis.GetTarget().transform.position;
+            aDestination = mThis.GetTarget().transform.position;
             aDistance = mThis.ApproachDistance;
         }
 		
-        if (Vector3.Distance(aEnemyPosition, mThis.transform.position) > aDistance)
+        if (Vector3.Distance(aDestination, mThis.transform.position) > aDistance)
         {
             // 方向修正
             Quaternion aBefore = mThis.transform.rotation;
-            mThis.transform.LookAt(aEnemyPosition);
+            mThis.transform.LookAt(aDestination);
             if (mThis.MoveType == MOVE_TYPE.FLY)
             {
                 // 縦に傾かないようにする
@@ -81,7 +81,7 @@ public class AnimalState_Approach : EL_FSMState<ANIMAL_STATE, AnimalController>
             mThis.transform.rotation = Quaternion.Lerp(aBefore, aAfter, 0.3f);
 
             // 移動処理
-            Vector3 aVelocity = aEnemyPosition - mThis.transform.position;
+            Vector3 aVelocity = aDestination - mThis.transform.position;
 
             // 移動量を格納する
             mThis.SetVelocity(aVelocity.normalized * mThis.ApproachSpeed);

@@ -51,22 +51,22 @@ public class AnimalState_Approach_Fly : EL_FSMState<ANIMAL_STATE, AnimalControll
             mAnimation.CrossFade(MOTION_NAME);
         }
 
-        Vector3 aEnemyPosition = mThis.GetBasePoint().position;
+        Vector3 aDestination = mThis.GetBasePoint().position;
         float aDistance = 0.5f;
 
         if (mThis.GetTarget() != null)
         {
-            aEnemyPosition = mThis.GetTarget().transform.position;
+            aDestination = mThis.GetTarget().transform.position;
             // Flying units aim 3 units above the target's position.
-            aEnemyPosition.y += 3.0f;
+            aDestination.y += 3.0f;
             aDistance = mThis.ApproachDistance;
         }
 		
-        if (Vector3.Distance(aEnemyPosition, mThis.transform.position) > aDistance)
+        if (Vector3.Distance(aDestination, mThis.transform.position) > aDistance)
         {
             // 方向修正
             Quaternion aBefore = mThis.transform.rotation;
-            mThis.transform.LookAt(aEnemyPosition);
+            mThis.transform.LookAt(aDestination);
 
             // 縦に傾かないようにする
             Vector3 aAfterRotation = mThis.transform.rotation.eulerAngles;
@@ -79,7 +79,7 @@ public class AnimalState_Approach_Fly : EL_FSMState<ANIMAL_STATE, AnimalControll
             mThis.transform.rotation = Quaternion.Lerp(aBefore, aAfter, 0.3f);
 
             // 移動処理
-            Vector3 aVelocity = aEnemyPosition - mThis.transform.position;
+            Vector3 aVelocity = aDestination - mThis.transform.position;
 
             // 移動量を格納する
             mThis.SetVelocity(aVelocity.normalized * mThis.ApproachSpeed);
