@@ -71,13 +71,13 @@ public class AnimalState_Attack_013 : AnimalState_AttackBase
 			return;
 		}
 		
-		Vector3 right = mThis.transform.TransformDirection( Vector3.left );
+		Vector3 left = mThis.transform.TransformDirection( Vector3.left );
 		// Each volley is three shots spread sideways at offsets of +0.5, 0 and -0.5 along the
 		// animal's left axis.
 		for( int id = 0; id < 3; ++ id )
 		{
 			Transform attackTransform = CreateAttack< Transform >();
-			attackTransform.position = mThis.GetAttackLocator().position + right * ( 1 - id ) * 0.5f;
+			attackTransform.position = mThis.GetAttackLocator().position + left * ( 1 - id ) * 0.5f;
 			attackTransform.position += mThis.transform.TransformDirection( Vector3.forward ) * SHOOT_INTERVAL;
 			// Each volley drops 0.1 lower than the one before; for example, the third volley sits
 			// 0.2 down.
