@@ -41,17 +41,17 @@ public class AnimalState_Attack_005 : AnimalState_AttackBase
 		Transform effect01 = (Transform)Resources.Load( "Effects/Unit_Attack_005_01", typeof( Transform ) );
 		
 		Transform tr = mThis.transform;
-		Transform obj
+		Transform effectInstance
 			= GameObject.Instantiate( effect01, tr.position, tr.rotation ) as Transform;
 		
 		// The first effect is removed after 5 seconds.
-		GameObject.Destroy( obj.gameObject, 5.0f );
+		GameObject.Destroy( effectInstance.gameObject, 5.0f );
 		
 		
 		Transform effect02 = (Transform)Resources.Load( "Effects/Unit_Attack_005_02", typeof( Transform ) );
 		
 		tr = mThis.transform;
-		obj
+		effectInstance
 			= GameObject.Instantiate( effect02, tr.position, tr.rotation ) as Transform;
 
 		// The ring effect is scaled on x and z to the attack range, with y left at 1. It is not
@@ -59,7 +59,7 @@ public class AnimalState_Attack_005 : AnimalState_AttackBase
 		Vector3 scale = Vector3.one;
 		scale.x = mThis.GetAttackRange();
 		scale.z = mThis.GetAttackRange() ;
-		obj.localScale = scale;
+		effectInstance.localScale = scale;
 		
 		SoundManager.Play( SE.ATTACK_SLOTH );
 	}

@@ -48,11 +48,11 @@ public class AnimalState_Attack_007 : AnimalState_AttackBase
 		Transform effect = (Transform)Resources.Load( "Effects/Unit_Attack_007", typeof( Transform ) );
 		
 		Transform tr = mThis.transform;
-		Transform obj
+		Transform effectInstance
 			= GameObject.Instantiate( effect, tr.position, tr.rotation ) as Transform;
 
 		// The effect is removed after 3 seconds and the sound plays with it.
-		GameObject.Destroy( obj.gameObject, 3.0f );
+		GameObject.Destroy( effectInstance.gameObject, 3.0f );
 
 		SoundManager.Play( SE.ATTACK_CHEETAH );
 	}

@@ -45,11 +45,11 @@ public class AnimalState_Attack_008 : AnimalState_AttackBase
 		Transform effect = (Transform)Resources.Load( "Effects/Unit_Attack_008", typeof( Transform ) );
 		
 		Transform tr = mThis.transform;
-		Transform obj
+		Transform effectInstance
 			= GameObject.Instantiate( effect, tr.position, tr.rotation ) as Transform;
 
 		// The effect lasts 3 seconds.
-		GameObject.Destroy( obj.gameObject, 3.0f );
+		GameObject.Destroy( effectInstance.gameObject, 3.0f );
 
 		SoundManager.Play( SE.ATTACK_HARINEZUMI );
 	}

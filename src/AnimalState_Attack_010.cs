@@ -39,17 +39,17 @@ public class AnimalState_Attack_010 : AnimalState_AttackBase
 		Transform effect01 = (Transform)Resources.Load( "Effects/Unit_Attack_010_01", typeof( Transform ) );
 		
 		Transform tr = mThis.transform;
-		Transform obj
+		Transform effectInstance
 			= GameObject.Instantiate( effect01, tr.position, tr.rotation ) as Transform;
 		
 		// The first effect lasts 3 seconds.
-		GameObject.Destroy( obj.gameObject, 3.0f );
+		GameObject.Destroy( effectInstance.gameObject, 3.0f );
 		
 		
 		Transform effect02 = (Transform)Resources.Load( "Effects/Unit_Attack_010_02", typeof( Transform ) );
 
 		tr = mThis.transform;
-		obj
+		effectInstance
 			= GameObject.Instantiate( effect02, tr.position, tr.rotation ) as Transform;
 
 		// The second effect is scaled on x and z to the attack range, with y kept at 1, and is
@@ -57,9 +57,9 @@ public class AnimalState_Attack_010 : AnimalState_AttackBase
 		Vector3 scale = Vector3.one;
 		scale.x = mThis.GetAttackRange();
 		scale.z = mThis.GetAttackRange();
-		obj.localScale = scale;
+		effectInstance.localScale = scale;
 
-		GameObject.Destroy( obj.gameObject, 3.0f );
+		GameObject.Destroy( effectInstance.gameObject, 3.0f );
 		
 		SoundManager.Play( SE.ATTACK_LION );
 	}

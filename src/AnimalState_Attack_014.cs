@@ -58,11 +58,11 @@ public class AnimalState_Attack_014 : AnimalState_AttackBase
 		Transform effect = (Transform)Resources.Load( path, typeof( Transform ) );
 		
 		Transform tr = mThis.transform;
-		Transform obj
+		Transform effectInstance
 			= GameObject.Instantiate( effect, tr.position, tr.rotation ) as Transform;
 
 		// The effect lasts 1.5 seconds.
-		GameObject.Destroy( obj.gameObject, 1.5f );
+		GameObject.Destroy( effectInstance.gameObject, 1.5f );
 		
 		SoundManager.Play( SE.ATTACK_CHAMELEON );
 	}

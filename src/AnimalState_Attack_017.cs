@@ -40,7 +40,7 @@ public class AnimalState_Attack_017 : AnimalState_AttackBase
 		Transform effect = (Transform)Resources.Load( "Effects/Unit_Attack_017", typeof( Transform ) );
 		
 		Transform tr = mThis.transform;
-		Transform obj
+		Transform effectInstance
 			= GameObject.Instantiate( effect, tr.position, tr.rotation ) as Transform;
 
 		// The effect is scaled on x and z to the attack range, with y kept at 1. It lasts 3
@@ -48,9 +48,9 @@ public class AnimalState_Attack_017 : AnimalState_AttackBase
 		Vector3 scale = Vector3.one;
 		scale.x = mThis.GetAttackRange();
 		scale.z = mThis.GetAttackRange();
-		obj.localScale = scale;
+		effectInstance.localScale = scale;
 
-		GameObject.Destroy( obj.gameObject, 3.0f );
+		GameObject.Destroy( effectInstance.gameObject, 3.0f );
 		
 		SoundManager.Play( SE.ATTACK_HIPPOPTAMUS );
 	}
