@@ -34,8 +34,8 @@ public class AnimalState_Support_006 : EL_FSMState<ANIMAL_STATE, AnimalControlle
 		// サポートエフェクトデータの作成と設定
 		string	path			= string.Format("Attacks/Support_{0:000}", GetThis().GetAnimal().GetID());
 		Transform	original	= Resources.Load(path, typeof(Transform)) as Transform;
-		Transform	transform	= Object.Instantiate(original, GetThis().transform.position, GetThis().transform.rotation) as Transform;
-		mSupport				= transform.GetComponent<Support_006>();
+		Transform	supportTransform	= Object.Instantiate(original, GetThis().transform.position, GetThis().transform.rotation) as Transform;
+		mSupport				= supportTransform.GetComponent<Support_006>();
 		// Parented with zero local offset so the support area follows the unit.
 		mSupport.transform.parent			= GetThis().transform;
 		mSupport.transform.localPosition	= Vector3.zero;
