@@ -68,16 +68,16 @@ public class AnimalTransporter : MonoBehaviour {
 			Object.Destroy(mAnimalModel.gameObject);
 		}
 
-		var	transform			= SceneManager.Instantiate<Transform>(original,
-																		base.transform.position, base.transform.rotation);
+		var	unitTransform			= SceneManager.Instantiate<Transform>(original,
+																		transform.position, transform.rotation);
 		original				= null;
-		AnimalController	ac	= transform.GetComponent<AnimalController>();
+		AnimalController	ac	= unitTransform.GetComponent<AnimalController>();
 
 		ac.Setup(iAnimal, mSelectedBase);
 		mSelectedBase.Deploy(ac);
 
 		// Moved after Setup and Deploy so the base point is known.
-		transform.position	= ac.GetBasePoint().position;
+		unitTransform.position	= ac.GetBasePoint().position;
 
 		// Cost is taken only after every check has passed and the unit exists.
 		BattleManager.AddCost(-iAnimal.GetLevelSet(iLevel).Cost);
