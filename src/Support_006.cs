@@ -33,13 +33,13 @@ public class Support_006 : MonoBehaviour
 				float aRadius = GetComponent<SphereCollider>().radius;
 			
 				// Y軸を抜いた距離
-				Vector3 aPosition0 = aAttackSensor.transform.position;
-				Vector3 aPosition1 = this.transform.position;
-				aPosition0.y	= 0f;
-				aPosition1.y	= 0f;
+				Vector3 aSensorPosition = aAttackSensor.transform.position;
+				Vector3 aSupportPosition = this.transform.position;
+				aSensorPosition.y	= 0f;
+				aSupportPosition.y	= 0f;
 				// Horizontal distance only. Enter fires once per contact, so a sensor whose centre
 				// is still outside the radius isn't retried until it re-enters.
-				if(Vector3.Distance(aPosition0, aPosition1) <= aRadius)
+				if(Vector3.Distance(aSensorPosition, aSupportPosition) <= aRadius)
 				{
 					if(this.mAlreadySupport.Contains(aAnimal) == false)
 					{
