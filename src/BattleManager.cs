@@ -356,7 +356,7 @@ public class BattleManager : MonoBehaviour
 
 		BattleManager.sInstance.mIsPause = false;
 		// Normal battle speed is 1.2, not 1; resuming restores that faster pace.
-		Time.timeScale = 1.2f;
+		Time.timeScale = Game.BATTLE_TIME_SCALE;
 	}
 
 	/// <summary>
@@ -534,7 +534,7 @@ public class BattleManager : MonoBehaviour
 		this.mIsBattle = true;
 		// The battle flag is set last so Update and the Add methods ignore everything done during
 		// setup.
-		Time.timeScale = 1.2f;
+		Time.timeScale = Game.BATTLE_TIME_SCALE;
 	}
 
 	/// <summary>
