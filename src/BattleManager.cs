@@ -453,7 +453,7 @@ public class BattleManager : MonoBehaviour
 		SoundManager.Stop(1f);
 		// Waits for the one-second music fade before starting the result tune.
 		yield return new WaitForSeconds(1f);
-		SoundManager.Play((BGM)(iIsVictory ? BGM.RESULT_WIN : BGM.RESULT_LOSE));
+		SoundManager.Play(iIsVictory ? BGM.RESULT_WIN : BGM.RESULT_LOSE);
 
 		UI_Manager.BootChildMenu(BattleManager.sInstance.mBattleMenu, "Menu_Result");
 	}
