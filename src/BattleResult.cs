@@ -38,7 +38,7 @@ public class BattleResult {
     // 勝利していたら、解放動物設定を行う
     if(mIsVictory) {
       // クリアしているかどうか
-      bool isAlreadyClear = Stages.GetStage(currentStage.ID, 1).IsClear() && Stages.GetStage(currentStage.ID, 2).IsClear();
+      bool isAlreadyClear = Stages.GetStage(currentStage.ID, Stages.EASY).IsClear() && Stages.GetStage(currentStage.ID, Stages.NORMAL).IsClear();
 
       // 初回クリアなら報酬配布
       if(!currentStage.IsClear()) {
@@ -66,7 +66,7 @@ public class BattleResult {
 
       // ハードモードと一緒にクリアしたのなら、ハードモードをアンロックする
       if(!isAlreadyClear) {
-        SetUnlockedHardMode(Stages.GetStage(currentStage.ID, 1).IsClear() && Stages.GetStage(currentStage.ID, 2).IsClear());
+        SetUnlockedHardMode(Stages.GetStage(currentStage.ID, Stages.EASY).IsClear() && Stages.GetStage(currentStage.ID, Stages.NORMAL).IsClear());
       }
 
       // スコアチェック
