@@ -8,9 +8,9 @@ public class Tunnel : MonoBehaviour
 	void OnTriggerEnter(Collider iCollider)
 	{
 		GameObject aTargetObject = iCollider.gameObject;
-		// Only layer 14 objects are notified. SendMessage requires a receiver by default, so each
+		// Only ground enemies are notified. SendMessage requires a receiver by default, so each
 		// such object needs the matching tunnel handler.
-		if(aTargetObject.layer == 14)
+		if(aTargetObject.layer == (int)Game.Layer.ENEMY_GROUND)
 		{
 			aTargetObject.SendMessage("OnTunnelEnter");
 		}
@@ -19,7 +19,7 @@ public class Tunnel : MonoBehaviour
 	void OnTriggerStay(Collider iCollider)
 	{
 		GameObject aTargetObject = iCollider.gameObject;
-		if(aTargetObject.layer == 14)
+		if(aTargetObject.layer == (int)Game.Layer.ENEMY_GROUND)
 		{
 			aTargetObject.SendMessage ("OnTunnelStay");
 		}
@@ -28,7 +28,7 @@ public class Tunnel : MonoBehaviour
 	void OnTriggerExit(Collider iCollider)
 	{
 		GameObject aTargetObject = iCollider.gameObject;
-		if(aTargetObject.layer == 14)
+		if(aTargetObject.layer == (int)Game.Layer.ENEMY_GROUND)
 		{
 			aTargetObject.SendMessage ("OnTunnelExit");
 		}
