@@ -214,7 +214,7 @@ public class CrystalHolder : MonoBehaviour
 
 		// Casts down from 100 units above so the holder lands on GROUND even if placed below it,
 		// then lifts 0.1 to avoid sinking into it.
-		if(Physics.Raycast(lPosition, Vector3.down, out lRaycastHit, Mathf.Infinity, (int)Game.GetLayerMask( Game.Layer.GROUND )))
+		if(Physics.Raycast(lPosition, Vector3.down, out lRaycastHit, Mathf.Infinity, Game.GetLayerMask( Game.Layer.GROUND )))
 		{
 			transform.position = lRaycastHit.point + Vector3.up * 0.1f;
 		}
