@@ -472,9 +472,9 @@ public class EnemyController : MonoBehaviour
 			Destroy(anEffect.gameObject, 2.0f);
 		}
 		
-		Transform anObj = mEnemy.GetModel(iLevel);
-		mModel = Instantiate(anObj) as Transform;
-		anObj = null;
+		Transform aModelPrefab = mEnemy.GetModel(iLevel);
+		mModel = Instantiate(aModelPrefab) as Transform;
+		aModelPrefab = null;
 		mModel.parent = transform;
 		mModel.localPosition = Vector3.zero;
 		mModel.localRotation = Quaternion.identity;
@@ -722,10 +722,10 @@ public class EnemyController : MonoBehaviour
 			aUIPos.z = 0.0f;
 			
 			// The marker's screen position, from its UI position.
-			Vector3 aScreenPos2 = new Vector3((aUIPos.x/UI_Manager.BASED_RESOLUTION.x+0.5f)*Screen.width, (aUIPos.y/UI_Manager.BASED_RESOLUTION.y+0.5f)*Screen.height, 0.0f);
+			Vector3 aMarkerScreenPos = new Vector3((aUIPos.x/UI_Manager.BASED_RESOLUTION.x+0.5f)*Screen.width, (aUIPos.y/UI_Manager.BASED_RESOLUTION.y+0.5f)*Screen.height, 0.0f);
 			// When the marker would be off screen it is clamped in from each edge of the UI by a
 			// 30-pixel margin in UI units.
-			if( !(0.0f <= aScreenPos2.x && aScreenPos2.x <= Screen.width && 0.0f <= aScreenPos2.y && aScreenPos2.y <= Screen.height) )
+			if( !(0.0f <= aMarkerScreenPos.x && aMarkerScreenPos.x <= Screen.width && 0.0f <= aMarkerScreenPos.y && aMarkerScreenPos.y <= Screen.height) )
 			{
 				aUIPos.x = Mathf.Clamp(aUIPos.x, 
 					UI_Manager.BASED_RESOLUTION.x*-0.5f+30.0f*(UI_Manager.BASED_RESOLUTION.x/(float)Screen.width), 
