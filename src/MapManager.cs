@@ -187,18 +187,18 @@ public class MapManager : MonoBehaviour
         MeshRenderer[] aMeshRenderers = aMap.GetComponentsInChildren<MeshRenderer>();
         foreach (var aMeshRenderer in aMeshRenderers)
         {
-            string name = aMeshRenderer.name;
+            string aName = aMeshRenderer.name;
             // Meshes named "ground" or starting with "ground_" get a collider, a fully frozen
             // rigidbody and the GROUND layer, so raycasts on that layer hit them while physics
             // never moves them.
-            if (name.Length >= ("ground_".Length) && name.Substring(0, ("ground_".Length)) == "ground_")
+            if (aName.Length >= "ground_".Length && aName.Substring(0, "ground_".Length) == "ground_")
             {
                 aMeshRenderer.gameObject.AddComponent<MeshCollider>();
                 var aRigidbody = aMeshRenderer.gameObject.AddComponent<Rigidbody>();
                 aRigidbody.constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
                 aMeshRenderer.gameObject.layer = (int)Game.Layer.GROUND;
             }
-            else if (name == "ground")
+            else if (aName == "ground")
             {
                 aMeshRenderer.gameObject.AddComponent<MeshCollider>();
                 var aRigidbody = aMeshRenderer.gameObject.AddComponent<Rigidbody>();
