@@ -38,17 +38,17 @@ public class UnitBase : MonoBehaviour {
       if( mPerch != null )   Destroy( mPerch.gameObject );
       
       Animal    lAnimal = iUnit.GetAnimal();
-      string    lprefab = string.Empty;
+      string    lPrefabName = string.Empty;
       
       switch( lAnimal.ID )
       {
       // Only IDs 13 and 16 map to a perch prefab and a point name; other flyers get an empty name.
-      case 13: lprefab = "Base_Perch"; break;
-      case 16: lprefab = "Base_Rock";  break;
+      case 13: lPrefabName = "Base_Perch"; break;
+      case 16: lPrefabName = "Base_Rock";  break;
       default: break;
       }
       
-      Transform lPerchPrefab = Resources.Load( "AnimalModels/" + lprefab, typeof(Transform) ) as Transform;
+      Transform lPerchPrefab = Resources.Load( "AnimalModels/" + lPrefabName, typeof(Transform) ) as Transform;
       mPerch = SceneManager.Instantiate<Transform>( lPerchPrefab, transform.position, transform.rotation );
       lPerchPrefab = null;
       
