@@ -160,7 +160,7 @@ public class StageController : MonoBehaviour {
 		this.mSeconds = 0.0f;
 		this.mWaveCount = 0;
 		this.mWaveCountAdd = 0;
-		base.enabled = true;												//Update開始
+		enabled = true;													//Update開始
 	}
 
 	private void Update() {
@@ -204,7 +204,7 @@ public class StageController : MonoBehaviour {
 		this.mSeconds += Time.deltaTime;
 		if (IsFinish() == true) {
 			// Disabling stops Update; SetUp enables it again for the next stage.
-			base.enabled = false;
+			enabled = false;
 			return;
 		}
 	}
