@@ -55,10 +55,10 @@ public class WaveController {
 			return null;
 		}
 
-		var aPrefabTransform = SceneManager.Instantiate<Transform>(aPrefab, Vector3.up * 50, Quaternion.identity);
+		var aEnemyTransform = SceneManager.Instantiate<Transform>(aPrefab, Vector3.up * 50, Quaternion.identity);
 		aPrefab = null;
 
-		var aEnemyController = aPrefabTransform.GetComponent<EnemyController>();
+		var aEnemyController = aEnemyTransform.GetComponent<EnemyController>();
 
 
 		// ステータスを取得(データ操作用に複製)
@@ -190,15 +190,15 @@ public class StageController : MonoBehaviour {
 		}
 		
 		// 敵の生成
-		foreach (var aWave in this.mWaveControllers) {
-			var aEnemyController = aWave.Generate(Time.deltaTime);
+		foreach (var aWaveController in this.mWaveControllers) {
+			var aEnemyController = aWaveController.Generate(Time.deltaTime);
 			if (aEnemyController != null) {
 				this.mEnemies.Add(aEnemyController);
 			}
 		}
 		
 		// 生成済みのコントローラーを削除
-		this.mWaveControllers.RemoveAll(aWave => aWave.IsDone());
+		this.mWaveControllers.RemoveAll(aWaveController => aWaveController.IsDone());
 		
 		// waveのコントローラーが0になったらreturn。
 		this.mSeconds += Time.deltaTime;
