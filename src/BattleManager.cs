@@ -209,7 +209,7 @@ public class BattleManager : MonoBehaviour
 
 		if (BattleManager.sInstance != null)
 		{
-			int previousCost = BattleManager.sInstance.mCost;
+			int aPreviousCost = BattleManager.sInstance.mCost;
 
 			// Cost never drops below zero; spending 5 with 3 left gives 0, not -2.
 			BattleManager.sInstance.mCost = Mathf.Max(BattleManager.sInstance.mCost + iValue, 0);
@@ -217,7 +217,7 @@ public class BattleManager : MonoBehaviour
 
 			// The pickup sound plays only on a real gain, so a clamped or negative change stays
 			// silent.
-			if (previousCost < BattleManager.sInstance.mCost)
+			if (aPreviousCost < BattleManager.sInstance.mCost)
 			{
 				SoundManager.Play(SE.COST_GET);
 			}
