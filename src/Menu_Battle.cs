@@ -29,7 +29,7 @@ public class Menu_Battle : GARRILIX_Menu
         base.BringIn(iResumeObject);
 
         // 1.2 is the normal speed; both speed icons start hidden.
-        mTimeScale = 1.2f;
+        mTimeScale = Game.BATTLE_TIME_SCALE;
         DoubleIcon.Hide(!(mTimeScale == 2.0f));
         QuadrupleIcon.Hide(!(mTimeScale == 4.0f));
 
@@ -65,7 +65,7 @@ public class Menu_Battle : GARRILIX_Menu
         else if (iButton.name == "FastForward")
         {
             // Cycles 1.2 -> 2 -> 4 -> 1.2; any other value also falls back to 1.2.
-            if (mTimeScale == 1.2f)
+            if (mTimeScale == Game.BATTLE_TIME_SCALE)
             {
                 mTimeScale = 2.0f;
             }
@@ -75,10 +75,10 @@ public class Menu_Battle : GARRILIX_Menu
             }
             else
             {
-                mTimeScale = 1.2f;
+                mTimeScale = Game.BATTLE_TIME_SCALE;
             }
             // The up sound plays for 2 and 4, the down sound on return to 1.2.
-            SoundManager.Play(mTimeScale > 1.2f ? SE.ACTION_UP : SE.ACTION_DOWN);
+            SoundManager.Play(mTimeScale > Game.BATTLE_TIME_SCALE ? SE.ACTION_UP : SE.ACTION_DOWN);
 
             Time.timeScale = mTimeScale;
             DoubleIcon.Hide(!(mTimeScale == 2.0f));

@@ -65,7 +65,7 @@ public class Menu_Pause : ELEZ_Menu
 		{
 			// Runs time at 1.2 while waiting 0.5 s, which is about 0.42 s of real time, before
 			// closing and restarting.
-			Time.timeScale	= 1.2f;
+			Time.timeScale	= Game.BATTLE_TIME_SCALE;
 			yield return new WaitForSeconds( 0.500f );
 			Terminate();
 			BattleManager.Restart();
@@ -81,7 +81,7 @@ public class Menu_Pause : ELEZ_Menu
 
 		if( aDialog.GetResult() == 2 )
 		{
-			Time.timeScale	= 1.2f;
+			Time.timeScale	= Game.BATTLE_TIME_SCALE;
 			yield return new WaitForSeconds( 0.500f );
 			Terminate();
 			BattleManager.Exit();
