@@ -59,9 +59,9 @@ public class Menu_Pause : ELEZ_Menu
 		UI_Manager.BootCommonDialogYesNo( gameObject, GameStrings.GetString("Pause_RestartQuestion") );
 		while( aDialog.IsBoot() )					yield return null;
 
-		// A result of 2 is the answer that carries on with the action; any other answer just
+		// DIALOG_YES is the answer that carries on with the action; any other answer just
 		// reopens the pause buttons.
-		if( aDialog.GetResult() == 2 )
+		if( aDialog.GetResult() == UI_Manager.DIALOG_YES )
 		{
 			// Runs time at 1.2 while waiting 0.5 s, which is about 0.42 s of real time, before
 			// closing and restarting.
@@ -79,7 +79,7 @@ public class Menu_Pause : ELEZ_Menu
 		UI_Manager.BootCommonDialogYesNo( gameObject, GameStrings.GetString("Pause_ExitQuestion") );
 		while( aDialog.IsBoot() )					yield return null;
 
-		if( aDialog.GetResult() == 2 )
+		if( aDialog.GetResult() == UI_Manager.DIALOG_YES )
 		{
 			Time.timeScale	= Game.BATTLE_TIME_SCALE;
 			yield return new WaitForSeconds( 0.500f );
