@@ -36,13 +36,13 @@ public class Menu_LevelSelect : ELEZ_Menu
 		// Difficulties are numbered 1 Easy, 2 Nomal and 3 Hard; each choice moves on to unit
 		// selection.
 		if( iButton.name == "Easy" ){
-			Stages.SetCurrentDifficulty( 1 );
+			Stages.SetCurrentDifficulty( Stages.EASY );
 			SceneManager.RequestScene( Game.Scene.UNIT_SELECT, false );
 		}else if( iButton.name == "Nomal" ){
-			Stages.SetCurrentDifficulty( 2 );
+			Stages.SetCurrentDifficulty( Stages.NORMAL );
 			SceneManager.RequestScene( Game.Scene.UNIT_SELECT, false );
 		}else if( iButton.name == "Hard" ){
-			Stages.SetCurrentDifficulty( 3 );
+			Stages.SetCurrentDifficulty( Stages.HARD );
 			SceneManager.RequestScene( Game.Scene.UNIT_SELECT, false );
 		}
 		base.OnButtonPressed( iButton );
@@ -69,17 +69,17 @@ public class Menu_LevelSelect : ELEZ_Menu
 		int aClearRank = 0;
 		// Clear rank 0 means not cleared; rank n shows the medal at index n - 1, so each array
 		// needs at least as many entries as the highest rank.
-		aClearRank = Stages.GetStage( Stages.GetCurrentID(), 1 ).GetClearRank();
+		aClearRank = Stages.GetStage( Stages.GetCurrentID(), Stages.EASY ).GetClearRank();
 		if( aClearRank > 0 ){
 			MedalEasy[ aClearRank - 1 ].Hide( false );
 		}
 
-		aClearRank = Stages.GetStage( Stages.GetCurrentID(), 2 ).GetClearRank();
+		aClearRank = Stages.GetStage( Stages.GetCurrentID(), Stages.NORMAL ).GetClearRank();
 		if( aClearRank > 0 ){
 			MedalNomal[ aClearRank - 1 ].Hide( false );
 		}
 
-		aClearRank = Stages.GetStage( Stages.GetCurrentID(), 3 ).GetClearRank();
+		aClearRank = Stages.GetStage( Stages.GetCurrentID(), Stages.HARD ).GetClearRank();
 		if( aClearRank > 0 ){
 			MedalHard[ aClearRank - 1 ].Hide( false );
 		}

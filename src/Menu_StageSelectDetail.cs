@@ -114,21 +114,21 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
                 if (aCaller.name == "Easy")
                 {
                     aStage.SetNew(false); // new 表示解除
-                    Stages.SetCurrentDifficulty(1);
+                    Stages.SetCurrentDifficulty(Stages.EASY);
                     SceneManager.RequestScene(Game.Scene.UNIT_SELECT, false);
                     return;
                 }
                 else if (aCaller.name == "Nomal")
                 {
                     aStage.SetNew(false); // new 表示解除
-                    Stages.SetCurrentDifficulty(2);
+                    Stages.SetCurrentDifficulty(Stages.NORMAL);
                     SceneManager.RequestScene(Game.Scene.UNIT_SELECT, false);
                     return;
                 }
                 else if (aCaller.name == "Hard")
                 {
                     aStage.SetNew(false); // new 表示解除
-                    Stages.SetCurrentDifficulty(3);
+                    Stages.SetCurrentDifficulty(Stages.HARD);
                     SceneManager.RequestScene(Game.Scene.UNIT_SELECT, false);
                     return;
                 }
