@@ -331,7 +331,7 @@ public class Menu_UnitSelect : ELEZ_Menu {
 			SlotLocks[i].Hide(aIsReleasedSlot);
 
 			// スロットの開放がまだと、スロットが反応しないように、レイヤーを切り替える
-			var aLayer = (aIsReleasedSlot == true ? 26 : 8);
+			var aLayer = (aIsReleasedSlot == true ? (int)Game.Layer.UI_DROPTARGET : (int)Game.Layer.UI);
 			Slot_LockTargets[i].layer = aLayer;
 
 			// 未開放のスロットと開放の為に必要なりんごを表示
