@@ -298,13 +298,13 @@ public class Menu_UnitSelect : ELEZ_Menu {
 	}
 
 	private void UpdateStatus() {
-		Vector3 aVector3 = Vector3.zero;
+		Vector3 aPosition = Vector3.zero;
 		// Pins the top-right anchor to the top edge, lowered by the ad banner height while ads are
 		// shown.
-		aVector3.y = UI_Manager.BASED_RESOLUTION.y * 0.5f - (Game.IsReleaseAd() == true ? 0f : UI_Manager.AD_VIEW_SIZE.y);
-		aVector3.x = Anchor_TR.localPosition.x;
+		aPosition.y = UI_Manager.BASED_RESOLUTION.y * 0.5f - (Game.IsReleaseAd() == true ? 0f : UI_Manager.AD_VIEW_SIZE.y);
+		aPosition.x = Anchor_TR.localPosition.x;
 		
-		Anchor_TR.localPosition	= aVector3;
+		Anchor_TR.localPosition	= aPosition;
 
 		UpdateStatus(mSelectedAnimal);
 		UpdateModel(mSelectedAnimal);
@@ -359,9 +359,9 @@ public class Menu_UnitSelect : ELEZ_Menu {
 		// 対空砲持ってるか？
 		{
 			var aAnimalPrefab = iAnimal.GetUnitResource();
-			var aColor = aAnimalPrefab.GetComponent<AnimalController>().Layer_Search;
+			var aSearchLayer = aAnimalPrefab.GetComponent<AnimalController>().Layer_Search;
 			// The marker shows only when the unit's search layer is SEARCH_SENSOR.
-			AntiAircraftArtillery.Hide(!(aColor == Game.Layer.SEARCH_SENSOR));
+			AntiAircraftArtillery.Hide(!(aSearchLayer == Game.Layer.SEARCH_SENSOR));
 			aAnimalPrefab = null;
 		}
 
