@@ -289,27 +289,27 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
     /// </summary>
     public void UpdateStageList()
     {
-        ROUTE_CATEGORY iCategory = (ROUTE_CATEGORY)Stages.GetCurrentCategory();
+        ROUTE_CATEGORY aCategory = Stages.GetCurrentCategory();
 
         int aMinID = 0;
         int aMaxID = 0;
 
-        if (iCategory == ROUTE_CATEGORY.WOODS)
+        if (aCategory == ROUTE_CATEGORY.WOODS)
         {
             aMinID = 1;
             aMaxID = 10;
         }
-        if (iCategory == ROUTE_CATEGORY.SAVANNA)
+        if (aCategory == ROUTE_CATEGORY.SAVANNA)
         {
             aMinID = 11;
             aMaxID = 20;
         }
-        if (iCategory == ROUTE_CATEGORY.LAKE)
+        if (aCategory == ROUTE_CATEGORY.LAKE)
         {
             aMinID = 21;
             aMaxID = 30;
         }
-        if (iCategory == ROUTE_CATEGORY.JUNGLE)
+        if (aCategory == ROUTE_CATEGORY.JUNGLE)
         {
             aMinID = 31;
             aMaxID = 40;
@@ -350,7 +350,7 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
         this.StageScrollList.ClearItems(true);
 
         // チャプターで分ける
-        ROUTE_CATEGORY iCategory = (ROUTE_CATEGORY)Stages.GetCurrentCategory();
+        ROUTE_CATEGORY aCategory = Stages.GetCurrentCategory();
 
         // カテゴリー名UIを作成
         if (this.mUICategory != null)
@@ -359,29 +359,29 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
         }
 
         // Prefab path built from the enum name, e.g. "CategoryNames/UI_Category_SAVANNA".
-        string aSubPath = string.Format("CategoryNames/UI_Category_{0}", iCategory);
+        string aSubPath = string.Format("CategoryNames/UI_Category_{0}", aCategory);
         this.mUICategory = UI_Manager.CreateUI<Transform>(this.GategoryLocator, aSubPath);
 
 
         int aMinID = 0;
         int aMaxID = 0;
 
-        if (iCategory == ROUTE_CATEGORY.WOODS)
+        if (aCategory == ROUTE_CATEGORY.WOODS)
         {
             aMinID = 1;
             aMaxID = 10;
         }
-        if (iCategory == ROUTE_CATEGORY.SAVANNA)
+        if (aCategory == ROUTE_CATEGORY.SAVANNA)
         {
             aMinID = 11;
             aMaxID = 20;
         }
-        if (iCategory == ROUTE_CATEGORY.LAKE)
+        if (aCategory == ROUTE_CATEGORY.LAKE)
         {
             aMinID = 21;
             aMaxID = 30;
         }
-        if (iCategory == ROUTE_CATEGORY.JUNGLE)
+        if (aCategory == ROUTE_CATEGORY.JUNGLE)
         {
             aMinID = 31;
             aMaxID = 40;
