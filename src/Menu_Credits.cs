@@ -39,7 +39,7 @@ public class Menu_Credits : ELEZ_Menu
 			GameString aGameString = GameStrings.GetGameString( string.Format( "Credits_Text_{0:000}", i ) );
 			if( aGameString != null ){
 				Texts[ i ].Hide( false );
-				Texts[ i ].Text = (string)(Localize.String)aGameString;
+				Texts[ i ].Text = (string)aGameString;
 			}else{
 				Texts[ i ].Hide( true );
 			}
