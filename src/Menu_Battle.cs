@@ -159,7 +159,7 @@ public class Menu_Battle : GARRILIX_Menu
             else
             {
                 mParticleCostGet = mUICostGet.GetComponentInChildren<ParticleSystem>();
-                mParticleCostGet.Emit(((aCost - mCurrentCost) * 5));
+                mParticleCostGet.Emit((aCost - mCurrentCost) * 5);
             }
         }
 
