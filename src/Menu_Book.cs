@@ -57,7 +57,7 @@ public class Menu_Book : GARRILIX_Menu
             return;
         }
 
-        EL_InputManager.Touch aTouch = default(EL_InputManager.Touch);
+        EL_InputManager.Touch aTouch = new EL_InputManager.Touch();
         // Only a touch ending on an ANIMAL_BOOK object with a known animal opens its detail page.
         if (EL_InputManager.GetTouch(out aTouch) && aTouch.phase == TouchPhase.Ended)
         {
