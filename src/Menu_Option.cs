@@ -134,7 +134,7 @@ public class Menu_Option : ELEZ_Menu
 		Vector3 aPosition = Vector3.zero;
 		// Without the ad-removal purchase, the content moves down by two thirds of the ad height;
 		// for example, an ad 90 high gives y = -60.
-		aPosition.y = Game.IsReleaseAd() ? 0f : -( UI_Manager.AD_VIEW_SIZE.y * 0.6666667f );
+		aPosition.y = Game.IsReleaseAd() ? 0f : -( UI_Manager.AD_VIEW_SIZE.y * ( 2.0f / 3.0f ) );
 		aPosition.x = CenterLocator.localPosition.x;
 		CenterLocator.localPosition = aPosition;
 

@@ -65,7 +65,7 @@ public class Menu_ReleaseAnimal : ELEZ_Menu
 		UIAnimalModel.UpdateModel( aAnimal, 1 );
 
 		Vector3 aPosition	= Vector3.zero;
-		aPosition.y 		= Game.IsReleaseAd() ? 0f : -( UI_Manager.AD_VIEW_SIZE.y * 0.6666667f );
+		aPosition.y 		= Game.IsReleaseAd() ? 0f : -( UI_Manager.AD_VIEW_SIZE.y * ( 2.0f / 3.0f ) );
 		aPosition.x 		= CenterLocator.localPosition.x;
 		CenterLocator.localPosition = aPosition;
 	}
