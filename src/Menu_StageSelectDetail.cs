@@ -28,19 +28,19 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
     {
         base.Boot(iResumeObject);
 
-        this.mIsOpenReview = false;
-        this.mIsBootStorMenu = false;
+        mIsOpenReview = false;
+        mIsBootStorMenu = false;
 
-        this.FadeOut_Up.transform.localPosition = Vector3.up * 100.0f;
-        foreach (GameObject aObj in this.FadeOut_Right)
+        FadeOut_Up.transform.localPosition = Vector3.up * 100.0f;
+        foreach (GameObject aObj in FadeOut_Right)
         {
             aObj.transform.localPosition = Vector3.right * 200.0f;
         }
-        foreach (GameObject aObj in this.FadeOut_Down)
+        foreach (GameObject aObj in FadeOut_Down)
         {
             aObj.transform.localPosition = Vector3.down * 500.0f;
         }
-        foreach (GameObject aObj in this.FadeOut_Left)
+        foreach (GameObject aObj in FadeOut_Left)
         {
             aObj.transform.localPosition = Vector3.left * 200.0f;
         }
@@ -50,20 +50,20 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
     {
         base.BringIn(iResumeObject);
 
-        this.SetUp();
-        this.StartCoroutine(this.Coroutine_FadeIn());
+        SetUp();
+        StartCoroutine(Coroutine_FadeIn());
 
         // Asks for a review only once, when the latest stage ID is exactly 4. The persisted flag
         // is set before the dialog opens, so closing the app mid-dialog never asks again.
         if (!Game.IsOpenReview() && Stages.GetLatestID() == 4)
         {
-            this.mIsOpenReview = true;
+            mIsOpenReview = true;
             Game.SetOpenReview(true);
-            UI_Manager.BootCommonDialogYesNo(this.gameObject, GameStrings.GetString("RequestReview"));
+            UI_Manager.BootCommonDialogYesNo(gameObject, GameStrings.GetString("RequestReview"));
         }
 
         // Cleared last so Back can be pressed again after returning to this menu.
-        this.mIsTerminate = false;
+        mIsTerminate = false;
     }
 
     /// <summary>
@@ -84,12 +84,12 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
             return;
         }
 
-        if (this.mIsBootStorMenu)
+        if (mIsBootStorMenu)
         {
             return;
         }
 
-        if (this.mIsTerminate)
+        if (mIsTerminate)
         {
             return;
         }
@@ -144,18 +144,18 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
         {
             // Blocks all input here and freezes scrolling until OnDismissFinish sees Menu_Store
             // close.
-            this.mIsBootStorMenu = true;
-            this.StageScrollList.enabled = false;
-            UI_Manager.BootMenu(this.gameObject, "Menu_Store");
+            mIsBootStorMenu = true;
+            StageScrollList.enabled = false;
+            UI_Manager.BootMenu(gameObject, "Menu_Store");
             return;
         }
         else if (iButton.name == "Back")
         {
             // Set first so further presses are ignored during the 0.3 s slide-out before
             // Terminate.
-            this.mIsTerminate = true;
+            mIsTerminate = true;
             Stages.SetCurrentCategory(ROUTE_CATEGORY.NONE);
-            this.StartCoroutine(this.Coroutine_Terminate());
+            StartCoroutine(Coroutine_Terminate());
             SoundManager.Play(SE.BUTTON_NO);
             return;
         }
@@ -166,38 +166,38 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
     public void FadeOut()
     {
         // 上
-        this.ToOutPosition(this.FadeOut_Up, Vector3.up, 100.0f);
+        ToOutPosition(FadeOut_Up, Vector3.up, 100.0f);
         // 右
-        foreach (GameObject aObj in this.FadeOut_Right)
+        foreach (GameObject aObj in FadeOut_Right)
         {
-            this.ToOutPosition(aObj, Vector3.right, 200.0f);
+            ToOutPosition(aObj, Vector3.right, 200.0f);
         }
         // 下
-        foreach (GameObject aObj in this.FadeOut_Down)
+        foreach (GameObject aObj in FadeOut_Down)
         {
-            this.ToOutPosition(aObj, Vector3.down, 500.0f);
+            ToOutPosition(aObj, Vector3.down, 500.0f);
         }
         // 左
-        foreach (GameObject aObj in this.FadeOut_Left)
+        foreach (GameObject aObj in FadeOut_Left)
         {
-            this.ToOutPosition(aObj, Vector3.left, 200.0f);
+            ToOutPosition(aObj, Vector3.left, 200.0f);
         }
     }
 
     public void FadeIn()
     {
-        this.ToHomePosition(this.FadeOut_Up);
-        foreach (GameObject aObj in this.FadeOut_Right)
+        ToHomePosition(FadeOut_Up);
+        foreach (GameObject aObj in FadeOut_Right)
         {
-            this.ToHomePosition(aObj);
+            ToHomePosition(aObj);
         }
-        foreach (GameObject aObj in this.FadeOut_Down)
+        foreach (GameObject aObj in FadeOut_Down)
         {
-            this.ToHomePosition(aObj);
+            ToHomePosition(aObj);
         }
-        foreach (GameObject aObj in this.FadeOut_Left)
+        foreach (GameObject aObj in FadeOut_Left)
         {
-            this.ToHomePosition(aObj);
+            ToHomePosition(aObj);
         }
     }
 
@@ -234,18 +234,18 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
     /// </summary>
     private IEnumerator Coroutine_FadeIn()
     {
-        this.FadeOut();
+        FadeOut();
         yield return new WaitForSeconds(0.3f);
-        this.FadeIn();
+        FadeIn();
 
         yield return new WaitForSeconds(0.3f);
     }
 
     private IEnumerator Coroutine_Terminate()
     {
-        this.FadeOut();
+        FadeOut();
         yield return new WaitForSeconds(0.3f);
-        this.Terminate();
+        Terminate();
     }
 
     protected override void OnDismissFinish(GARRILIX_Menu iMenu)
@@ -256,15 +256,15 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
         // with every dismissal.
         if (iMenu.name == "Menu_LevelSelect")
         {
-            this.StageScrollList.enabled = true;
-            this.StageScrollList.SetRenderArrows(true);
+            StageScrollList.enabled = true;
+            StageScrollList.SetRenderArrows(true);
 
-            this.Back.localPosition += Vector3.forward * 100.0f;
+            Back.localPosition += Vector3.forward * 100.0f;
         }
-        else if (this.mIsBootStorMenu && iMenu.name == "Menu_Store")
+        else if (mIsBootStorMenu && iMenu.name == "Menu_Store")
         {
-            this.StageScrollList.enabled = true;
-            this.mIsBootStorMenu = false;
+            StageScrollList.enabled = true;
+            mIsBootStorMenu = false;
         }
     }
 
@@ -272,9 +272,9 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
     {
         // Shared dialog callback; the flag keeps it to the review dialog, and only OK opens the
         // review page.
-        if (this.mIsOpenReview)
+        if (mIsOpenReview)
         {
-            this.mIsOpenReview = false;
+            mIsOpenReview = false;
 
             if (iDialog.GetResult() == GARRILIX_DialogResult.OK)
             {
@@ -325,7 +325,7 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
                 continue;
             }
 
-            UI_StageSelect aItem = this.StageScrollList.GetItem(aIndex).GetComponent<UI_StageSelect>();
+            UI_StageSelect aItem = StageScrollList.GetItem(aIndex).GetComponent<UI_StageSelect>();
             aItem.SetUp(aInfo);
 
             aIndex++;
@@ -336,7 +336,7 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
             }
         }
 
-        UI_PagingList aPagingList = this.StageScrollList.GetComponent<UI_PagingList>();
+        UI_PagingList aPagingList = StageScrollList.GetComponent<UI_PagingList>();
         // Pages to the last unlocked stage, e.g. 3 unlocked gives page 2. With none unlocked this
         // passes -1.
         aPagingList.SetCurrentPage(aUnlockedCount - 1);
@@ -347,20 +347,20 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
     /// </summary>
     private void SetUp()
     {
-        this.StageScrollList.ClearItems(true);
+        StageScrollList.ClearItems(true);
 
         // チャプターで分ける
         ROUTE_CATEGORY aCategory = Stages.GetCurrentCategory();
 
         // カテゴリー名UIを作成
-        if (this.mUICategory != null)
+        if (mUICategory != null)
         {
-            GameObject.Destroy(this.mUICategory.gameObject);
+            GameObject.Destroy(mUICategory.gameObject);
         }
 
         // Prefab path built from the enum name, e.g. "CategoryNames/UI_Category_SAVANNA".
         string aSubPath = string.Format("CategoryNames/UI_Category_{0}", aCategory);
-        this.mUICategory = UI_Manager.CreateUI<Transform>(this.GategoryLocator, aSubPath);
+        mUICategory = UI_Manager.CreateUI<Transform>(GategoryLocator, aSubPath);
 
 
         int aMinID = 0;
@@ -400,7 +400,7 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
             aUI.SetUp(aInfo);
             aUI.gameObject.name = "UI_StageSelect";
 
-            this.StageScrollList.AddItem(aUI.GetComponent<UI_ScrollListItem>());
+            StageScrollList.AddItem(aUI.GetComponent<UI_ScrollListItem>());
 
             aIndex++;
 
@@ -409,6 +409,6 @@ public class Menu_StageSelectDetail : GARRILIX_Menu
                 aUnlockedCount++;
             }
         }
-        this.UpdateStageList();
+        UpdateStageList();
     }
 }
