@@ -27,15 +27,15 @@ public class Menu_Title : GARRILIX_Menu
     public override void Boot(GameObject iResumeObject)
     {
         base.Boot(iResumeObject);
-        this.StartButton.Hide(true);
-        this.FadeOut();
+        StartButton.Hide(true);
+        FadeOut();
     }
 
     protected override void BringIn(GameObject iResumeObject)
     {
         base.BringIn(iResumeObject);
 
-        this.StartCoroutine(this.CreateTitleLogo());
+        StartCoroutine(CreateTitleLogo());
     }
 
     public override void OnButtonPressed(GARRILIX_ButtonAction iButton)
@@ -53,12 +53,12 @@ public class Menu_Title : GARRILIX_Menu
             return;
         }
 
-        if (this.StartButton.IsHidden())
+        if (StartButton.IsHidden())
         {
             return;
         }
 
-        if (this.mIsBootDailyBonus)
+        if (mIsBootDailyBonus)
         {
             return;
         }
@@ -69,8 +69,8 @@ public class Menu_Title : GARRILIX_Menu
         }
         else if (iButton.name == "Store")
         {
-            UI_Manager.BootMenu(this.gameObject, "Menu_Store");
-            this.FadeOut();
+            UI_Manager.BootMenu(gameObject, "Menu_Store");
+            FadeOut();
         }
         else if (iButton.name == "Book")
         {
@@ -80,18 +80,18 @@ public class Menu_Title : GARRILIX_Menu
         else if (iButton.name == "Option")
         {
             UI_Manager.BootChildMenu(this, "Menu_Option");
-            this.FadeOut();
+            FadeOut();
         }
         else if (iButton.name == "Help")
         {
             UI_Manager.BootChildMenu(this, "Menu_Help");
             SoundManager.Play(SE.BUTTON_YES);
-            this.FadeOut();
+            FadeOut();
         }
         else if (iButton.name == "Credit")
         {
             UI_Manager.BootChildMenu(this, "Menu_Credits");
-            this.FadeOut();
+            FadeOut();
         }
         else
         {
@@ -102,38 +102,38 @@ public class Menu_Title : GARRILIX_Menu
     public void FadeOut()
     {
         // 上
-        this.ToOutPosition(this.FadeOut_Up, Vector3.up, 600.0f);
+        ToOutPosition(FadeOut_Up, Vector3.up, 600.0f);
         // 右
-        foreach (GameObject aObj in this.FadeOut_Right)
+        foreach (GameObject aObj in FadeOut_Right)
         {
-            this.ToOutPosition(aObj, Vector3.right, 200.0f);
+            ToOutPosition(aObj, Vector3.right, 200.0f);
         }
         // 下
-        foreach (GameObject aObj in this.FadeOut_Down)
+        foreach (GameObject aObj in FadeOut_Down)
         {
-            this.ToOutPosition(aObj, Vector3.down, 300.0f);
+            ToOutPosition(aObj, Vector3.down, 300.0f);
         }
         // 左
-        foreach (GameObject aObj in this.FadeOut_Left)
+        foreach (GameObject aObj in FadeOut_Left)
         {
-            this.ToOutPosition(aObj, Vector3.left, 200.0f);
+            ToOutPosition(aObj, Vector3.left, 200.0f);
         }
     }
 
     public void FadeIn()
     {
-        this.ToHomePosition(this.FadeOut_Up);
-        foreach (GameObject aObj in this.FadeOut_Right)
+        ToHomePosition(FadeOut_Up);
+        foreach (GameObject aObj in FadeOut_Right)
         {
-            this.ToHomePosition(aObj);
+            ToHomePosition(aObj);
         }
-        foreach (GameObject aObj in this.FadeOut_Down)
+        foreach (GameObject aObj in FadeOut_Down)
         {
-            this.ToHomePosition(aObj);
+            ToHomePosition(aObj);
         }
-        foreach (GameObject aObj in this.FadeOut_Left)
+        foreach (GameObject aObj in FadeOut_Left)
         {
-            this.ToHomePosition(aObj);
+            ToHomePosition(aObj);
         }
     }
 
@@ -163,30 +163,30 @@ public class Menu_Title : GARRILIX_Menu
     {
         // Any child menu closing also clears the daily-bonus lock; panels slide back in after
         // every dismissal.
-        this.mIsBootDailyBonus = false;
+        mIsBootDailyBonus = false;
 
         base.OnDismissFinish(iMenu);
 
-        this.FadeIn();
+        FadeIn();
     }
 
     private void OnDialogFinish(GARRILIX_Dialog iDialog)
     {
         // Shared dialog callback. Declining marks the tutorial finished, so the question is asked
         // once. Clearing the flag lets the waiting coroutine continue.
-        if (this.mIsTutorialQuestion)
+        if (mIsTutorialQuestion)
         {
             if (iDialog.GetResult() == GARRILIX_DialogResult.OK)
             {
-                this.mIsBootTutorial = true;
-                this.FadeOut();
+                mIsBootTutorial = true;
+                FadeOut();
                 TutorialManager.Boot();
             }
             else
             {
                 TutorialManager.SetFinish(true);
             }
-            this.mIsTutorialQuestion = false;
+            mIsTutorialQuestion = false;
         }
     }
 
@@ -209,9 +209,9 @@ public class Menu_Title : GARRILIX_Menu
             aTitleMovieCamera = GameObject.FindWithTag("Camera_Title").transform;
         }
 
-        this.FadeOut();
+        FadeOut();
         // The top panel alone heads home, so it stays on screen during the movie.
-        this.ToHomePosition(this.FadeOut_Up);
+        ToHomePosition(FadeOut_Up);
         yield return new WaitForSeconds(0.8f);
 
         Transform aUIWhiteOut = null;
@@ -272,28 +272,28 @@ public class Menu_Title : GARRILIX_Menu
         }
 
         // ロゴの爆発エフェクト
-        if (this.mUITitleLogo == null)
+        if (mUITitleLogo == null)
         {
-            this.mUITitleLogo = UI_Manager.CreateUI<Transform>(this.TitleLogoLocator, "UI_Title");
+            mUITitleLogo = UI_Manager.CreateUI<Transform>(TitleLogoLocator, "UI_Title");
             yield return new WaitForSeconds(1.5f);
         }
 
         // チュートリアル
         if (TutorialManager.IsFinish())
         {
-            this.FadeIn();
+            FadeIn();
             yield return new WaitForSeconds(0.5f);
-            this.StartButton.Hide(false);
-            this.StartButtonAnimation.OnAppear();
+            StartButton.Hide(false);
+            StartButtonAnimation.OnAppear();
 
             // Input stays blocked while the daily bonus menu is up.
-            this.mIsBootDailyBonus = DailyBonuses.BootDailyBonusMenu(this.gameObject);
+            mIsBootDailyBonus = DailyBonuses.BootDailyBonusMenu(gameObject);
         }
         else
         {
             yield return new WaitForSeconds(1.5f);
             Menu_Language aMenuLanguage = UI_Manager.GetMenu<Menu_Language>("Menu_Language", true);
-            UI_Manager.BootMenu(this.gameObject, "Menu_Language");
+            UI_Manager.BootMenu(gameObject, "Menu_Language");
 
             while (aMenuLanguage.IsBoot())
             {
@@ -302,9 +302,9 @@ public class Menu_Title : GARRILIX_Menu
 
             yield return new WaitForSeconds(1.0f);
 
-            this.mIsTutorialQuestion = true;
-            this.mIsBootTutorial = false;
-            UI_Manager.BootCommonDialogYesNo(this.gameObject, GameStrings.GetString("Tutorial_Question"));
+            mIsTutorialQuestion = true;
+            mIsBootTutorial = false;
+            UI_Manager.BootCommonDialogYesNo(gameObject, GameStrings.GetString("Tutorial_Question"));
 
             // Waits one frame for the dialog to register, then for it to close, then for the
             // callback to clear the flag.
@@ -313,19 +313,19 @@ public class Menu_Title : GARRILIX_Menu
             {
                 yield return null;
             }
-            while (this.mIsTutorialQuestion)
+            while (mIsTutorialQuestion)
             {
                 yield return null;
             }
             yield return null;
 
             // If the tutorial started, it takes over and the start button stays hidden.
-            if (!this.mIsBootTutorial)
+            if (!mIsBootTutorial)
             {
-                this.FadeIn();
+                FadeIn();
                 yield return new WaitForSeconds(0.5f);
-                this.StartButton.Hide(false);
-                this.StartButtonAnimation.OnAppear();
+                StartButton.Hide(false);
+                StartButtonAnimation.OnAppear();
             }
         }
     }
