@@ -107,7 +107,7 @@ public class Scene : EL_FSMState<Game.Scene, SceneManager>
 					RigidbodyConstraints.FreezePositionY |
 					RigidbodyConstraints.FreezePositionZ |
 					RigidbodyConstraints.FreezeRotation;
-				zMesh.gameObject.layer = 16;
+				zMesh.gameObject.layer = (int)Game.Layer.GROUND;
 			}
 			else if (zMesh.name == "ground")
 			{
@@ -118,7 +118,7 @@ public class Scene : EL_FSMState<Game.Scene, SceneManager>
 					RigidbodyConstraints.FreezePositionY |
 					RigidbodyConstraints.FreezePositionZ |
 					RigidbodyConstraints.FreezeRotation;
-				zMesh.gameObject.layer = 16;
+				zMesh.gameObject.layer = (int)Game.Layer.GROUND;
 			}
 		}
 
