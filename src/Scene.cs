@@ -88,8 +88,7 @@ public class Scene : EL_FSMState<Game.Scene, SceneManager>
 	// メニューバック
 	public void SetUpMenuBackground()
 	{
-		Object aFile = Resources.Load("Maps/Map_Book", typeof(Transform));
-		Transform aPrefab = aFile as Transform;
+		Transform aPrefab = Resources.Load("Maps/Map_Book", typeof(Transform)) as Transform;
 		Transform aMap = SceneManager.Instantiate(aPrefab, Vector3.zero, Quaternion.identity);
 		aPrefab = null;
 
@@ -131,8 +130,7 @@ public class Scene : EL_FSMState<Game.Scene, SceneManager>
 			if (!aAnimals[i].IsUnlocked()) continue;
 
 			string aName = string.Format("BookObjects/Book_Animal_{0:000}", aAnimals[i].ID);
-			Object zFile = Resources.Load(aName, typeof(Transform));
-			Transform zPrefab = zFile as Transform;
+			Transform zPrefab = Resources.Load(aName, typeof(Transform)) as Transform;
 			Transform zObject = SceneManager.Instantiate(zPrefab, Vector3.zero, Quaternion.identity);
 			zObject.GetComponent<Animal_Book>().Setup();
 		}
