@@ -54,11 +54,10 @@ public class Animal_Book : MonoBehaviour {
 		mModelTransform.localPosition		= Vector3.zero;
 		mModelTransform.localRotation		= Quaternion.identity;
 		
-		Animation	animation				= mModelTransform.GetComponentInChildren<Animation>();
+		mAnimation							= mModelTransform.GetComponentInChildren<Animation>();
 		
-		mAnimation	= animation;
-		string	path	= MoveType == MOVE_TYPE.FLY ? "run000" : "idling000";
-		mAnimation.Play(path);
+		string	clipName	= MoveType == MOVE_TYPE.FLY ? "run000" : "idling000";
+		mAnimation.Play(clipName);
 		// Position and rotation are reset from the inspector values after the model is attached.
 		transform.position			= OriginalPosition;
 		transform.rotation			= Quaternion.Euler(OriginalRotation);
