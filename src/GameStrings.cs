@@ -20,7 +20,7 @@ public class GameStrings : EL_XMLImportSingleton<GameStrings> {
 	public static string GetString (string iID) {
 		// An unknown ID gives a null GameString, and the implicit string conversion would then
 		// throw.
-		return (string)(Localize.String)GetGameString (iID);
+		return (string)GetGameString (iID);
 	}
 	public static string GetString (string iID, params object[] iParams) {
 		return string.Format (GetString (iID), iParams);
