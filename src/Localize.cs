@@ -7,7 +7,7 @@ public class Localize {
 		JAPANESE = 0,		// 日本語.
 		ENGLISH = 1,		// 英語.
 	}
-	public static Language mLanguage = Language.ENGLISH;
+	public static Language sLanguage = Language.ENGLISH;
 
 	//--------------------------------------------------------------------------------
 	// パブリックメソッド.
@@ -28,12 +28,12 @@ public class Localize {
 		}
 	}
 	public static void SetLanguage (Language iLanguage) {
-		mLanguage = iLanguage;
+		sLanguage = iLanguage;
 	}
 
 	// 言語を取得する.
 	public static Language GetLanguage (){
-		return mLanguage;
+		return sLanguage;
 	}
 
 	//--------------------------------------------------------------------------------
