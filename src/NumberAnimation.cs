@@ -35,9 +35,9 @@ public class NumberAnimation : MonoBehaviour {
 		SetValue(iValue, false);
 	}
 
-	public void SetValue(float iValue, bool IsForce) {
+	public void SetValue(float iValue, bool iIsForce) {
 		mNumber = iValue;
-		if(IsForce) {
+		if(iIsForce) {
 			mDirection = 0f;
 			mCurrentNumber = mNumber;
 			SetText(string.Format(DisplayFormat, mCurrentNumber));
