@@ -37,10 +37,10 @@ public class Tween_BattleStart : MonoBehaviour
 	{
 		mIsFinish = false;
 
-		CameraController Controller = GetComponent<CameraController>();
+		CameraController controller = GetComponent<CameraController>();
 		// The controller is switched off for the whole sweep so player input cannot fight the
 		// tween; OnFinish switches it back on.
-		Controller.enabled = false;
+		controller.enabled = false;
 
 		Vector3 currentPos = transform.position;
 		currentPos.x = mSetting.StartX;
@@ -86,10 +86,9 @@ public class Tween_BattleStart : MonoBehaviour
 
 	private void OnFinish()
 	{
-		CameraController Controller = GetComponent<CameraController>();
-		Controller.enabled = true;
-		Vector3 Pos = new Vector3(mSetting.StartX, mSetting.StartY, mSetting.StartZ);
-		Controller.transform.position = Pos;
+		CameraController controller = GetComponent<CameraController>();
+		controller.enabled = true;
+		controller.transform.position = new Vector3(mSetting.StartX, mSetting.StartY, mSetting.StartZ);
 		FlickSensor sensor = GetComponent<FlickSensor> ();  
 		// The flick scroll is set to the negated start X and Z so the first drag continues from
 		// where the sweep ended.
