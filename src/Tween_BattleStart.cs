@@ -76,7 +76,7 @@ public class Tween_BattleStart : MonoBehaviour
 			"time",    1.0f,
 			"delay",    3.0f,
 			"isLocal",  false,
-			"oncompletetarget", this.gameObject,
+			"oncompletetarget", gameObject,
 			"oncomplete", "OnFinish",
 			"easetype", iTween.EaseType.easeInOutCubic
 			);

@@ -20,7 +20,7 @@ public class Tween_DragAndDropAnimation : MonoBehaviour
 	{
 		// Both calls reset to the home position first, so restarting never compounds an offset
 		// left by a running loop.
-		this.transform.position = mHomePosition;
+		transform.position = mHomePosition;
 
 		Hashtable hash = iTween.Hash(
 			"position", FromPoint,
@@ -35,7 +35,7 @@ public class Tween_DragAndDropAnimation : MonoBehaviour
 
 	public void Execute_To()
 	{
-		this.transform.position = mHomePosition;
+		transform.position = mHomePosition;
 
 		Hashtable hash = iTween.Hash(
 			"position", ToPoint,
