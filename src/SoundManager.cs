@@ -34,7 +34,7 @@ public class Sound : MonoBehaviour {
 	private float	mDestroySeconds;
 
 	public float GetLength() {
-		return this.mLength;
+		return mLength;
 	}
 
 	public void Play() {
@@ -50,8 +50,8 @@ public class Sound : MonoBehaviour {
 		// jumps straight to iVolume.
 		SetVolume(0.0f, 0.0f);
 		SetVolume(iVolume, iSeconds);
-		this.mAudio.Play();
-		this.mIsPlay = true;
+		mAudio.Play();
+		mIsPlay = true;
 	}
 
 	public void Stop() {
@@ -69,15 +69,15 @@ public class Sound : MonoBehaviour {
 
 	public void Destroy(float iSeconds) {
 		// Only the first destroy request counts; later calls cannot shorten or extend the timer.
-		if (this.mIsDestroy == true) {
+		if (mIsDestroy == true) {
 			return;
 		}
-		this.mDestroySeconds	= iSeconds;
-		this.mIsDestroy			= true;
+		mDestroySeconds	= iSeconds;
+		mIsDestroy		= true;
 	}
 
 	public void SetMasterVolume(float iVolume) {
-		this.mMasterVolume = Mathf.Clamp(iVolume, 0.0f, 1.0f);
+		mMasterVolume = Mathf.Clamp(iVolume, 0.0f, 1.0f);
 		UpdateVolume();
 	}
 
@@ -88,56 +88,56 @@ public class Sound : MonoBehaviour {
 	public void SetVolume(float iVolume, float iSeconds, bool iIsStop) {
 		// The fade starts from the current interpolated value, so a fade interrupted midway
 		// continues without a jump.
-		this.mVolumeFrom		= CalculateVolume();
-		this.mVolumeTo			= Mathf.Clamp(iVolume, 0.0f, 1.0f);
-		this.mVolumeSeconds		= 0.0f;
-		this.mVolumeToSeconds	= Mathf.Max(iSeconds, 0.0f);
-		this.mIsChangeVolume	= true;
-		this.mIsStop			= iIsStop;
+		mVolumeFrom			= CalculateVolume();
+		mVolumeTo			= Mathf.Clamp(iVolume, 0.0f, 1.0f);
+		mVolumeSeconds		= 0.0f;
+		mVolumeToSeconds	= Mathf.Max(iSeconds, 0.0f);
+		mIsChangeVolume		= true;
+		mIsStop				= iIsStop;
 		// A zero or negative duration applies the target at once and cancels the fade, which
 		// avoids dividing by zero in CalculateVolume.
 		if (mVolumeToSeconds == 0.0f) {
-			this.mVolumeFrom = this.mVolumeTo;
-			this.mIsChangeVolume = false;
+			mVolumeFrom = mVolumeTo;
+			mIsChangeVolume = false;
 			UpdateVolume();
 		}
 	}
 
 	private float CalculateVolume() {
-		var aVolume = this.mVolumeFrom;
-		if (this.mIsChangeVolume == true) {
+		var aVolume = mVolumeFrom;
+		if (mIsChangeVolume == true) {
 			// Linear interpolation: from 1 to 0 over 2 s, at 0.5 s this gives 1 + (0 − 1) × 0.25 =
 			// 0.75.
-			aVolume += (this.mVolumeTo - this.mVolumeFrom) * (this.mVolumeSeconds / this.mVolumeToSeconds);
+			aVolume += (mVolumeTo - mVolumeFrom) * (mVolumeSeconds / mVolumeToSeconds);
 		}
 		return aVolume;
 	}
 
 	private void UpdateVolume() {
-		this.mAudio.volume = this.mMasterVolume * this.mVolume * CalculateVolume();
+		mAudio.volume = mMasterVolume * mVolume * CalculateVolume();
 	}
 
 	//----------------------------------------
 	// ローカルメソッド
 	//----------------------------------------
 	private void Awake() {
-		this.mMasterVolume = 1.0f;
-		this.mAudio = base.audio;
-		this.mLength = this.mAudio.clip.length;
+		mMasterVolume = 1.0f;
+		mAudio = audio;
+		mLength = mAudio.clip.length;
 		// The AudioSource's own volume is saved as a fixed per-clip factor before any scaling.
-		this.mVolume = this.mAudio.volume;
+		mVolume = mAudio.volume;
 		
-		this.mIsChangeVolume = false;
-		this.mVolumeFrom = 1.0f;
-		this.mVolumeTo = 1.0f;
-		this.mVolumeSeconds = 0.0f;
-		this.mVolumeToSeconds = 0.0f;
+		mIsChangeVolume = false;
+		mVolumeFrom = 1.0f;
+		mVolumeTo = 1.0f;
+		mVolumeSeconds = 0.0f;
+		mVolumeToSeconds = 0.0f;
 
-		this.mIsPlay = false;
+		mIsPlay = false;
 		
-		this.mIsStop = false;
-		this.mIsDestroy = false;
-		this.mDestroySeconds = 0.0f;
+		mIsStop = false;
+		mIsDestroy = false;
+		mDestroySeconds = 0.0f;
 	}
 
 	//====================================================================
@@ -146,44 +146,44 @@ public class Sound : MonoBehaviour {
 	private void Update() {
 		// A non-looping clip destroys itself once it has played through, whatever the destroy
 		// timer says.
-		if (this.mIsPlay == true) {
-			if (this.mAudio.loop == false) {
-				if (this.mAudio.isPlaying == false) {
-					Destroy(base.gameObject);
+		if (mIsPlay == true) {
+			if (mAudio.loop == false) {
+				if (mAudio.isPlaying == false) {
+					Destroy(gameObject);
 					return;
 				}
 			}
 		}
 		
-		if (this.mIsDestroy == true) {
+		if (mIsDestroy == true) {
 			// The timer is counted down at the end of each Update, so the object is destroyed on
 			// the frame after it reaches 0.
-			if (this.mDestroySeconds == 0.0f) {
-				Destroy(base.gameObject);
+			if (mDestroySeconds == 0.0f) {
+				Destroy(gameObject);
 				return;
 			}
 		}
 		
-		if (this.mIsChangeVolume == true) {
+		if (mIsChangeVolume == true) {
 			UpdateVolume();
 			// Exact equality holds because mVolumeSeconds is clamped to mVolumeToSeconds below;
 			// the last frame applies the full target volume before the fade ends.
-			if (this.mVolumeSeconds == this.mVolumeToSeconds) {
-				this.mVolumeFrom = this.mVolumeTo;
-				this.mVolumeTo = 0.0f;
-				this.mVolumeSeconds = 0.0f;
-				this.mVolumeToSeconds = 0.0f;
-				if (this.mIsStop == true) {
-					this.mAudio.Stop();
-					this.mIsStop = false;
+			if (mVolumeSeconds == mVolumeToSeconds) {
+				mVolumeFrom = mVolumeTo;
+				mVolumeTo = 0.0f;
+				mVolumeSeconds = 0.0f;
+				mVolumeToSeconds = 0.0f;
+				if (mIsStop == true) {
+					mAudio.Stop();
+					mIsStop = false;
 				}
-				this.mIsChangeVolume = false;
+				mIsChangeVolume = false;
 				return;
 			}
 		}
 		
-		this.mVolumeSeconds = Mathf.Min(this.mVolumeSeconds + Time.deltaTime, this.mVolumeToSeconds);
-		this.mDestroySeconds = Mathf.Max(this.mDestroySeconds - Time.deltaTime, 0.0f);
+		mVolumeSeconds = Mathf.Min(mVolumeSeconds + Time.deltaTime, mVolumeToSeconds);
+		mDestroySeconds = Mathf.Max(mDestroySeconds - Time.deltaTime, 0.0f);
 	}
 }
 
