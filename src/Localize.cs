@@ -18,10 +18,10 @@ public class Localize {
 		// 999 means follow the device: Japanese systems get Japanese, all others English. Any
 		// unknown value also falls back to English.
 		if (iLanguageValue == 999) {
-			SetLanguage(Application.systemLanguage == SystemLanguage.Japanese ? Language.JAPANESE : Localize.Language.ENGLISH);
-		} else if (iLanguageValue == 0) {
+			SetLanguage(Application.systemLanguage == SystemLanguage.Japanese ? Language.JAPANESE : Language.ENGLISH);
+		} else if (iLanguageValue == (int)Language.JAPANESE) {
 			SetLanguage(Language.JAPANESE);
-		} else if (iLanguageValue == 1) {
+		} else if (iLanguageValue == (int)Language.ENGLISH) {
 			SetLanguage(Language.ENGLISH);
 		} else {
 			SetLanguage(Language.ENGLISH);
