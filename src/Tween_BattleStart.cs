@@ -42,19 +42,19 @@ public class Tween_BattleStart : MonoBehaviour
 		// tween; OnFinish switches it back on.
 		controller.enabled = false;
 
-		Vector3 currentPos = transform.position;
-		currentPos.x = mSetting.StartX;
-		currentPos.y = mSetting.StartY;
-		currentPos.z = mSetting.StartZ;
+		Vector3 startPos = transform.position;
+		startPos.x = mSetting.StartX;
+		startPos.y = mSetting.StartY;
+		startPos.z = mSetting.StartZ;
 
-		Vector3 fromPos = currentPos;
+		Vector3 fromPos = startPos;
 		fromPos.x = mSetting.FromX;
 		fromPos.y = mSetting.StartY;
 		fromPos.z = mSetting.FromZ;
 
 		transform.position = fromPos;
 
-		Vector3 toPos = currentPos;
+		Vector3 toPos = startPos;
 		toPos.x = mSetting.ToX;
 		// Height stays at StartY throughout the sweep; only X and Z move.
 		toPos.y = transform.position.y;
@@ -72,7 +72,7 @@ public class Tween_BattleStart : MonoBehaviour
 		// The second move waits 3 seconds, the length of the first, so the two play back to back
 		// over 4 seconds in all.
 		Hashtable hash2 = iTween.Hash(
-			"position", currentPos,
+			"position", startPos,
 			"time",    1.0f,
 			"delay",    3.0f,
 			"isLocal",  false,
